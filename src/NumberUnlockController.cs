@@ -1,0 +1,22 @@
+using UnityEngine;
+
+[RequireComponent(typeof(NumberUnlockView))]
+public class NumberUnlockController : MonoBehaviour
+{
+    public NumberUnlockView View;
+
+    /// <summary>
+    /// Shows the counter first, then places it and sets the number.
+    /// </summary>
+    public void InitNumberUnlock(Vector2 pos, int temp)
+    {
+        ShowNumberController(true);
+        View.SetPositionNumberUnlock(pos);
+        View.SetNumber(temp);
+    }
+
+    public void ShowNumberController(bool isShow)
+    {
+        gameObject.SetActive(isShow);
+    }
+}

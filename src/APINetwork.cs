@@ -15,7 +15,8 @@ public partial class APINetwork : Singleton<APINetwork> {
 
 	#region Const
 
-	private const string urlServer = "http://203.0.113.10";
+	// GAME_SERVER_URL points the game at a server; the named address is the fallback.
+	private static string urlServer = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://203.0.113.10";
 
 	//----------------------______API PARAM_______---------------------//
 	/// <summary>
@@ -100,7 +101,7 @@ public partial class APINetwork : Singleton<APINetwork> {
 
 	}
 
-	public void SaveUnit(RoomData roomData,int status,int idInServer,FuntionWithParamInt responseUnitIDServer){
+	public void SaveUnit(RoomData roomData,int status,int idInServer,FuntionWithParamInt responseUnitIDServer = null){
 		string[] data = roomData.UnitNewName.Split('+');
 		WWWForm form = new WWWForm();
 		form.AddField("type",roomData.UnitID);

@@ -491,7 +491,7 @@ public class BodyController : MonoBehaviour
 		_ListFire.transform.localScale = Vector3.one;
 		return _ListFire.GetComponent<FireController>();
 	}
-	public void CreateOneEnemyObject(int index, int phase, bool start)
+	public void CreateOneEnemyObject(int index, int phase, bool start = false)
 	{
 		// A negative index means no enemy to spawn.
 		if (index < 0)

@@ -1260,7 +1260,7 @@ public class EnemyController : MonoBehaviour
     /// <summary>
     /// Shows a "0" popup instead of applying damage when defense absorbs the whole hit.
     /// </summary>
-    public void HandelEnemyWhileAttack(float damageOfUnit, bool DamgeByUnitSmall)
+    public void HandelEnemyWhileAttack(float damageOfUnit, bool DamgeByUnitSmall = false)
     {
         if (HandleDamageUnitAttack(damageOfUnit) > 0)
         {

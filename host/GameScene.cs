@@ -1,0 +1,412 @@
+// The scene "GamePlay": the game's root objects, the prefabs its pools spawn, the fixed-size
+// lists the code indexes, the named audio clips and the blank sprites of ResourcesManager.
+// Scene content only. Every other serialized reference is filled by the engine stand-in's scene
+// loading; where two fields must name the same object, they are set here.
+using System;
+using System.Collections.Generic;
+using AndroidAudioBypass;
+using NendUnityPlugin.AD;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+
+namespace Host {
+
+	public static class GameScene {
+		public const string Name = "GamePlay";
+
+		static readonly string[] SoundEffects = {
+			"tap_1", "tap_2", "window", "buy", "attack_0", "attack_1", "attack_2", "attack_3", "attack_miss", "trap_put",
+			"trap_0", "trap_1", "door_open", "heal", "magic_fire", "magic_wind", "run", "die_0", "die_1", "die_2",
+			"levelup", "eat", "flame", "gacha", "gameclear", "gameover", "nekko", "pow", "training", "training_h", "zombie"
+		};
+
+		public static void Register() {
+			Engine.RegisterScene(Name, Build);
+			// References that hold what the game finds at run time; the scene leaves them empty.
+			Engine.LeaveUnset(typeof(AreaStairController), "enemyController", "bossController");
+			Engine.LeaveUnset(typeof(FloorController), "enemyController", "unitController", "bossController", "petController");
+			Engine.LeaveUnset(typeof(FloorZeroController), "enemyController", "unitController", "saleController");
+			Engine.LeaveUnset(typeof(BossController), "enemyTouch");
+			Engine.LeaveUnset(typeof(EnemyController), "trapFront", "RoomSkillEnemy9", "roomLock");
+			Engine.LeaveUnset(typeof(EnemyOntrigger), "enemyController", "unitTransform", "Ghost");
+			Engine.LeaveUnset(typeof(EnemyAttackController), "enemyController");
+			Engine.LeaveUnset(typeof(UnitAttackController), "enemy");
+			Engine.LeaveUnset(typeof(RootSkillController), "enemyBelow");
+			Engine.LeaveUnset(typeof(UnitController), "victimOfUnit19", "victimOfZombie", "trapsnow");
+			Engine.LeaveUnset(typeof(UnitOntrigger), "enemyTransform");
+		}
+
+		static void Build() {
+			Transform prefabs = Inactive("Prefabs", null);
+			Prefabs body = new Prefabs(prefabs);
+
+			new GameObject("AppMannager").AddComponent<AppMannager>();
+			Resources(new GameObject("ResourcesManager").AddComponent<ResourcesManager>());
+			new GameObject("LoadJsonGameData").AddComponent<LoadJsonGameData>();
+			new GameObject("APINetwork").AddComponent<APINetwork>();
+			new GameObject("IAPComboManager").AddComponent<IAPComboManager>();
+			Sound(new GameObject("SoundManager"));
+			AdsManager ads = new GameObject("AdsManager").AddComponent<AdsManager>();
+			GoogleConnect google = new GameObject("GoogleConnect").AddComponent<GoogleConnect>();
+			AppMannager.Instance.adsManager = ads;
+			AppMannager.Instance.googleConnect = google;
+			new GameObject("ImportExcelController").AddComponent<ImportExcelController>();
+
+			StartGameController start = new GameObject("StartGameController").AddComponent<StartGameController>();
+			start.BodyGame = Body(new GameObject("BodyController").AddComponent<BodyController>(), body);
+			start.ShareTwitter = Inactive("ShareTwitter", null).gameObject;
+			start.ShareTwitter.AddComponent<ShareTwitterController>();
+			start.RecruitObject = Inactive("RecruitObject", start.transform).gameObject;
+			start.MaoObject = Boss(Make<BossController>("MaoObject", start.transform));
+			start.PetObject = Pet(Make<PetController>("PetObject", start.transform), body);
+			start.PetObject.gameObject.SetActive(false);
+			start.SaleObject = Make<SaleController>("SaleObject", start.transform);
+			Set(start.SaleObject, "animationDamge", body.Damage);
+			start.SaleObject.gameObject.SetActive(false);
+			start.SaleObject.gameObject.tag = "Sale";
+			start.fireDragon = Make<FireDragon>("FireDragon", start.transform);
+			start.fireDragon.gameObject.AddComponent<Image>();
+			start.fireDragon.gameObject.SetActive(false);
+			start.ListFloorZero = Many<FloorZeroController>(9, "FloorZero", start.transform, "Floor0");
+			start.stair1 = Many<FloorController>(9, "Floor1-", start.transform, "Floor1");
+			start.stair2 = Many<FloorController>(9, "Floor2-", start.transform, "Floor2");
+			start.stair3 = Many<FloorController>(9, "Floor3-", start.transform, "Floor3");
+			start.stair4 = Many<FloorController>(9, "Floor4-", start.transform, "Floor4");
+			start.stair_one = Many<AreaStairController>(3, "Stair1-", start.transform, "Stair");
+			start.stair_two = Many<AreaStairController>(3, "Stair2-", start.transform, "Stair");
+			start.stair_three = Many<AreaStairController>(3, "Stair3-", start.transform, "Stair");
+			start.stair_four = Many<AreaStairController>(3, "Stair4-", start.transform, "Stair");
+
+			LoadGameController load = new GameObject("LoadGameController").AddComponent<LoadGameController>();
+			load.OneTime = Inactive("OneTime", load.transform).gameObject;
+			load.InputName = Make<InputField>("InputName", load.OneTime.transform);
+
+			if (Engine.Live<PopupController>(true).Count == 0) {
+				Popups(new GameObject("PopupController").AddComponent<PopupController>(), body);
+			}
+		}
+
+		// ---- the popups, header and footer: kept across scene loads with PopupController ----
+
+		static void Popups(PopupController popups, Prefabs body) {
+			Transform p = popups.transform;
+			Transform prefabs = Inactive("Prefabs", p);
+			foreach (string name in new[] { "BgBlack", "BgBlackFull", "BgWhiteFull" }) {
+				typeof(PopupController).GetField(name).SetValue(popups, Make<Image>(name, p));
+				((Image)typeof(PopupController).GetField(name).GetValue(popups)).gameObject.SetActive(false);
+			}
+
+			HeaderController header = Make<HeaderController>("HeaderGame", p);
+			header.changeSpeed = Make<ButtonSpeed>("changeSpeed", header.transform);
+			header.changeSpeed.gameObject.AddComponent<Image>();
+			header.gameObject.SetActive(false);
+			popups.HeaderGame = header;
+
+			FooterController footer = Make<FooterController>("FooterGame", p);
+			FooterView view = footer.GetComponent<FooterView>();
+			view.slider0 = DeckSlider("slider0", footer.transform);
+			view.slider1 = DeckSlider("slider1", footer.transform);
+			view.slider2 = DeckSlider("slider2", footer.transform);
+			view.slider3 = DeckSlider("slider3", footer.transform);
+			view.slider4 = DeckSlider("slider4", footer.transform);
+			view.slider5 = DeckSlider("slider5", footer.transform);
+			footer.BallPrefab = Prefab<BallController>("Ball", prefabs).gameObject;
+			footer.NumberUnlockPrefab = Prefab<NumberUnlockController>("NumberUnlock", prefabs).gameObject;
+			footer.ListNumberUnlockController = Many<NumberUnlockController>(6, "NumberUnlock", footer.transform, null);
+			footer.gameObject.SetActive(false);
+			popups.FooterGame = footer;
+
+			popups.EnemyFirst = Make<EnemyFirstController>("EnemyFirst", p);
+			popups.EnemyFirst.EnemyIcon = Make<EnemyAnimation>("EnemyIcon", popups.EnemyFirst.transform);
+			popups.EnemyFirst.EnemyIcon.gameObject.AddComponent<Image>();
+			popups.EnemyFirst.gameObject.SetActive(false);
+
+			popups.StonePopup = Closed<BuyStonePopup>("StonePopup", p);
+			popups.SelectUnitPopup = Closed<SelectUnitController>("SelectUnitPopup", p);
+			popups.RoomPopup = Closed<RoomPopupController>("RoomPopup", p);
+			popups.RoomPopup.BossIcon = Mao("BossIcon", popups.RoomPopup.transform);
+			popups.NotificationPopup = Closed<NotificationPopupController>("NotificationPopup", p);
+			NotificationPopupView notification = popups.NotificationPopup.GetComponent<NotificationPopupView>();
+			notification.BlackIcon = Make<Image>("BlackIcon", notification.transform).gameObject;
+			popups.TrapPopup = Closed<TrapPopupController>("TrapPopup", p);
+			popups.SalesPopup = Closed<SalesPopupController>("SalesPopup", p);
+			popups.ResultGamePopup = Closed<ShowResultController>("ResultGamePopup", p);
+			popups.ResultGamePopup.UnitDiePrefab = Prefab<UnitDieController>("UnitDie", prefabs).gameObject;
+			popups.ResultGamePopup.UnitSearchPrefab = Prefab<UnitSearchController>("UnitSearch", prefabs).gameObject;
+			popups.RoomShow = Closed<RoomSelectPopupController>("RoomShow", p);
+			popups.RoomShow.RoomPrefab = Prefab<RoomShowController>("RoomShow", prefabs).gameObject;
+			popups.LevelShow = Closed<LevelShowController>("LevelShow", p);
+			popups.LevelShow.LevelObjectPrefab = Prefab<LevelObjectController>("LevelObject", prefabs).gameObject;
+			popups.GraveShow = Closed<GraveShowController>("GraveShow", p);
+			popups.GraveShow.TombPrefab = Prefab<TombController>("Tomb", prefabs).gameObject;
+			popups.GraveShow.UnitTombPrefab = Prefab<UnitTombController>("UnitTomb", prefabs).gameObject;
+			popups.StartPopup = Closed<StartGamePopupController>("StartPopup", p);
+			popups.PetPopup = Closed<PetPopupController>("PetPopup", p);
+			Transform pets = popups.PetPopup.transform;
+			popups.PetPopup.Pet1 = Pet(Make<PetController>("Pet1", pets), body);
+			popups.PetPopup.Pet2 = Pet(Make<PetController>("Pet2", pets), body);
+			popups.PetPopup.Pet3 = Pet(Make<PetController>("Pet3", pets), body);
+			popups.PetPopup.Pet4 = Pet(Make<PetController>("Pet4", pets), body);
+			popups.PetPopup.Pet5 = Pet(Make<PetController>("Pet5", pets), body);
+			popups.PausePopup = Closed<PausePopupController>("PausePopup", p);
+			popups.UnitFriendPopup = Closed<UnitFriendPopupController>("UnitFriendPopup", p);
+			popups.UnitFriendPopup.ListUnitFriend = Many<UnitFriendController>(6, "UnitFriend", popups.UnitFriendPopup.transform, null);
+			popups.getCoinPopup = Closed<PopupGetCoinRentUnit>("getCoinPopup", p);
+			popups.watcher = Closed<WatcherController>("watcher", p);
+			popups.watcher.ListEnemyWatch = Many<EnemyWatchController>(19, "EnemyWatch", popups.watcher.transform, null);
+			foreach (EnemyWatchController slot in popups.watcher.ListEnemyWatch) {
+				slot.gameObject.AddComponent<Image>();
+			}
+			popups.TipInGame = Closed<Text>("TipInGame", p);
+			popups.tutorial = Closed<TutorialController>("tutorial", p);
+
+			ShowTextEndController ending = Closed<ShowTextEndController>("Ending", p);
+			ending.gameObject.AddComponent<Image>();
+			ending.listText = new List<GameObject>();
+			for (int i = 0; i < 3; i++) {
+				Text line = Make<Text>("Text" + i, ending.transform);
+				line.text = "・・・";
+				line.gameObject.SetActive(false);
+				ending.listText.Add(line.gameObject);
+			}
+			popups.Ending = ending.gameObject;
+			ListUnitEndController marching = Closed<ListUnitEndController>("ListUnitEnding", p);
+			marching.listUnit = Many<UnitEndingController>(3, "UnitEnding", marching.transform, null);
+			foreach (UnitEndingController unit in marching.listUnit) {
+				unit.gameObject.AddComponent<Image>();
+				unit.sprites = Blanks("UnitEnding", 2);
+			}
+			popups.ListUnitEnding = marching.gameObject;
+		}
+
+		static Slider DeckSlider(string name, Transform parent) {
+			Slider slider = Make<Slider>(name, parent);
+			slider.gameObject.AddComponent<Reload>().slider = slider;
+			return slider;
+		}
+
+		// ---- the body: rooms, floors, graves and what the battle spawns ----
+
+		/// <summary>The prefabs the pools of the body, the units, the enemies and the pets spawn.</summary>
+		class Prefabs {
+			public readonly DamgeAnimation Damage;
+			public readonly DeadAnimation Dead;
+			public readonly GameObject PetAttack;
+			public readonly EnemyController Enemy;
+			public readonly UnitController Unit;
+			public readonly Transform Root;
+
+			public Prefabs(Transform root) {
+				Root = root;
+				Damage = Prefab<DamgeAnimation>("Damage", root);
+				Dead = Prefab<DeadAnimation>("Dead", root);
+				Dead.damgeAni = Damage;
+				PetAttack = Prefab<PetAttack>("PetAttack", root).gameObject;
+				PetAttack.AddComponent<Image>();
+				PetAttack.GetComponent<PetAttack>().spriteAttack = Blanks("PetAttack", 5);
+
+				Enemy = Prefab<EnemyController>("Enemy", root);
+				EnemyAnimation icon = Make<EnemyAnimation>("EnemyIcon", Enemy.transform);
+				icon.gameObject.AddComponent<Image>();
+				icon.gameObject.AddComponent<CircleCollider2D>();
+				Enemy.GetComponent<EnemyView>().EnemyIcon = icon;
+				Enemy.enemyOntrigger = Make<EnemyOntrigger>("EnemyOntrigger", Enemy.transform);
+				Enemy.enemyOntrigger.gameObject.tag = "Enemy";
+				EnemySpace space = Make<EnemySpace>("EnemySpace", Enemy.transform);
+				space.gameObject.AddComponent<CircleCollider2D>();
+				space.gameObject.tag = "EnemySpace";
+				Enemy.AttackPrefab = Prefab<EnemyAttackController>("EnemyAttack", root).gameObject;
+				Enemy.AttackPrefab.tag = "EnemyAttack";
+				Set(Enemy, "SkillEnemy", Prefab<EnemySkillController>("EnemySkill", root).gameObject);
+				Set(Enemy, "animationDamge", Damage);
+				Set(Enemy, "deadAnimation", Dead);
+
+				Unit = Prefab<UnitController>("Unit", root);
+				Unit.unitOntrigger = Make<UnitOntrigger>("UnitOntrigger", Unit.transform);
+				Unit.unitOntrigger.gameObject.tag = "Unit";
+				Make<UnitSpace>("UnitSpace", Unit.transform).gameObject.tag = "UnitSpace";
+				Unit.AttackPrefab = Prefab<UnitAttackController>("UnitAttack", root).gameObject;
+				Unit.RetryPrefab = Prefab<RetrySkillController>("RetrySkill", root).gameObject;
+				Unit.RetryPrefab.tag = "Skill";
+				Unit.TrapSnow = Prefab<TrapSnow>("TrapSnow", root).gameObject;
+				Unit.TrapSnow.tag = "Trap";
+				Unit.animationDamge = Damage;
+				Set(Unit, "deadAnimation", Dead);
+			}
+		}
+
+		static BodyController Body(BodyController body, Prefabs prefabs) {
+			Transform root = prefabs.Root;
+			body.TombPrefab = Prefab<TombController>("Tomb", root).gameObject;
+			body.FirePrefab = Prefab<FireController>("Fire", root).gameObject;
+			body.StairPrefab = Prefab<StairController>("Stair", root).gameObject;
+			body.UnitPrefab = prefabs.Unit.gameObject;
+			body.RoomPrefab = Prefab<RoomController>("Room", root).gameObject;
+			body.RoomPrefab.AddComponent<BoxCollider2D>();
+			body.RoomPrefab.tag = "Room";
+			body.EnemyPrefab = prefabs.Enemy.gameObject;
+			body.AreaTrapPrefab = Prefab<AreaTrapController>("AreaTrap", root).gameObject;
+			body.AreaTrapPrefab.AddComponent<Image>();
+			body.TrapRopePrefab = Prefab<TrapRopeController>("TrapRope", root).gameObject;
+			body.TrapRopePrefab.AddComponent<BoxCollider2D>();
+			body.TrapRopePrefab.AddComponent<CircleCollider2D>();
+			body.TrapRopePrefab.tag = "TrapRope";
+			body.AreaEnemyPrefab = Prefab<AreaEnemyController>("AreaEnemy", root).gameObject;
+			body.AreaEnemyPrefab.AddComponent<Image>();
+			body.TrapEnemyPrefab = Prefab<TrapEnemyController>("TrapEnemy", root).gameObject;
+			body.TrapEnemyPrefab.tag = "Trap";
+			body.UnitTombPrefab = Prefab<UnitTombController>("UnitTomb", root).gameObject;
+			body.UnitTombPrefab.tag = "UnitGrave";
+			body.MissSkillPrefab = Prefab<MissSkillController>("MissSkill", root).gameObject;
+			body.MissSkillPrefab.tag = "Trap";
+			body.RootSkillPrefab = Prefab<RootSkillController>("RootSkill", root).gameObject;
+			body.RootSkillPrefab.tag = "Trap";
+			return body;
+		}
+
+		static BossController Boss(BossController boss) {
+			boss.GetComponent<BossView>().BossIcon = Mao("BossIcon", boss.transform);
+			boss.text = Make<Text>("text", boss.transform).gameObject;
+			boss.textRecruit = Make<Text>("textRecruit", boss.transform).gameObject;
+			Make<MaoSpace>("MaoSpace", boss.transform).gameObject.tag = "MaoSpace";
+			Make<BossOntrigger>("BossOntrigger", boss.transform).gameObject.tag = "Mao";
+			return boss;
+		}
+
+		static MaoAnimation Mao(string name, Transform parent) {
+			MaoAnimation mao = Make<MaoAnimation>(name, parent);
+			mao.ImgMao = mao.gameObject.AddComponent<Image>();
+			return mao;
+		}
+
+		static PetController Pet(PetController pet, Prefabs prefabs) {
+			pet.gameObject.tag = "Pet";
+			pet.petAttack = prefabs.PetAttack;
+			pet.petAnimation = Make<PetAnimation>("petAnimation", pet.transform);
+			pet.petAnimation.gameObject.AddComponent<Animator>();
+			pet.animationDamge = prefabs.Damage;
+			Set(pet, "deadAnimation", prefabs.Dead);
+			return pet;
+		}
+
+		// ---- audio and art ----
+
+		static void Sound(GameObject go) {
+			go.AddComponent<BypassAudioManager>();
+			SoundManager sound = go.AddComponent<SoundManager>();
+			foreach (string name in new[] { SoundName.BGM1, SoundName.BGM2, SoundName.BGM3 }) {
+				sound.BGM.Add(new AudioClip { name = name });
+			}
+			foreach (string name in SoundEffects) {
+				// Not on Android: the effects play through the engine's audio sources.
+				sound.SE.Add(new GaltatoAudioClip { AudioFile = new AudioClip { name = name }, AudioFilePath = name + ".ogg", IsLoadToMemory = false });
+			}
+		}
+
+		/// <summary>Blank placeholder sprites, one for each item of the data (there is no art).</summary>
+		static void Resources(ResourcesManager r) {
+			r.UnitList = Fill(19, i => new UnitResources {
+				UnitLevel = Fill(4, j => new UnitLevelResources { UnitImg01 = Blank("Unit"), UnitImg02 = Blank("Unit") }),
+				Skill = Blanks("UnitSkill", 4), UnitWindow = Blank("UnitWindow"), Attack = Blank("UnitAttack")
+			});
+			r.EnemyList = Fill(13, i => new EnemyResources { EnemyStair = Fill(8, j => new EnemyStairResources { EnemyIcon = Blanks("Enemy", 3) }) });
+			r.TrapList = Fill(6, i => new TrapResources {
+				AreLevel = Blank("TrapArea"),
+				ListIconTrap = new List<AnimationTrap>(Fill(8, j => new AnimationTrap { IconTrap = Blanks("Trap", 2) }))
+			});
+			r.DeckList = Fill(6, i => new DeckResources { Deck = Blanks("Deck", 3) });
+			r.BallList = new BallResources { Black = Blank("BallBlack"), Red = Blank("BallRed") };
+			r.PetList = Fill(5, i => new PetResources { Pet = Blanks("Pet", 4), Attack = Blanks("PetAttack", 4), Skill = Blanks("PetSkill", 5) });
+			r.MaoList = Fill(1, i => new MaoResources { MaoIcon = Blanks("Mao", 3) });
+			r.FireList = Fill(2, i => new FireResources { FireBg = Blank("FireBg"), FireIcon = Blanks("Fire", 3) });
+			r.SaleList = Fill(6, i => new SaleResources { SaleIcon = Blanks("Sale", 2), SaleLogo = Blank("SaleLogo") });
+			r.ResultList = new ResultResources { Win = Blank("Win"), Lose = Blank("Lose") };
+			r.TombList = Fill(2, i => new TombResources { Normal = Blank("Tomb"), Hight = Blank("TombHight") });
+			r.EnemyAttackList = Fill(4, i => new EnemyAttackResources { AttackIcon = Blanks("EnemyAttack", 2) });
+			r.ButtonColorList = new ButtonColorResources { ButtonGray = Blank("ButtonGray"), ButtonRed = Blank("ButtonRed") };
+			r.ControlBtn = Blanks("ControlBtn", 8);
+			r.ArrowList = Blanks("Arrow", 2);
+			r.DoorList = Blanks("Door", 2);
+			r.ChangeSpeed = Blanks("ChangeSpeed", 2);
+			r.LockList = Blanks("Lock", 2);
+			r.LevelUpEffect = Blanks("LevelUpEffect", 2);
+			r.OtherList = Blanks("Other", 2);
+			r.LevelList = Blanks("Level", 2);
+			r.FloorList = Blanks("Floor", 6);
+			r.BedList = Blanks("Bed", 6);
+			r.TVList = Blanks("TV", 6);
+			r.WindownList = Blanks("Windown", 2);
+			r.WarmAndWetList = Blanks("WarmAndWet", 3);
+			r.AirFreshList = Blanks("AirFresh", 2);
+			r.GaChaList = Blanks("GaCha", 2);
+			r.BoxGaChaList = Blanks("BoxGaCha", 2);
+			r.StairList = Blanks("Stair", 8);
+			r.RankList = Blanks("Rank", 6);
+		}
+
+		static T[] Fill<T>(int count, Func<int, T> make) {
+			T[] items = new T[count];
+			for (int i = 0; i < count; i++) {
+				items[i] = make(i);
+			}
+			return items;
+		}
+
+		static Sprite Blank(string name) {
+			return new Sprite { name = name };
+		}
+
+		static Sprite[] Blanks(string name, int count) {
+			return Fill(count, i => Blank(name + i));
+		}
+
+		// ---- building blocks ----
+
+		/// <summary>Sets a private serialized field, as the editor does.</summary>
+		static void Set(object target, string field, object value) {
+			target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
+		}
+
+		static T Make<T>(string name, Transform parent) where T : Component {
+			GameObject go = new GameObject(name);
+			if (parent != null) {
+				go.transform.SetParent(parent, false);
+			}
+			return go.AddComponent<T>();
+		}
+
+		/// <summary>A popup's root: it opens itself when called.</summary>
+		static T Closed<T>(string name, Transform parent) where T : Component {
+			T popup = Make<T>(name, parent);
+			popup.gameObject.SetActive(false);
+			return popup;
+		}
+
+		static Transform Inactive(string name, Transform parent) {
+			GameObject go = new GameObject(name);
+			if (parent != null) {
+				go.transform.SetParent(parent, false);
+			}
+			go.SetActive(false);
+			return go.transform;
+		}
+
+		/// <summary>A prefab: kept under an inactive holder, so only its spawned copies run.</summary>
+		static T Prefab<T>(string name, Transform holder) where T : Component {
+			return Make<T>(name, holder);
+		}
+
+		static List<T> Many<T>(int count, string name, Transform parent, string tag) where T : Component {
+			List<T> items = new List<T>();
+			for (int i = 0; i < count; i++) {
+				T item = Make<T>(name + i, parent);
+				if (tag != null) {
+					item.gameObject.tag = tag;
+				}
+				items.Add(item);
+			}
+			return items;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+public enum GraveType {
+	Light,
+	Dark
+}
+
+public enum TombType {
+	Small,
+	Nomal,
+	Big
+}

@@ -1,0 +1,34 @@
+/// <summary>
+/// The values equal UnitData.Defense in InputUnitData.json and the DefenseData IDs.
+/// </summary>
+public enum DefenseType {
+	S = 1,
+	A = 2,
+	B = 3,
+	C = 4,
+	D = 5
+}
+
+/// <summary>
+/// The values equal UnitData.ColdAir and UnitData.Leak in InputUnitData.json.
+/// </summary>
+public enum PhysicalType {
+	Choose = 1,
+	Triangle = 2,
+	Circle = 3
+}
+
+public enum SizeUnitType {
+	Small,
+	MediumMale,
+	MediumFemale,
+	Big
+}
+
+/// <summary>
+/// RoomData.UnitSearch states: 1 is a unit out searching, away from its room until the next
+/// result.
+/// </summary>
+public enum TypeUnitSearch {
+	TypeUnitTakingCare = 1
+}

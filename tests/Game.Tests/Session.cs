@@ -19,14 +19,19 @@ namespace Game.Tests {
 	public sealed class Session : IDisposable {
 		public readonly string DataDir;
 		public readonly GameServer Server;
-		readonly bool ownsDir;
+		bool ownsDir;
 		static int port;
 		readonly StringWriter output = new StringWriter();
 		readonly CommandReader reader;
 		public readonly List<string> Log = new List<string>();
 
+		/// <summary>A new run; after an earlier one, on its data folder and server (a restart).</summary>
 		public Session(Session earlier = null, bool server = true) {
-			ownsDir = earlier == null;
+			ownsDir = earlier == null || earlier.ownsDir;
+			if (earlier != null) {
+				earlier.ownsDir = false;
+				earlier.Dispose();
+			}
 			DataDir = earlier != null ? earlier.DataDir : Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
 			if (port == 0) {
@@ -70,6 +75,16 @@ namespace Game.Tests {
 		public Session NewGame(string name = "Taro") {
 			Do("type LoadGameController.InputName " + name, "tap LoadGameController.InputNameDone", "wait 8");
 			return this;
+		}
+
+		/// <summary>
+		/// A returning player's game: a new game under that name with the tutorial behind it, saved,
+		/// then the game started again on it.
+		/// </summary>
+		public static Session Saved(string name = "Taro") {
+			Session first = new Session().NewGame(name);
+			LocalStorage.CurrentPartTutorial = -1;
+			return new Session(first);
 		}
 
 		public static T One<T>() where T : Component {

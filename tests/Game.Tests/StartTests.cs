@@ -23,5 +23,20 @@ namespace Game.Tests {
 				Assert.Equal(PlayMode.Prepair, AppMannager.Mode);
 			}
 		}
+
+		[Fact]
+		public void ContinueBringsBackTheSavedGameWithoutTheNameScreenAndLogsIn() {
+			using (Session s = Session.Saved("Hanako")) {
+				Assert.False(Session.One<LoadGameController>().OneTime.activeSelf);
+				s.Do("wait 8");
+				Assert.Contains("StartGameController/MaoObject/text: Hanako", s.Screen());
+				Assert.Contains("PopupController/HeaderGame/ListNumberGame/NumberCoin: 100#", s.Screen());
+				Assert.Equal(12, LocalStorage.ListRoomData.Count);
+				Assert.Equal("スライム+4+40", LocalStorage.ListRoomData[0].UnitNewName);
+				Assert.Equal(6, LocalStorage.ListGraveData.Count);
+				Assert.Single(s.Server.Accounts);
+				Assert.Contains(s.Server.Units, u => u.Name == "スライム" && u.AccountId == LocalStorage.AccountId);
+			}
+		}
 	}
 }

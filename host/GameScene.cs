@@ -44,7 +44,6 @@ namespace Host {
 			new GameObject("AppMannager").AddComponent<AppMannager>();
 			Resources(new GameObject("ResourcesManager").AddComponent<ResourcesManager>());
 			new GameObject("LoadJsonGameData").AddComponent<LoadJsonGameData>();
-			new GameObject("APINetwork").AddComponent<APINetwork>();
 			new GameObject("IAPComboManager").AddComponent<IAPComboManager>();
 			Sound(new GameObject("SoundManager"));
 			AdsManager ads = new GameObject("AdsManager").AddComponent<AdsManager>();
@@ -92,6 +91,8 @@ namespace Host {
 		static void Popups(PopupController popups, Prefabs body) {
 			Transform p = popups.transform;
 			Transform prefabs = Inactive("Prefabs", p);
+			// Kept with the popups: its login token still serves the rename after the scene reloads.
+			Make<APINetwork>("APINetwork", p);
 			foreach (string name in new[] { "BgBlack", "BgBlackFull", "BgWhiteFull" }) {
 				typeof(PopupController).GetField(name).SetValue(popups, Make<Image>(name, p));
 				((Image)typeof(PopupController).GetField(name).GetValue(popups)).gameObject.SetActive(false);
@@ -100,6 +101,9 @@ namespace Host {
 			HeaderController header = Make<HeaderController>("HeaderGame", p);
 			header.changeSpeed = Make<ButtonSpeed>("changeSpeed", header.transform);
 			header.changeSpeed.gameObject.AddComponent<Image>();
+			// The debug panel's hidden texts, each on an image that ControlDebug fades.
+			header.textHide = Make<Text>("textHide", Make<Image>("DebugImage", header.transform).transform);
+			header.textHideIgnoreHead = Make<Text>("textHideIgnoreHead", Make<Image>("DebugImageIgnoreHead", header.transform).transform);
 			header.gameObject.SetActive(false);
 			popups.HeaderGame = header;
 

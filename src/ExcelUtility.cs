@@ -8,7 +8,7 @@ using Newtonsoft.Json;
 
 /// <summary>
 /// Converts a workbook's first sheet to JSON: an array with one object per row, keyed by the
-/// header row's texts.
+/// header row's texts, written beside the workbook and added to the import screen's text.
 /// </summary>
 public class ExcelUtility
 {
@@ -59,5 +59,7 @@ public class ExcelUtility
 
         string json = JsonConvert.SerializeObject(table, Formatting.Indented);
         File.WriteAllText(jsonPath, json, encoding);
+        // The import screen shows ShowShow after the conversion, so the JSON is added to it.
+        ImportExcelController.ShowShow += json + "\n";
     }
 }

@@ -20,6 +20,8 @@ namespace Game.Tests {
 				GameServer.Account account = s.Server.Accounts.Single();
 				Assert.Equal("Taro", account.Username);
 				Assert.Equal(account.AccountId, LocalStorage.AccountId);
+				// The login after the sign-up registered the player's units.
+				Assert.Contains(s.Server.Units, u => u.AccountId == account.AccountId);
 				Assert.Equal(PlayMode.Prepair, AppMannager.Mode);
 			}
 		}
@@ -35,7 +37,10 @@ namespace Game.Tests {
 				Assert.Equal("スライム+4+40", LocalStorage.ListRoomData[0].UnitNewName);
 				Assert.Equal(6, LocalStorage.ListGraveData.Count);
 				Assert.Single(s.Server.Accounts);
-				Assert.Contains(s.Server.Units, u => u.Name == "スライム" && u.AccountId == LocalStorage.AccountId);
+				// This start's login cleared the account's units on the server and registered them anew.
+				GameServer.Unit unit = s.Server.Units.Single(u => u.AccountId == LocalStorage.AccountId);
+				Assert.Equal("スライム", unit.Name);
+				Assert.True(unit.Id > 1 && unit.Id == LocalStorage.ListRoomData[0].UnitIDOnServer);
 			}
 		}
 	}

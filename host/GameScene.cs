@@ -129,6 +129,10 @@ namespace Host {
 			popups.NotificationPopup = Closed<NotificationPopupController>("NotificationPopup", p);
 			NotificationPopupView notification = popups.NotificationPopup.GetComponent<NotificationPopupView>();
 			notification.BlackIcon = Make<Image>("BlackIcon", notification.transform).gameObject;
+			// The text and the two buttons are objects of their own (the one-button notice hides "Yes").
+			notification.RectTransText = Rect("Text", notification.transform);
+			notification.RectTransClose = Rect("Close", notification.transform);
+			notification.RectTransYes = Rect("Yes", notification.transform);
 			popups.TrapPopup = Closed<TrapPopupController>("TrapPopup", p);
 			popups.SalesPopup = Closed<SalesPopupController>("SalesPopup", p);
 			popups.ResultGamePopup = Closed<ShowResultController>("ResultGamePopup", p);
@@ -138,6 +142,9 @@ namespace Host {
 			popups.RoomShow.RoomPrefab = Prefab<RoomShowController>("RoomShow", prefabs).gameObject;
 			popups.LevelShow = Closed<LevelShowController>("LevelShow", p);
 			popups.LevelShow.LevelObjectPrefab = Prefab<LevelObjectController>("LevelObject", prefabs).gameObject;
+			// Its own object: left to the engine, it would name PopupController's own transform,
+			// which the "bury the dead" screen hides.
+			popups.GraveParent = Rect("GraveParent", p);
 			popups.GraveShow = Closed<GraveShowController>("GraveShow", p);
 			popups.GraveShow.TombPrefab = Prefab<TombController>("Tomb", prefabs).gameObject;
 			popups.GraveShow.UnitTombPrefab = Prefab<UnitTombController>("UnitTomb", prefabs).gameObject;
@@ -374,6 +381,16 @@ namespace Host {
 				go.transform.SetParent(parent, false);
 			}
 			return go.AddComponent<T>();
+		}
+
+		/// <summary>
+		/// An object of its own for a RectTransform field, which the engine would otherwise fill with
+		/// the owner's own transform.
+		/// </summary>
+		static RectTransform Rect(string name, Transform parent) {
+			GameObject go = new GameObject(name);
+			go.transform.SetParent(parent, false);
+			return (RectTransform)go.transform;
 		}
 
 		/// <summary>A popup's root: it opens itself when called.</summary>

@@ -283,6 +283,12 @@ namespace UnityEngine {
 			if (parent == parentTransform) {
 				return;
 			}
+			for (Transform p = parent; p != null; p = p.parentTransform) {
+				if (p == this) {
+					Debug.LogError("Cannot set the parent of '" + name + "' to itself or to one of its children");
+					return;
+				}
+			}
 			Vector3 world = position;
 			List<GameObject> before = Engine.ActiveSubtree(owner);
 			if (parentTransform != null) {

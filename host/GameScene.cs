@@ -126,9 +126,14 @@ namespace Host {
 			popups.SelectUnitPopup = Closed<SelectUnitController>("SelectUnitPopup", p);
 			popups.RoomPopup = Closed<RoomPopupController>("RoomPopup", p);
 			popups.RoomPopup.BossIcon = Mao("BossIcon", popups.RoomPopup.transform);
+			popups.RoomPopup.UnitTrainObject = Closed<UnitTrainController>("UnitTrainObject", popups.RoomPopup.transform);
 			popups.NotificationPopup = Closed<NotificationPopupController>("NotificationPopup", p);
 			NotificationPopupView notification = popups.NotificationPopup.GetComponent<NotificationPopupView>();
 			notification.BlackIcon = Make<Image>("BlackIcon", notification.transform).gameObject;
+			// The buttons and the text are shown, hidden and placed apart from the popup's own rect.
+			notification.RectTransText = Rect("RectTransText", notification.transform);
+			notification.RectTransClose = Rect("RectTransClose", notification.transform);
+			notification.RectTransYes = Rect("RectTransYes", notification.transform);
 			popups.TrapPopup = Closed<TrapPopupController>("TrapPopup", p);
 			popups.SalesPopup = Closed<SalesPopupController>("SalesPopup", p);
 			popups.ResultGamePopup = Closed<ShowResultController>("ResultGamePopup", p);
@@ -374,6 +379,12 @@ namespace Host {
 				go.transform.SetParent(parent, false);
 			}
 			return go.AddComponent<T>();
+		}
+
+		static RectTransform Rect(string name, Transform parent) {
+			GameObject go = new GameObject(name);
+			go.transform.SetParent(parent, false);
+			return (RectTransform)go.transform;
 		}
 
 		/// <summary>A popup's root: it opens itself when called.</summary>

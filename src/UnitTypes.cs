@@ -10,12 +10,14 @@ public enum DefenseType {
 }
 
 /// <summary>
-/// The values equal UnitData.ColdAir and UnitData.Leak in InputUnitData.json.
+/// The values equal UnitData.ColdAir and UnitData.Leak in InputUnitData.json. RoomPopupController
+/// takes Leak 1 for the unit that dislikes water (the Choose row of InputUnitHaveWetData) and Leak
+/// 2 for the one that wants it (the Circle row), so Circle is 2.
 /// </summary>
 public enum PhysicalType {
 	Choose = 1,
-	Triangle = 2,
-	Circle = 3
+	Circle = 2,
+	Triangle = 3
 }
 
 public enum SizeUnitType {

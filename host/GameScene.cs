@@ -130,6 +130,7 @@ namespace Host {
 			popups.SelectUnitPopup = Closed<SelectUnitController>("SelectUnitPopup", p);
 			popups.RoomPopup = Closed<RoomPopupController>("RoomPopup", p);
 			popups.RoomPopup.BossIcon = Mao("BossIcon", popups.RoomPopup.transform);
+			popups.RoomPopup.UnitTrainObject = Closed<UnitTrainController>("UnitTrainObject", popups.RoomPopup.transform);
 			popups.NotificationPopup = Closed<NotificationPopupController>("NotificationPopup", p);
 			NotificationPopupView notification = popups.NotificationPopup.GetComponent<NotificationPopupView>();
 			notification.BlackIcon = Make<Image>("BlackIcon", notification.transform).gameObject;

@@ -59,6 +59,8 @@ namespace Host {
 			start.ShareTwitter.AddComponent<ShareTwitterController>();
 			start.RecruitObject = Inactive("RecruitObject", start.transform).gameObject;
 			start.MaoObject = Boss(Make<BossController>("MaoObject", start.transform));
+			// Shown by ShowMaoForStartGame once the game has loaded.
+			start.MaoObject.gameObject.SetActive(false);
 			start.PetObject = Pet(Make<PetController>("PetObject", start.transform), body);
 			start.PetObject.gameObject.SetActive(false);
 			start.SaleObject = Make<SaleController>("SaleObject", start.transform);
@@ -77,6 +79,15 @@ namespace Host {
 			start.stair_two = Many<AreaStairController>(3, "Stair2-", start.transform, "Stair");
 			start.stair_three = Many<AreaStairController>(3, "Stair3-", start.transform, "Stair");
 			start.stair_four = Many<AreaStairController>(3, "Stair4-", start.transform, "Stair");
+			// As set in the editor: each floor tile knows its stair (1-4), each stair tile its step.
+			List<FloorController>[] floors = { start.stair1, start.stair2, start.stair3, start.stair4 };
+			List<AreaStairController>[] stairs = { start.stair_one, start.stair_two, start.stair_three, start.stair_four };
+			for (int i = 0; i < 4; i++) {
+				floors[i].ForEach(f => f.Stair = i + 1);
+				for (int j = 0; j < stairs[i].Count; j++) {
+					stairs[i][j].indexStair = j;
+				}
+			}
 
 			LoadGameController load = new GameObject("LoadGameController").AddComponent<LoadGameController>();
 			load.OneTime = Inactive("OneTime", load.transform).gameObject;
@@ -129,6 +140,9 @@ namespace Host {
 			popups.NotificationPopup = Closed<NotificationPopupController>("NotificationPopup", p);
 			NotificationPopupView notification = popups.NotificationPopup.GetComponent<NotificationPopupView>();
 			notification.BlackIcon = Make<Image>("BlackIcon", notification.transform).gameObject;
+			// The close and yes buttons are objects of their own: the popup shows and hides them.
+			notification.RectTransClose = (RectTransform)Make<Image>("Close", notification.transform).transform;
+			notification.RectTransYes = (RectTransform)Make<Image>("Yes", notification.transform).transform;
 			popups.TrapPopup = Closed<TrapPopupController>("TrapPopup", p);
 			popups.SalesPopup = Closed<SalesPopupController>("SalesPopup", p);
 			popups.ResultGamePopup = Closed<ShowResultController>("ResultGamePopup", p);
@@ -266,6 +280,11 @@ namespace Host {
 		}
 
 		static BossController Boss(BossController boss) {
+			// He starts on the last tile of the lowest floor (StartGameController.START_POS_MAO).
+			boss.CurrentStair = 4;
+			boss.IndexSpace = 8;
+			// Where he goes back to from the floor ends: the holder he stands in.
+			boss.parentBoss = boss.transform.parent;
 			boss.GetComponent<BossView>().BossIcon = Mao("BossIcon", boss.transform);
 			boss.text = Make<Text>("text", boss.transform).gameObject;
 			boss.textRecruit = Make<Text>("textRecruit", boss.transform).gameObject;

@@ -52,7 +52,7 @@ public class AreaStairController : MonoBehaviour
     {
         if (other.tag == "EnemySpace" && !isControllerLock)
         {
-            enemyController = other.GetComponent<EnemyController>();
+            enemyController = other.GetComponentInParent<EnemyController>();
             isControllerLock = true;
         }
     }

@@ -89,7 +89,7 @@ public class FloorZeroController : MonoBehaviour
     {
         if (other.tag == "EnemySpace" && !isHaveUnit && !isControllerLock)
         {
-            enemyController = other.GetComponent<EnemyController>();
+            enemyController = other.GetComponentInParent<EnemyController>();
             isControllerLock = true;
         }
     }

@@ -1,0 +1,252 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests {
+
+	/// <summary>
+	/// Battles: the stage information and choice, the fight, the demon lord, the pet and the ending,
+	/// the result, pause and speed. Contacts are the engine's part, so the tests make them.
+	/// </summary>
+	public class BattleTests {
+		static StartGameController Game { get { return StartGameController.Instance; } }
+		static FooterController Footer { get { return PopupController.Instance.FooterGame; } }
+
+		static void StartFight(Session s) {
+			s.Do("wait 8", "tap HeaderView.TapControl", "tap StartGamePopupView.TapToYes", "wait 1");
+		}
+
+		static void RunUntil(Session s, Func<bool> done, float seconds = 90) {
+			for (int i = 0; i < seconds * 10 && !done(); i++) {
+				s.Do("wait 0.1");
+			}
+			Assert.True(done());
+		}
+
+		/// <summary>The slime of room 1 comes out and every shot of it hits the hero it flies at.</summary>
+		static void WinWithTheSlime(Session s) {
+			s.Do("tap RoomView.TapToRoom");
+			UnitController slime = Game.ListUnit.Single();
+			RunUntil(s, () => {
+				foreach (UnitAttackController shot in UnityEngine.StandIn.Engine.Live<UnitAttackController>()) {
+					EnemyController hero = Game.ListFloor[0][slime.IndexSpaceAttack].enemyController;
+					if (hero != null) {
+						BattleTouch.Enter(shot, hero.enemyOntrigger);
+					}
+				}
+				return AppMannager.Mode != PlayMode.Fight;
+			});
+			s.Do("wait 2");
+		}
+
+		[Fact]
+		public void TheWatcherShowsTheWavesAndTheArrowsChooseAStageUpToTheFrontier() {
+			using (Session s = Session.Saved()) {
+				LocalStorage.SceneMax = 3;
+				LocalStorage.SceneCurrent = 3;
+				s.Do("wait 8", "tap StartGameView.TapToWatcher", "wait 1");
+				Assert.Contains("PopupController/watcher/TitleTxt: ステージの情報", s.Screen());
+				Assert.Equal(3, s.Screen().Count(t => t.StartsWith("PopupController/watcher/EnemyWatch")));
+
+				s.Do("tap HeaderView.TapControl", "tap StartGamePopupView.TapToCome");
+				Assert.Contains("PopupController/StartPopup/Message: ステージ1-3 / 戦闘を開始しますか？", s.Screen());
+				s.Do("tap StartGamePopupView.TapToBack", "tap StartGamePopupView.TapToBack", "tap StartGamePopupView.TapToBack");
+				Assert.Contains("PopupController/StartPopup/Number: 1-1", s.Screen());
+				s.Do("tap StartGamePopupView.TapToCome", "tap StartGamePopupView.TapToYes", "wait 1");
+				Assert.Equal(PlayMode.Fight, AppMannager.Mode);
+				Assert.Equal(2, LocalStorage.SceneCurrent);
+				Assert.Equal(1, LocalStorage.NumberInvalid);
+				Assert.Equal(7, Footer.NumberStoneRed);
+				Assert.Equal(2, Game.ListEnemy[0].EnemyID);
+			}
+		}
+
+		[Fact]
+		public void HeroesWalkInRedStonesRefillAndAReleasedUnitTakesTheirBlows() {
+			using (Session s = Session.Saved()) {
+				StartFight(s);
+				s.Do("tap RoomView.TapToRoom");
+				Assert.Equal(6, Footer.NumberStoneRed);
+				UnitController slime = Game.ListUnit.Single();
+				Assert.Same(slime, Game.ListFloor[0][6].unitController);
+				s.Do("wait 4");
+				Assert.Equal(3, Game.ListEnemy.Count);
+				Assert.False(Game.ProcessCreateEnemy);
+				Assert.Equal(7, Footer.NumberStoneRed);
+
+				EnemyController hero = Game.ListEnemy[0];
+				RunUntil(s, () => hero.CurrentStair == 1 && hero.isStopMove);
+				Assert.Equal(5, hero.IndexSpace);
+				Assert.Equal(6, hero.indexAttack);
+				FloorController cell = Game.ListFloor[0][5];
+				BattleTouch.Enter(cell, hero.GetComponentInChildren<EnemySpace>());
+				Assert.Same(hero, cell.enemyController);
+				Assert.True(cell.isHaveEnemy);
+				BattleTouch.Enter(hero.enemyOntrigger, slime.unitOntrigger);
+				Assert.True(slime.CurrentHpOfUnit < slime.HpOfUnit);
+			}
+		}
+
+		[Fact]
+		public void GroundAndStairCellsTrackTheHeroStillOnThemWhenAnotherLeaves() {
+			using (Session s = Session.Saved()) {
+				StartFight(s);
+				EnemySpace first = Game.ListEnemy[0].GetComponentInChildren<EnemySpace>();
+				EnemySpace second = Game.ListEnemy[1].GetComponentInChildren<EnemySpace>();
+				FloorZeroController ground = Game.ListFloorZero[6];
+				AreaStairController step = Game.ListAreaStair[2][1];
+				foreach (Component cell in new Component[] { ground, step }) {
+					BattleTouch.Enter(cell, second);
+					BattleTouch.Enter(cell, first);
+					BattleTouch.Exit(cell, first);
+					BattleTouch.Stay(cell, second);
+				}
+				Assert.Same(Game.ListEnemy[1], ground.enemyController);
+				Assert.Same(Game.ListEnemy[1], step.enemyController);
+			}
+		}
+
+		[Fact]
+		public void RedStonesPayForUnitsBySizeAndTooFewAreRefused() {
+			using (Session s = Session.Saved()) {
+				LocalStorage.ChangeUnitInRoom(2, 14, 1, 0, 0, 0, "ミノタウロス+24+180");
+				LocalStorage.ChangeUnitInRoom(3, 5, 1, 0, 0, 0, "ゴブリン+8+60");
+				LocalStorage.ChangeUnitInRoom(4, 18, 1, 0, 0, 0, "ドラゴン+35+260");
+				StartFight(s);
+				s.Do("tap RoomView#1.TapToRoom");
+				Assert.Equal(4, Footer.NumberStoneRed);
+				s.Do("tap RoomView#2.TapToRoom");
+				Assert.Equal(2, Footer.NumberStoneRed);
+				s.Do("tap RoomView#3.TapToRoom");
+				Assert.Equal(2, Footer.NumberStoneRed);
+				Assert.Equal(new[] { 1, 2 }, Game.ListUnit.Select(u => u.IndexRoom));
+			}
+		}
+
+		[Fact]
+		public void TheDemonLordIsDraggedUpByTheHeroesAndLostAtTheTop() {
+			using (Session s = Session.Saved()) {
+				BossController boss = Game.MaoObject;
+				StartFight(s);
+				s.Do("tap ButtonSpeed.ChangeSpeed");
+				RunUntil(s, () => boss.enemyTouch != null, 60);
+				EnemyController hero = boss.enemyTouch.GetComponent<EnemyController>();
+				Assert.Equal(7, hero.IndexSpace);
+				s.Do("wait 1");
+				Assert.True(Game.ListEnemy.All(e => e.isTouchBoss));
+				Assert.Same(boss, Game.ListFloor[3][7].bossController);
+
+				MaoSpace space = boss.GetComponentInChildren<MaoSpace>();
+				BattleTouch.Stay(space, Game.ListFloor[3][7]);
+				RunUntil(s, () => Game.ListFloor[3][6].bossController == boss, 5);
+				BattleTouch.Stay(space, Game.ListFloor[0][0]);
+				BattleTouch.Stay(space, Game.ListAreaStair[0][0]);
+				RunUntil(s, () => AppMannager.Mode == PlayMode.Result, 5);
+				s.Do("wait 2");
+				Assert.Equal(0, boss.CurrentStair);
+				Assert.False(PopupController.Instance.ResultGamePopup.IsYouWin);
+				Assert.Equal(1, LocalStorage.NumberLose);
+				Assert.Equal(11, LocalStorage.TimeLoseFirst);
+				Assert.Equal(1, LocalStorage.SceneCurrent);
+			}
+		}
+
+		[Fact]
+		public void ThePetShootsTheHeroesOnTheLowestFloorAndTakesTheirBlows() {
+			using (Session s = Session.Saved()) {
+				LocalStorage.IDPet = 1;
+				StartFight(s);
+				PetController pet = Game.PetObject;
+				BattleTouch.Enter(Game.ListFloor[3][7], pet);
+				s.Do("tap ButtonSpeed.ChangeSpeed");
+				RunUntil(s, () => UnityEngine.StandIn.Engine.Live<PetAttack>().Any(), 60);
+				EnemyController hero = Game.ListEnemy[0];
+				BattleTouch.Enter(UnityEngine.StandIn.Engine.Live<PetAttack>()[0], hero.enemyOntrigger);
+				Assert.True(hero.currentHpOfEnemy < hero.HpOfEnemy);
+
+				RunUntil(s, () => hero.isStopMove && hero.isAttacking, 10);
+				Assert.Equal(new[] { 4, 6 }, new[] { hero.CurrentStair, hero.IndexSpace });
+				BattleTouch.Enter(hero.enemyOntrigger, pet);
+				Assert.True(pet.currentHp < pet.maxHp);
+			}
+		}
+
+		[Fact]
+		public void AFirstClearPaysAtTheFrontierShowsLevelUpsAndAReplayPaysLess() {
+			using (Session s = Session.Saved()) {
+				StartFight(s);
+				WinWithTheSlime(s);
+				Assert.True(PopupController.Instance.ResultGamePopup.IsYouWin);
+				Assert.Contains("PopupController/ResultGamePopup/CoinNumber: 50#", s.Screen());
+				Assert.Contains("PopupController/ResultGamePopup/StoneNumber: 1$", s.Screen());
+				Assert.Equal(new[] { 150, 11, 6 }, new[] { LocalStorage.CoinMoney, LocalStorage.StoneMoney, LocalStorage.TicketMoney });
+				Assert.Equal(new[] { 1, 2, 1, 2 }, new[] { LocalStorage.StageMax, LocalStorage.SceneMax, LocalStorage.StageCurrent, LocalStorage.SceneCurrent });
+				Assert.Equal(1, LocalStorage.NumberWinAll);
+				Assert.Equal(2, LocalStorage.ListRoomData[0].UnitLevel);
+				Assert.True(Game.ListLevel[0].gameObject.activeSelf);
+				s.Do("tap LevelObjectView.TapToLevel", "tap HeaderView.TapClose", "wait 3");
+				Assert.Equal(PlayMode.Prepair, AppMannager.Mode);
+				Assert.True(PopupController.Instance.SalesPopup.gameObject.activeSelf);
+
+				LocalStorage.SceneCurrent = 1;
+				using (Session again = new Session(s)) {
+					StartFight(again);
+					WinWithTheSlime(again);
+					Assert.Contains("PopupController/ResultGamePopup/CoinNumber: 9#", again.Screen());
+					Assert.Equal(new[] { 159, 11, 7 }, new[] { LocalStorage.CoinMoney, LocalStorage.StoneMoney, LocalStorage.TicketMoney });
+					Assert.Equal(new[] { 1, 2 }, new[] { LocalStorage.StageMax, LocalStorage.SceneMax });
+					Assert.Equal(2, LocalStorage.NumberWinAll);
+				}
+			}
+		}
+
+		[Fact]
+		public void TheEndingWalksTheDemonLordOutAndUnlocksTheBonusStages() {
+			using (Session s = Session.Saved()) {
+				StartFight(s);
+				WinWithTheSlime(s);
+				s.Do("tap HeaderController.ControlDebug True", "press ENDING", "tap LevelObjectView.TapToLevel", "tap HeaderView.TapClose", "wait 3");
+				Assert.Equal(PlayMode.Ending, AppMannager.Mode);
+				BossController boss = Game.MaoObject;
+				MaoSpace space = boss.GetComponentInChildren<MaoSpace>();
+				BattleTouch.Stay(space, Game.ListFloor[0][0]);
+				BattleTouch.Stay(space, Game.ListAreaStair[0][0]);
+				s.Do("wait 45");
+				Assert.Contains(s.Screen(), t => t.Contains("平和の為に封印していた力を解き放ち"));
+				Assert.True(PopupController.Instance.Ending.GetComponent<ShowTextEndController>().canTap);
+				s.Do("tap ShowTextEndController.TapToClose");
+				Assert.Contains(s.Screen(), t => t.Contains("クリア特典の裏ステージです！"));
+				s.Do("tap HeaderView.TapClose");
+				Assert.Equal(PlayMode.Prepair, AppMannager.Mode);
+			}
+		}
+
+		[Fact]
+		public void PauseFreezesTheFightResumeKeepsTheSpeedAndAbortReturnsTheExplorers() {
+			using (Session s = Session.Saved()) {
+				LocalStorage.ModeRentUnit = 0;
+				LocalStorage.ChangeUnitSearch(1, 1);
+				StartFight(s);
+				s.Do("tap ButtonSpeed.ChangeSpeed");
+				Assert.Equal(2f, Time.timeScale);
+				s.Do("tap HeaderView.TapControl");
+				Assert.Equal(PlayMode.Pause, AppMannager.Mode);
+				Assert.Equal(0f, Time.timeScale);
+				int at = Game.ListEnemy[0].IndexSpace;
+				s.Do("wait 3");
+				Assert.Equal(at, Game.ListEnemy[0].IndexSpace);
+				s.Do("tap PausePopupView.TapToRestart");
+				Assert.Equal(PlayMode.Fight, AppMannager.Mode);
+				Assert.Equal(2f, Time.timeScale);
+
+				s.Do("tap HeaderView.TapControl", "tap PausePopupView.TapToStop", "tap PausePopupView.TapToYes", "wait 1");
+				Assert.Equal(PlayMode.Prepair, AppMannager.Mode);
+				Assert.Equal(1f, Time.timeScale);
+				Assert.Empty(Game.ListEnemy);
+				Assert.Equal(0, LocalStorage.ListRoomData[0].UnitSearch);
+				Assert.Equal(1, LocalStorage.NumberInvalid);
+			}
+		}
+	}
+}

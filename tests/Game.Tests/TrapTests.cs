@@ -1,0 +1,96 @@
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests {
+
+	/// <summary>Traps: levels bought before a fight, traps placed in a fight for red stones.</summary>
+	public class TrapTests {
+		const string Offer = "PopupController/NotificationPopup/";
+
+		static bool Offered(Session s) {
+			return PopupController.Instance.NotificationPopup.gameObject.activeSelf;
+		}
+
+		[Fact]
+		public void ATrapIsUpgradedWithCoinsUpToLevelFiveThenWithStonesToSix() {
+			using (Session s = Session.Saved()) {
+				LocalStorage.StageCurrent = LocalStorage.StageMax = 5;
+				LocalStorage.CoinMoney = 1450;
+				LocalStorage.StoneMoney = 30;
+				s.Do("wait 8", "tap FooterView.TapDeck0Cb");
+				Assert.Contains(Offer + "ShowText: タライを強化しますか？", s.Screen());
+				Assert.Contains(Offer + "NumberCoin: 50#", s.Screen());
+				s.Do("tap NotificationPopupView.TapToYesCb", "tap NotificationPopupView.TapToYesCb", "tap NotificationPopupView.TapToYesCb", "tap NotificationPopupView.TapToYesCb");
+				Assert.Equal(5, LocalStorage.LevelTrapRope);
+				Assert.Equal(50, LocalStorage.CoinMoney);
+				Assert.Contains(Offer + "NumberCoin: 20$", s.Screen());
+				s.Do("tap NotificationPopupView.TapToYesCb");
+				Assert.Equal(6, LocalStorage.LevelTrapRope);
+				Assert.Equal(10, LocalStorage.StoneMoney);
+				Assert.False(Offered(s));
+				Assert.Contains("PopupController/HeaderGame/ListNumberGame/NumberStone: 10$", s.Screen());
+			}
+		}
+
+		[Fact]
+		public void UpgradesStopAboveTheStageAndACoinShortfallIsPaidInStones() {
+			using (Session s = Session.Saved()) {
+				LocalStorage.CoinMoney = 35;
+				s.Do("wait 8", "tap FooterView.TapDeck1Cb", "tap NotificationPopupView.TapToYesCb");
+				Assert.Contains(Offer + "ShowText: 不足分を魔石で購入しますか？", s.Screen());
+				Assert.Contains(Offer + "StoneSmall: 2$", s.Screen());
+				s.Do("tap NotificationPopupView.TapToYesCb");
+				Assert.Equal(2, LocalStorage.LevelTrapBat);
+				Assert.Equal(new[] { 5, 8 }, new[] { LocalStorage.CoinMoney, LocalStorage.StoneMoney });
+				Assert.False(Offered(s));
+			}
+		}
+
+		[Fact]
+		public void EachDeckOpensItsOwnTrapAtItsOwnLevel() {
+			using (Session s = Session.Saved()) {
+				LocalStorage.StageCurrent = LocalStorage.StageMax = 5;
+				LocalStorage.LevelTrapWall = 3;
+				LocalStorage.LevelTrapShield = 5;
+				string[] names = { "タライ", "コウモリ", "デコイ", "ソード", "シールド", "魔薬" };
+				string[] prices = { "50#", "50#", "400#", "80#", "30$", "80#" };
+				s.Do("wait 8");
+				for (int deck = 0; deck < 6; deck++) {
+					s.Do("tap FooterView.TapDeck" + deck + "Cb");
+					Assert.Contains("PopupController/TrapPopup/TxtDecoyTitle: " + names[deck], s.Screen());
+					Assert.Contains(Offer + "NumberCoin: " + prices[deck], s.Screen());
+				}
+			}
+		}
+
+		[Fact]
+		public void TrapsArePlacedInAFightForRedStonesNotOnAnAreaAHeroCovers() {
+			using (Session s = Session.Saved()) {
+				StartGameController game = StartGameController.Instance;
+				FooterController footer = PopupController.Instance.FooterGame;
+				s.Do("wait 8", "tap HeaderView.TapControl", "tap StartGamePopupView.TapToYes", "wait 1");
+				s.Do("tap FooterView.TapDeck0Cb", "tap AreaTrapView#5.TapToRopeCb");
+				Assert.Equal(5, footer.NumberStoneRed);
+				TrapRopeController rope = game.ListTrapRope.Single();
+				Assert.Equal(6, rope.OutRoomID);
+				Assert.Equal(15f, rope.DameOfTrap);
+
+				s.Do("tap FooterView.TapDeck2Cb");
+				AreaEnemyController area = game.ListAreaEnemy[7];
+				BattleTouch.Enter(area, game.ListEnemy[0].enemyOntrigger);
+				s.Do("tap AreaEnemyView#7.TapToTrapEnemyCb");
+				Assert.Empty(game.ListTrapEnemy);
+				BattleTouch.Exit(area, game.ListEnemy[0].enemyOntrigger);
+				s.Do("tap AreaEnemyView#7.TapToTrapEnemyCb");
+				Assert.Equal(50f, game.ListTrapEnemy.Single().HpOfTrapWall);
+				Assert.True(game.ListFloor[1][7].isHaveTrap);
+				Assert.Equal(3, footer.NumberStoneRed);
+
+				s.Do("tap FooterView.TapDeck1Cb", "tap AreaTrapView#8.TapToRopeCb", "tap FooterView.TapDeck1Cb");
+				Assert.Equal(1, footer.NumberStoneRed);
+				Assert.Empty(UnityEngine.StandIn.Engine.Live<AreaTrapView>());
+				Assert.Equal(2, game.ListTrapRope.Count);
+			}
+		}
+	}
+}

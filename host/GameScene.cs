@@ -58,6 +58,8 @@ namespace Host {
 			start.ShareTwitter.AddComponent<ShareTwitterController>();
 			start.RecruitObject = Inactive("RecruitObject", start.transform).gameObject;
 			start.MaoObject = Boss(Make<BossController>("MaoObject", start.transform));
+			// Shown by ShowMaoForStartGame once the game has loaded.
+			start.MaoObject.gameObject.SetActive(false);
 			start.PetObject = Pet(Make<PetController>("PetObject", start.transform), body);
 			start.PetObject.gameObject.SetActive(false);
 			start.SaleObject = Make<SaleController>("SaleObject", start.transform);
@@ -76,6 +78,15 @@ namespace Host {
 			start.stair_two = Many<AreaStairController>(3, "Stair2-", start.transform, "Stair");
 			start.stair_three = Many<AreaStairController>(3, "Stair3-", start.transform, "Stair");
 			start.stair_four = Many<AreaStairController>(3, "Stair4-", start.transform, "Stair");
+			// As set in the editor: each floor tile knows its stair (1-4), each stair tile its step.
+			List<FloorController>[] floors = { start.stair1, start.stair2, start.stair3, start.stair4 };
+			List<AreaStairController>[] stairs = { start.stair_one, start.stair_two, start.stair_three, start.stair_four };
+			for (int i = 0; i < 4; i++) {
+				floors[i].ForEach(f => f.Stair = i + 1);
+				for (int j = 0; j < stairs[i].Count; j++) {
+					stairs[i][j].indexStair = j;
+				}
+			}
 
 			LoadGameController load = new GameObject("LoadGameController").AddComponent<LoadGameController>();
 			load.OneTime = Inactive("OneTime", load.transform).gameObject;
@@ -278,6 +289,11 @@ namespace Host {
 		}
 
 		static BossController Boss(BossController boss) {
+			// He starts on the last tile of the lowest floor (StartGameController.START_POS_MAO).
+			boss.CurrentStair = 4;
+			boss.IndexSpace = 8;
+			// Where he goes back to from the floor ends: the holder he stands in.
+			boss.parentBoss = boss.transform.parent;
 			boss.GetComponent<BossView>().BossIcon = Mao("BossIcon", boss.transform);
 			boss.text = Make<Text>("text", boss.transform).gameObject;
 			boss.textRecruit = Make<Text>("textRecruit", boss.transform).gameObject;

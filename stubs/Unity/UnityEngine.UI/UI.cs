@@ -37,11 +37,9 @@ namespace UnityEngine.UI {
 
 		public string text = "";
 		public SubmitEvent onEndEdit = new SubmitEvent();
-		/// <summary>True once ActivateInputField has opened the keyboard.</summary>
-		public bool focused;
 
+		/// <summary>There is no keyboard to open.</summary>
 		public void ActivateInputField() {
-			focused = true;
 		}
 	}
 }

@@ -45,19 +45,15 @@ namespace UnityEngine {
 		}
 	}
 
+	/// <summary>Clips are not played.</summary>
 	public class Animator : Behaviour {
-		/// <summary>The state last asked for with Play; clips are not played.</summary>
-		public string state = "";
-
 		public void Rebind() {
 		}
 
 		public void Play(string stateName) {
-			state = stateName;
 		}
 
 		public void Play(string stateName, int layer, float normalizedTime) {
-			state = stateName;
 		}
 	}
 

@@ -266,12 +266,6 @@ namespace UnityEngine {
 			set { SetParent(value); }
 		}
 
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild(int index) {
-			return children[index];
-		}
-
 		/// <summary>
 		/// Keeps the world position, as Unity's parent setter does.
 		/// </summary>

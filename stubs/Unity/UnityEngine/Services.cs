@@ -85,8 +85,7 @@ namespace UnityEngine {
 
 	public enum RuntimePlatform {
 		LinuxPlayer,
-		Android,
-		IPhonePlayer
+		Android
 	}
 
 	public static class Application {
@@ -131,7 +130,6 @@ namespace UnityEngine {
 	}
 
 	public static class Screen {
-		public static int width { get { return 1080; } }
 		public static int height { get { return 1920; } }
 	}
 

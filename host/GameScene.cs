@@ -73,6 +73,11 @@ namespace Host {
 			start.stair2 = Many<FloorController>(9, "Floor2-", start.transform, "Floor2");
 			start.stair3 = Many<FloorController>(9, "Floor3-", start.transform, "Floor3");
 			start.stair4 = Many<FloorController>(9, "Floor4-", start.transform, "Floor4");
+			// Each floor cell knows its floor: the boss's cell is floor 4's cell 8 (FloorController.Update).
+			List<FloorController>[] floors = { start.stair1, start.stair2, start.stair3, start.stair4 };
+			for (int f = 0; f < 4; f++) {
+				floors[f].ForEach(cell => cell.Stair = f + 1);
+			}
 			start.stair_one = Many<AreaStairController>(3, "Stair1-", start.transform, "Stair");
 			start.stair_two = Many<AreaStairController>(3, "Stair2-", start.transform, "Stair");
 			start.stair_three = Many<AreaStairController>(3, "Stair3-", start.transform, "Stair");
@@ -126,6 +131,8 @@ namespace Host {
 			popups.SelectUnitPopup = Closed<SelectUnitController>("SelectUnitPopup", p);
 			popups.RoomPopup = Closed<RoomPopupController>("RoomPopup", p);
 			popups.RoomPopup.BossIcon = Mao("BossIcon", popups.RoomPopup.transform);
+			// The training result opens only when a ticket is spent.
+			popups.RoomPopup.UnitTrainObject = Closed<UnitTrainController>("UnitTrainObject", popups.RoomPopup.transform);
 			popups.NotificationPopup = Closed<NotificationPopupController>("NotificationPopup", p);
 			NotificationPopupView notification = popups.NotificationPopup.GetComponent<NotificationPopupView>();
 			notification.BlackIcon = Make<Image>("BlackIcon", notification.transform).gameObject;
@@ -160,6 +167,8 @@ namespace Host {
 			}
 			popups.TipInGame = Closed<Text>("TipInGame", p);
 			popups.tutorial = Closed<TutorialController>("tutorial", p);
+			// The how-to image opens only from the settings.
+			popups.tutorial.ImgHow = Inactive("ImgHow", popups.tutorial.transform).gameObject;
 
 			ShowTextEndController ending = Closed<ShowTextEndController>("Ending", p);
 			ending.gameObject.AddComponent<Image>();

@@ -232,6 +232,7 @@ public class UnitController : MonoBehaviour {
 		PosOfUnit = pos;
 		IsUpdateRetryUnit = true;
 		GetInfoUnit ();
+		unitOntrigger.InitUnitOntrigger ();
 		newTurn = true;
 		CanTap = true;
 
@@ -284,6 +285,7 @@ public class UnitController : MonoBehaviour {
 		deltaShield = 1f;
 		CanTap = false;
 		GetInfoUnit ();
+		unitOntrigger.InitUnitOntrigger ();
 		newTurn =true;
 		reloadAttack = true;
 

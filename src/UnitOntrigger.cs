@@ -13,7 +13,12 @@ public class UnitOntrigger : MonoBehaviour
     public Transform enemyTransform;
     private Transform victimAttack;
 
-    private void Start()
+    /// <summary>
+    /// Called each time the unit is set up. Unit objects are pooled and reused for other units,
+    /// and Start would run only once, leaving the first unit's values (and no sword bonus, which
+    /// InitEquipment multiplies in afterwards).
+    /// </summary>
+    public void InitUnitOntrigger()
     {
         this.unitController = base.GetComponentInParent<UnitController>();
         this.IndexRoom = this.unitController.IndexRoom;

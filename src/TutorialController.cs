@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// game. The game itself advances it: every InitPartTutorial call shows part nextPart and moves on
 /// by one, so while part P is on screen nextPart is P + 1. The callers' checks "nextPart == N" run
 /// while part N - 1 is shown. LocalStorage.CurrentPartTutorial keeps the last checkpoint reached
-/// (0, 13, 46, 49) and becomes -1 at the end; a restart resumes at that checkpoint.
+/// (0, 13, 46, 50) and becomes -1 at the end; a restart resumes at that checkpoint.
 ///
 /// part  shown by (the caller that calls InitPartTutorial)  shows           the player then
 ///  0  InitTutorial (StartGameController, at start)       START           taps (touch)
@@ -39,6 +39,7 @@ using UnityEngine.UI;
 ///     the enemy's 3rd blow away from cell 1 / its death at 3 blows (guard 25)
 /// 26  touch                                              -               waits; enemy 9 falls to the next damage (guard 27)
 /// 27  EnemyController: an enemy at cell 3 of floor 1    EQUIP_ROPE+hand rope deck: FooterController.GoToDeck0
+///     (guard 27), or UnitController: the mole dies
 /// 28  FooterController.GoToDeck0                         EQUIP_ROPE+hand a rope spot: AreaTrapController.GoToTrap
 /// 29  AreaTrapController.GoToTrap                        USE_SKELETON    taps (touch)
 /// 30  touch                                              USE_SKELETON+hand the skeleton's door: GoToRoom
@@ -59,18 +60,19 @@ using UnityEngine.UI;
 /// 44  FinishScale (build-grave question)                 hand            yes: UnitDieController.InterUnitEnterGrave
 /// 45  UnitDieController.InterUnitEnterGrave              hand            header close: GoToClose -> GoOutFight
 /// 46  HeaderController.GoToClose          (checkpoint)   REVIVAL+hand    the grave: TombController.GoToGrave
-/// 47  TombController.GoToGrave                           REVIVAL+hand    the grave shown: UnitTombController.RevivalUnitDie
-/// 48  UnitTombController.RevivalUnitDie                  hand            a room tile: RoomShowController.GoToRoom
-/// 49  UnitTombController.SaveUnitRevival  (checkpoint)   SHOW_ROOM+hand  room 1: RoomController.GoToRoom
-/// 50  RoomController.GoToRoom                            -               waits
-/// 51  FinishScale (room popup)                           SHOW_ROOM+hand  TV: RoomPopupController.GoToTv
-/// 52  FinishScale (question)                             hand            yes: HandleLevelTv
-/// 53  RoomPopupController.HandleLevelTv                  TRAINNING+hand  train: GoToTrain
-/// 54  FinishScale (question)                             hand            yes: HandleTrainUnit
-/// 55  RoomPopupController.HandleTrainUnit                -               waits for the training
-/// 56  UnitTrainController.HideUnitTrain                  SEARCH+hand     search: GoToSearch
-/// 57  FinishScale (question)                             hand            yes: HanldeUnitSearch
-/// 58  RoomPopupController.HanldeUnitSearch               END             the end: IsTutorial false, CurrentPartTutorial -1;
+/// 47  TombController.GoToGrave                           REVIVAL+hand    the grave's unit: UnitTombController.GoToRevival
+/// 48  FinishScale (revival question)                     hand            yes: UnitTombController.RevivalUnitDie
+/// 49  UnitTombController.RevivalUnitDie                  hand            a room tile: RoomShowController.GoToRoom
+/// 50  UnitTombController.SaveUnitRevival  (checkpoint)   SHOW_ROOM+hand  room 1: RoomController.GoToRoom
+/// 51  RoomController.GoToRoom                            -               waits
+/// 52  FinishScale (room popup)                           SHOW_ROOM+hand  TV: RoomPopupController.GoToTv
+/// 53  FinishScale (question)                             hand            yes: HandleLevelTv
+/// 54  RoomPopupController.HandleLevelTv                  TRAINNING+hand  train: GoToTrain
+/// 55  FinishScale (question)                             hand            yes: HandleTrainUnit
+/// 56  RoomPopupController.HandleTrainUnit                -               waits for the training
+/// 57  UnitTrainController.HideUnitTrain                  SEARCH+hand     search: GoToSearch
+/// 58  FinishScale (question)                             hand            yes: HanldeUnitSearch
+/// 59  RoomPopupController.HanldeUnitSearch               END             the end: IsTutorial false, CurrentPartTutorial -1;
 ///                                                                        finishTutorial hides it after 3 s (a popup sooner)
 /// </summary>
 public class TutorialController : MonoBehaviour
@@ -98,7 +100,7 @@ public class TutorialController : MonoBehaviour
 	/// <summary>
 	/// Parts a restart can begin with, from the home screen.
 	/// </summary>
-	static readonly int[] ListPartSave = { 13, 46, 49 };
+	static readonly int[] ListPartSave = { 13, 46, 50 };
 
 	class TutorialPart
 	{
@@ -163,6 +165,7 @@ public class TutorialController : MonoBehaviour
 		new TutorialPart(null, true, false),
 		new TutorialPart(MessageData.TEXT_TR_REVIVAL, true, false),
 		new TutorialPart(MessageData.TEXT_TR_REVIVAL, true, false),
+		new TutorialPart(null, true, false),
 		new TutorialPart(null, true, false),
 		new TutorialPart(MessageData.TEXT_TR_SHOW_ROOM, true, false),
 		new TutorialPart(null, false, false),

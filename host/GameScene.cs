@@ -141,6 +141,7 @@ namespace Host {
 			popups.SelectUnitPopup = Closed<SelectUnitController>("SelectUnitPopup", p);
 			popups.RoomPopup = Closed<RoomPopupController>("RoomPopup", p);
 			popups.RoomPopup.BossIcon = Mao("BossIcon", popups.RoomPopup.transform);
+			// The training result opens only when a ticket is spent.
 			popups.RoomPopup.UnitTrainObject = Closed<UnitTrainController>("UnitTrainObject", popups.RoomPopup.transform);
 			popups.NotificationPopup = Closed<NotificationPopupController>("NotificationPopup", p);
 			NotificationPopupView notification = popups.NotificationPopup.GetComponent<NotificationPopupView>();
@@ -183,6 +184,8 @@ namespace Host {
 			}
 			popups.TipInGame = Closed<Text>("TipInGame", p);
 			popups.tutorial = Closed<TutorialController>("tutorial", p);
+			// The how-to image opens only from the settings.
+			popups.tutorial.ImgHow = Inactive("ImgHow", popups.tutorial.transform).gameObject;
 
 			ShowTextEndController ending = Closed<ShowTextEndController>("Ending", p);
 			ending.gameObject.AddComponent<Image>();

@@ -20,7 +20,7 @@ namespace Game.Tests {
 			Send(handler, "OnTriggerExit2D", other);
 		}
 
-		static void Send(Component handler, string message, Component other) {
+		public static void Send(Component handler, string message, Component other) {
 			Collider2D collider = other.GetComponent<Collider2D>() ?? other.gameObject.AddComponent<BoxCollider2D>();
 			try {
 				handler.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(handler, new object[] { collider });

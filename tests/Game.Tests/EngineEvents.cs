@@ -130,13 +130,7 @@ namespace Game.Tests {
 			if (message == "OnTriggerEnter2D" && !(handler.gameObject.activeInHierarchy && other.gameObject.activeInHierarchy)) {
 				return;
 			}
-			Collider2D collider = other.GetComponent<Collider2D>() ?? other.gameObject.AddComponent<BoxCollider2D>();
-			MethodInfo method = handler.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-			try {
-				method.Invoke(handler, new object[] { collider });
-			} catch (TargetInvocationException e) {
-				Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + "\n" + e.InnerException.StackTrace);
-			}
+			BattleTouch.Send(handler, message, other);
 		}
 	}
 }

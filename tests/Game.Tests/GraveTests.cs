@@ -10,7 +10,7 @@ namespace Game.Tests {
 
 		[Fact]
 		public void AFallenUnitIsBuriedAndAfterARestartRevivedFromItsGraveIntoARoom() {
-			using (Session first = ShopTests.Saved(() => PlayerPrefsX.SetStringArray("UNIT_DIE_KEY", Fallen))) {
+			using (Session first = Session.Saved(change: () => PlayerPrefsX.SetStringArray("UNIT_DIE_KEY", Fallen))) {
 				first.Do("wait 8");
 				Assert.Contains(Notice + "死んだ魔物をタップで墓に埋葬できます / 埋葬した魔物はルビー消費で復活が可能", first.Screen());
 				first.Do("tap UnitDieController.GoToInter", "wait 1");
@@ -39,7 +39,7 @@ namespace Game.Tests {
 
 		[Fact]
 		public void WithEveryGraveFullOneIsReplacedAndARevivalWithTooFewStonesOffersTheShop() {
-			using (Session s = ShopTests.Saved(() => {
+			using (Session s = Session.Saved(change: () => {
 				string[] graves = new string[6];
 				for (int grave = 0; grave < 6; grave++) {
 					graves[grave] = (grave + 1) + "_3_1_1_0_0_0_0_0_スライム+4+40";

@@ -191,9 +191,7 @@ namespace Game.Tests {
 	static class Rooms {
 		/// <summary>A saved game (a slime in room 1), changed as given, started again up to the main screen.</summary>
 		public static Session Start(Action change = null) {
-			Session first = Session.Saved();
-			change?.Invoke();
-			Session s = new Session(first);
+			Session s = Session.Saved(change: change);
 			s.Do("wait 8");
 			return s;
 		}

@@ -78,12 +78,13 @@ namespace Game.Tests {
 		}
 
 		/// <summary>
-		/// A returning player's game: a new game under that name with the tutorial behind it, saved,
-		/// then the game started again on it.
+		/// A returning player's game: a new game under that name with the tutorial behind it, saved
+		/// (and changed as given), then the game started again on it.
 		/// </summary>
-		public static Session Saved(string name = "Taro") {
+		public static Session Saved(string name = "Taro", Action change = null) {
 			Session first = new Session().NewGame(name);
 			LocalStorage.CurrentPartTutorial = -1;
+			change?.Invoke();
 			return new Session(first);
 		}
 

@@ -9,13 +9,6 @@ namespace Game.Tests {
 	public class ShopTests {
 		const string Notice = "PopupController/NotificationPopup/ShowText: ";
 
-		/// <summary>A returning player whose saved data has been changed as given before the restart.</summary>
-		internal static Session Saved(System.Action change) {
-			Session first = Session.Saved();
-			change();
-			return new Session(first);
-		}
-
 		/// <summary>
 		/// A fight at the frontier, won: the player starts it, and its last hero falls (2D contacts are
 		/// not simulated), which opens the won result as EnemyController does; the player closes it.
@@ -110,7 +103,7 @@ namespace Game.Tests {
 
 		[Fact]
 		public void SalesmanCoinShortfallIsPaidInStonesAndTooFewStonesLeadToTheShopAndBack() {
-			using (Session s = Saved(() => { LocalStorage.StageMax = 3; LocalStorage.StageCurrent = 3; })) {
+			using (Session s = Session.Saved(change: () => { LocalStorage.StageMax = 3; LocalStorage.StageCurrent = 3; })) {
 				WinAtTheFrontier(s, 1);
 				Assert.Contains(Notice + "ＭＡＯ9011を取得しますか？", s.Screen());
 				int coins = LocalStorage.CoinMoney;
@@ -133,7 +126,7 @@ namespace Game.Tests {
 
 		[Fact]
 		public void APetUnlockedByKillsIsBoughtWithStonesALockedOneShowsProgressTooFewStonesOfferTheShop() {
-			using (Session s = Saved(() => LocalStorage.NumberUnitSmallKill = 40)) {
+			using (Session s = Session.Saved(change: () => LocalStorage.NumberUnitSmallKill = 40)) {
 				s.Do("wait 8", "tap BossController.GoToPetPopup", "wait 1", "tap PetController#0.SelectPet", "wait 1");
 				Assert.Contains("PopupController/PetPopup/message: ピクシーを仲間にしますか？", s.Screen());
 				s.Do("tap PetPopupController.GoToAcceptBuy", "wait 1");
@@ -154,7 +147,7 @@ namespace Game.Tests {
 
 		[Fact]
 		public void SharingOnTwitterAfterAFirstClearGivesThirtyCoinsOnce() {
-			using (Session s = Saved(() => LocalStorage.ShareTwitter = 1)) {
+			using (Session s = Session.Saved(change: () => LocalStorage.ShareTwitter = 1)) {
 				s.Do("wait 8", "tap ShareTwitterController.PopupShare", "wait 1", "tap NotificationPopupView.TapToYesCb", "wait 1");
 				Assert.Equal(130, LocalStorage.CoinMoney);
 				Assert.Equal("デモンズアパートで0勝0敗を記録中\nhyperurl.co/iqfpiz", Twitter.ComposedTexts.Single());

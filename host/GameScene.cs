@@ -1,9 +1,11 @@
 // The scene "GamePlay": the game's root objects, the prefabs its pools spawn, the fixed-size
-// lists the code indexes, the named audio clips and the blank sprites of ResourcesManager.
-// Scene content only. Every other serialized reference is filled by the engine stand-in's scene
-// loading; where two fields must name the same object, they are set here.
+// lists the code indexes, where the battlefield's cells and fixed pieces stand and which objects
+// carry colliders, the named audio clips, the blank sprites of ResourcesManager and the popups'
+// scale-in clip. Scene content only. Every other serialized reference is filled by the engine
+// stand-in's scene loading; where two fields must name the same object, they are set here.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using AndroidAudioBypass;
 using NendUnityPlugin.AD;
 using UnityEngine;
@@ -21,8 +23,16 @@ namespace Host {
 			"levelup", "eat", "flame", "gacha", "gameclear", "gameover", "nekko", "pow", "training", "training_h", "zombie"
 		};
 
+		// Where the floors lie (0 is the ground) and where the cells of an even floor stand, left to
+		// right; odd floors run right to left (EnemyController.listPosToStop).
+		static readonly float[] FloorY = { 351f, 159f, 2f, -155f, -311f };
+		static readonly float[] CellX = { -270f, -202f, -135f, -68f, 0f, 68f, 135f, 202f, 270f };
+
 		public static void Register() {
 			Engine.RegisterScene(Name, Build);
+			Engine.RegisterContacts(Contacts.Touching);
+			// The popups' scale-in: its events grow the popup to full size, then let the tutorial go on.
+			Engine.RegisterClip("PopupIdle", 0.5f, (0.5f, "ChangeZoomScale", 1f), (0.5f, "FinishScale", null));
 			// References that hold what the game finds at run time; the scene leaves them empty.
 			Engine.LeaveUnset(typeof(AreaStairController), "enemyController", "bossController");
 			Engine.LeaveUnset(typeof(FloorController), "enemyController", "unitController", "bossController", "petController");
@@ -60,14 +70,22 @@ namespace Host {
 			start.MaoObject = Boss(Make<BossController>("MaoObject", start.transform));
 			// Shown by ShowMaoForStartGame once the game has loaded.
 			start.MaoObject.gameObject.SetActive(false);
+			// The pet stands on floor 4, cell 7, beside the demon lord; the salesman on the ground's
+			// last cell; the fire dragon's breath over the cells before the pet.
 			start.PetObject = Pet(Make<PetController>("PetObject", start.transform), body);
+			At(start.PetObject, CellX[7], FloorY[4]);
+			start.PetObject.gameObject.AddComponent<BoxCollider2D>();
 			start.PetObject.gameObject.SetActive(false);
 			start.SaleObject = Make<SaleController>("SaleObject", start.transform);
 			Set(start.SaleObject, "animationDamge", body.Damage);
+			At(start.SaleObject, CellX[8], FloorY[0]);
+			start.SaleObject.gameObject.AddComponent<BoxCollider2D>();
 			start.SaleObject.gameObject.SetActive(false);
 			start.SaleObject.gameObject.tag = "Sale";
 			start.fireDragon = Make<FireDragon>("FireDragon", start.transform);
 			start.fireDragon.gameObject.AddComponent<Image>();
+			At(start.fireDragon, (CellX[1] + CellX[6]) / 2, FloorY[4]);
+			start.fireDragon.gameObject.AddComponent<BoxCollider2D>();
 			start.fireDragon.gameObject.SetActive(false);
 			start.ListFloorZero = Many<FloorZeroController>(9, "FloorZero", start.transform, "Floor0");
 			start.stair1 = Many<FloorController>(9, "Floor1-", start.transform, "Floor1");
@@ -87,6 +105,19 @@ namespace Host {
 					stairs[i][j].indexStair = j;
 				}
 			}
+			// The cells of each floor, and the stair from floor i down to floor i + 1 at that floor's
+			// last cell, its steps evenly between the two floors.
+			for (int i = 0; i < 9; i++) {
+				Tile(start.ListFloorZero[i], X(0, i), FloorY[0]);
+				for (int floor = 1; floor <= 4; floor++) {
+					Tile(floors[floor - 1][i], X(floor, i), FloorY[floor]);
+				}
+			}
+			for (int i = 0; i < 4; i++) {
+				for (int j = 0; j < stairs[i].Count; j++) {
+					Tile(stairs[i][j], X(i, 8), FloorY[i] + (FloorY[i + 1] - FloorY[i]) * (j + 1) / (stairs[i].Count + 1));
+				}
+			}
 
 			LoadGameController load = new GameObject("LoadGameController").AddComponent<LoadGameController>();
 			load.OneTime = Inactive("OneTime", load.transform).gameObject;
@@ -94,6 +125,50 @@ namespace Host {
 
 			if (Engine.Live<PopupController>(true).Count == 0) {
 				Popups(new GameObject("PopupController").AddComponent<PopupController>(), body);
+			}
+		}
+
+		static float X(int floor, int cell) {
+			return floor % 2 == 0 ? CellX[cell] : -CellX[cell];
+		}
+
+		static bool Under(Transform t, Transform root) {
+			while (t != null && t != root) {
+				t = t.parent;
+			}
+			return t == root;
+		}
+
+		static void At(Component c, float x, float y) {
+			c.transform.localPosition = new Vector3(x, y, 0);
+		}
+
+		static void Tile(Component cell, float x, float y) {
+			At(cell, x, y);
+			cell.gameObject.AddComponent<BoxCollider2D>();
+		}
+
+		/// <summary>A child of its own carrying the component and a collider, under that tag.</summary>
+		static T Touching<T>(string name, Transform parent, string tag) where T : Component {
+			T made = Make<T>(name, parent);
+			made.gameObject.AddComponent<BoxCollider2D>();
+			if (tag != null) {
+				made.gameObject.tag = tag;
+			}
+			return made;
+		}
+
+		/// <summary>
+		/// Each popup's scale-in (a PopupAnimation field of its controller) is an object of its own
+		/// whose Animator plays the clip, so the clip's events reach the PopupAnimation.
+		/// </summary>
+		static void Animated(Transform popups) {
+			foreach (Component popup in Engine.Live(typeof(MonoBehaviour), true).Where(c => Under(c.transform, popups)).ToList()) {
+				foreach (System.Reflection.FieldInfo field in popup.GetType().GetFields().Where(f => f.FieldType == typeof(PopupAnimation))) {
+					PopupAnimation animation = Make<PopupAnimation>(field.Name, popup.transform);
+					animation.PopupAnimator = animation.gameObject.AddComponent<Animator>();
+					field.SetValue(popup, animation);
+				}
 			}
 		}
 
@@ -204,6 +279,7 @@ namespace Host {
 				unit.sprites = Blanks("UnitEnding", 2);
 			}
 			popups.ListUnitEnding = marching.gameObject;
+			Animated(p);
 		}
 
 		static Slider DeckSlider(string name, Transform parent) {
@@ -230,6 +306,7 @@ namespace Host {
 				Dead.damgeAni = Damage;
 				PetAttack = Prefab<PetAttack>("PetAttack", root).gameObject;
 				PetAttack.AddComponent<Image>();
+				PetAttack.AddComponent<BoxCollider2D>();
 				PetAttack.GetComponent<PetAttack>().spriteAttack = Blanks("PetAttack", 5);
 
 				Enemy = Prefab<EnemyController>("Enemy", root);
@@ -237,26 +314,28 @@ namespace Host {
 				icon.gameObject.AddComponent<Image>();
 				icon.gameObject.AddComponent<CircleCollider2D>();
 				Enemy.GetComponent<EnemyView>().EnemyIcon = icon;
-				Enemy.enemyOntrigger = Make<EnemyOntrigger>("EnemyOntrigger", Enemy.transform);
-				Enemy.enemyOntrigger.gameObject.tag = "Enemy";
+				// The hero's body, which blows, shots and traps hit, and the small collider that tells
+				// which cell it stands in.
+				Enemy.enemyOntrigger = Touching<EnemyOntrigger>("EnemyOntrigger", Enemy.transform, "Enemy");
 				EnemySpace space = Make<EnemySpace>("EnemySpace", Enemy.transform);
 				space.gameObject.AddComponent<CircleCollider2D>();
 				space.gameObject.tag = "EnemySpace";
-				Enemy.AttackPrefab = Prefab<EnemyAttackController>("EnemyAttack", root).gameObject;
-				Enemy.AttackPrefab.tag = "EnemyAttack";
-				Set(Enemy, "SkillEnemy", Prefab<EnemySkillController>("EnemySkill", root).gameObject);
+				Enemy.AttackPrefab = Touching<EnemyAttackController>("EnemyAttack", root, "EnemyAttack").gameObject;
+				Set(Enemy, "SkillEnemy", Touching<EnemySkillController>("EnemySkill", root, null).gameObject);
 				Set(Enemy, "animationDamge", Damage);
 				Set(Enemy, "deadAnimation", Dead);
 
+				// The unit's body and the collider that tells its cell lie on its background, so a
+				// unit gone back into its room leaves its cell.
 				Unit = Prefab<UnitController>("Unit", root);
-				Unit.unitOntrigger = Make<UnitOntrigger>("UnitOntrigger", Unit.transform);
-				Unit.unitOntrigger.gameObject.tag = "Unit";
-				Make<UnitSpace>("UnitSpace", Unit.transform).gameObject.tag = "UnitSpace";
-				Unit.AttackPrefab = Prefab<UnitAttackController>("UnitAttack", root).gameObject;
-				Unit.RetryPrefab = Prefab<RetrySkillController>("RetrySkill", root).gameObject;
-				Unit.RetryPrefab.tag = "Skill";
-				Unit.TrapSnow = Prefab<TrapSnow>("TrapSnow", root).gameObject;
-				Unit.TrapSnow.tag = "Trap";
+				Unit.UnitBG = Make<Image>("UnitBG", Unit.transform).gameObject;
+				Unit.unitOntrigger = Touching<UnitOntrigger>("UnitOntrigger", Unit.UnitBG.transform, "Unit");
+				Touching<UnitSpace>("UnitSpace", Unit.UnitBG.transform, "UnitSpace");
+				Unit.SkillOfGhost = Touching<Image>("SkillOfGhost", Unit.transform, "SkillOfGhost").gameObject;
+				Unit.SkillOfGhost.SetActive(false);
+				Unit.AttackPrefab = Touching<UnitAttackController>("UnitAttack", root, null).gameObject;
+				Unit.RetryPrefab = Touching<RetrySkillController>("RetrySkill", root, "Skill").gameObject;
+				Unit.TrapSnow = Touching<TrapSnow>("TrapSnow", root, "Trap").gameObject;
 				Unit.animationDamge = Damage;
 				Set(Unit, "deadAnimation", Dead);
 			}
@@ -272,22 +351,19 @@ namespace Host {
 			body.RoomPrefab.AddComponent<BoxCollider2D>();
 			body.RoomPrefab.tag = "Room";
 			body.EnemyPrefab = prefabs.Enemy.gameObject;
-			body.AreaTrapPrefab = Prefab<AreaTrapController>("AreaTrap", root).gameObject;
+			body.AreaTrapPrefab = Touching<AreaTrapController>("AreaTrap", root, null).gameObject;
 			body.AreaTrapPrefab.AddComponent<Image>();
 			body.TrapRopePrefab = Prefab<TrapRopeController>("TrapRope", root).gameObject;
 			body.TrapRopePrefab.AddComponent<BoxCollider2D>();
 			body.TrapRopePrefab.AddComponent<CircleCollider2D>();
 			body.TrapRopePrefab.tag = "TrapRope";
-			body.AreaEnemyPrefab = Prefab<AreaEnemyController>("AreaEnemy", root).gameObject;
+			body.AreaEnemyPrefab = Touching<AreaEnemyController>("AreaEnemy", root, null).gameObject;
 			body.AreaEnemyPrefab.AddComponent<Image>();
-			body.TrapEnemyPrefab = Prefab<TrapEnemyController>("TrapEnemy", root).gameObject;
-			body.TrapEnemyPrefab.tag = "Trap";
-			body.UnitTombPrefab = Prefab<UnitTombController>("UnitTomb", root).gameObject;
-			body.UnitTombPrefab.tag = "UnitGrave";
-			body.MissSkillPrefab = Prefab<MissSkillController>("MissSkill", root).gameObject;
-			body.MissSkillPrefab.tag = "Trap";
-			body.RootSkillPrefab = Prefab<RootSkillController>("RootSkill", root).gameObject;
-			body.RootSkillPrefab.tag = "Trap";
+			body.TrapEnemyPrefab = Touching<TrapEnemyController>("TrapEnemy", root, "Trap").gameObject;
+			body.UnitTombPrefab = Touching<UnitTombController>("UnitTomb", root, "UnitGrave").gameObject;
+			body.MissSkillPrefab = Touching<MissSkillController>("MissSkill", root, "Trap").gameObject;
+			// Not a trap: heroes walk under it, and it strikes them.
+			body.RootSkillPrefab = Touching<RootSkillController>("RootSkill", root, null).gameObject;
 			return body;
 		}
 
@@ -300,8 +376,8 @@ namespace Host {
 			boss.GetComponent<BossView>().BossIcon = Mao("BossIcon", boss.transform);
 			boss.text = Make<Text>("text", boss.transform).gameObject;
 			boss.textRecruit = Make<Text>("textRecruit", boss.transform).gameObject;
-			Make<MaoSpace>("MaoSpace", boss.transform).gameObject.tag = "MaoSpace";
-			Make<BossOntrigger>("BossOntrigger", boss.transform).gameObject.tag = "Mao";
+			Touching<MaoSpace>("MaoSpace", boss.transform, "MaoSpace");
+			Touching<BossOntrigger>("BossOntrigger", boss.transform, "Mao");
 			return boss;
 		}
 

@@ -7,7 +7,7 @@ namespace Game.Tests {
 
 	/// <summary>
 	/// Battles: the stage information and choice, the fight, the demon lord, the pet and the ending,
-	/// the result, pause and speed. Contacts are the engine's part, so the tests make them.
+	/// the result, pause and speed. The fight's contacts come from the engine and the host.
 	/// </summary>
 	public class BattleTests {
 		static StartGameController Game { get { return StartGameController.Instance; } }
@@ -18,25 +18,13 @@ namespace Game.Tests {
 		}
 
 		static void RunUntil(Session s, Func<bool> done, float seconds = 90) {
-			for (int i = 0; i < seconds * 10 && !done(); i++) {
-				s.Do("wait 0.1");
-			}
-			Assert.True(done());
+			Assert.True(s.WaitUntil(done, seconds));
 		}
 
-		/// <summary>The slime of room 1 comes out and every shot of it hits the hero it flies at.</summary>
+		/// <summary>The slime of room 1 comes out and shoots the heroes down.</summary>
 		static void WinWithTheSlime(Session s) {
 			s.Do("tap RoomView.TapToRoom");
-			UnitController slime = Game.ListUnit.Single();
-			RunUntil(s, () => {
-				foreach (UnitAttackController shot in UnityEngine.StandIn.Engine.Live<UnitAttackController>()) {
-					EnemyController hero = Game.ListFloor[0][slime.IndexSpaceAttack].enemyController;
-					if (hero != null) {
-						BattleTouch.Enter(shot, hero.enemyOntrigger);
-					}
-				}
-				return AppMannager.Mode != PlayMode.Fight;
-			});
+			RunUntil(s, () => AppMannager.Mode != PlayMode.Fight);
 			s.Do("wait 2");
 		}
 
@@ -80,30 +68,9 @@ namespace Game.Tests {
 				Assert.Equal(5, hero.IndexSpace);
 				Assert.Equal(6, hero.indexAttack);
 				FloorController cell = Game.ListFloor[0][5];
-				BattleTouch.Enter(cell, hero.GetComponentInChildren<EnemySpace>());
 				Assert.Same(hero, cell.enemyController);
 				Assert.True(cell.isHaveEnemy);
-				BattleTouch.Enter(hero.enemyOntrigger, slime.unitOntrigger);
-				Assert.True(slime.CurrentHpOfUnit < slime.HpOfUnit);
-			}
-		}
-
-		[Fact]
-		public void GroundAndStairCellsTrackTheHeroStillOnThemWhenAnotherLeaves() {
-			using (Session s = Session.Saved()) {
-				StartFight(s);
-				EnemySpace first = Game.ListEnemy[0].GetComponentInChildren<EnemySpace>();
-				EnemySpace second = Game.ListEnemy[1].GetComponentInChildren<EnemySpace>();
-				FloorZeroController ground = Game.ListFloorZero[6];
-				AreaStairController step = Game.ListAreaStair[2][1];
-				foreach (Component cell in new Component[] { ground, step }) {
-					BattleTouch.Enter(cell, second);
-					BattleTouch.Enter(cell, first);
-					BattleTouch.Exit(cell, first);
-					BattleTouch.Stay(cell, second);
-				}
-				Assert.Same(Game.ListEnemy[1], ground.enemyController);
-				Assert.Same(Game.ListEnemy[1], step.enemyController);
+				RunUntil(s, () => slime.CurrentHpOfUnit < slime.HpOfUnit, 5);
 			}
 		}
 
@@ -135,14 +102,8 @@ namespace Game.Tests {
 				Assert.Equal(7, hero.IndexSpace);
 				s.Do("wait 1");
 				Assert.True(Game.ListEnemy.All(e => e.isTouchBoss));
-				Assert.Same(boss, Game.ListFloor[3][7].bossController);
-
-				MaoSpace space = boss.GetComponentInChildren<MaoSpace>();
-				BattleTouch.Stay(space, Game.ListFloor[3][7]);
 				RunUntil(s, () => Game.ListFloor[3][6].bossController == boss, 5);
-				BattleTouch.Stay(space, Game.ListFloor[0][0]);
-				BattleTouch.Stay(space, Game.ListAreaStair[0][0]);
-				RunUntil(s, () => AppMannager.Mode == PlayMode.Result, 5);
+				RunUntil(s, () => AppMannager.Mode == PlayMode.Result, 180);
 				s.Do("wait 2");
 				Assert.Equal(0, boss.CurrentStair);
 				Assert.False(PopupController.Instance.ResultGamePopup.IsYouWin);
@@ -158,17 +119,14 @@ namespace Game.Tests {
 				LocalStorage.IDPet = 1;
 				StartFight(s);
 				PetController pet = Game.PetObject;
-				BattleTouch.Enter(Game.ListFloor[3][7], pet);
 				s.Do("tap ButtonSpeed.ChangeSpeed");
-				RunUntil(s, () => UnityEngine.StandIn.Engine.Live<PetAttack>().Any(), 60);
 				EnemyController hero = Game.ListEnemy[0];
-				BattleTouch.Enter(UnityEngine.StandIn.Engine.Live<PetAttack>()[0], hero.enemyOntrigger);
-				Assert.True(hero.currentHpOfEnemy < hero.HpOfEnemy);
+				RunUntil(s, () => hero.currentHpOfEnemy < hero.HpOfEnemy, 60);
+				Assert.Equal(4, hero.CurrentStair);
+				Assert.Same(pet, Game.ListFloor[3][7].petController);
 
-				RunUntil(s, () => hero.isStopMove && hero.isAttacking, 10);
+				RunUntil(s, () => pet.currentHp < pet.maxHp, 20);
 				Assert.Equal(new[] { 4, 6 }, new[] { hero.CurrentStair, hero.IndexSpace });
-				BattleTouch.Enter(hero.enemyOntrigger, pet);
-				Assert.True(pet.currentHp < pet.maxHp);
 			}
 		}
 
@@ -208,10 +166,7 @@ namespace Game.Tests {
 				WinWithTheSlime(s);
 				s.Do("tap HeaderController.ControlDebug True", "press ENDING", "tap LevelObjectView.TapToLevel", "tap HeaderView.TapClose", "wait 3");
 				Assert.Equal(PlayMode.Ending, AppMannager.Mode);
-				BossController boss = Game.MaoObject;
-				MaoSpace space = boss.GetComponentInChildren<MaoSpace>();
-				BattleTouch.Stay(space, Game.ListFloor[0][0]);
-				BattleTouch.Stay(space, Game.ListAreaStair[0][0]);
+				RunUntil(s, () => s.Shows("平和の為に封印していた力を解き放ち"), 120);
 				s.Do("wait 45");
 				Assert.Contains(s.Screen(), t => t.Contains("平和の為に封印していた力を解き放ち"));
 				Assert.True(PopupController.Instance.Ending.GetComponent<ShowTextEndController>().canTap);

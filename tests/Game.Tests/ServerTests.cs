@@ -72,7 +72,7 @@ namespace Game.Tests {
 				Assert.Equal(PlayMode.Fight, AppMannager.Mode);
 				Assert.Equal(friend, Session.One<StartGameController>().ListRoom[2].currentRoom.UnitIDOnServer);
 				s.Do("tap RoomView#2.TapToRoom");
-				Assert.True(new EngineEvents().Run(180, () => AppMannager.Mode == PlayMode.Result));
+				Assert.True(s.WaitUntil(() => AppMannager.Mode == PlayMode.Result, 180));
 				s.Do("wait 1");
 				GameServer.Rent rent = s.Server.Rents.Last();
 				Assert.Equal(friend, rent.UnitId);

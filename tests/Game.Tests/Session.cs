@@ -63,6 +63,14 @@ namespace Game.Tests {
 			return output.ToString();
 		}
 
+		/// <summary>Lets game time pass, a tenth of a second at a time, until the condition holds; true if it did.</summary>
+		public bool WaitUntil(Func<bool> done, float seconds = 60) {
+			for (int i = 0; i < seconds * 10 && !done(); i++) {
+				Do("wait 0.1");
+			}
+			return done();
+		}
+
 		public List<string> Screen() {
 			return CommandReader.Screen();
 		}

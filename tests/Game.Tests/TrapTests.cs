@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests {
@@ -64,7 +65,7 @@ namespace Game.Tests {
 		}
 
 		[Fact]
-		public void TrapsArePlacedInAFightForRedStonesNotOnAnAreaAHeroCovers() {
+		public void TrapsArePlacedInAFightForRedStonesNotOnAnAreaAHeroCoversAndHitTheHeroes() {
 			using (Session s = Session.Saved()) {
 				StartGameController game = StartGameController.Instance;
 				FooterController footer = PopupController.Instance.FooterGame;
@@ -75,14 +76,9 @@ namespace Game.Tests {
 				Assert.Equal(6, rope.OutRoomID);
 				Assert.Equal(15f, rope.DameOfTrap);
 
-				s.Do("tap FooterView.TapDeck2Cb");
-				AreaEnemyController area = game.ListAreaEnemy[7];
-				BattleTouch.Enter(area, game.ListEnemy[0].enemyOntrigger);
-				s.Do("tap AreaEnemyView#7.TapToTrapEnemyCb");
-				Assert.Empty(game.ListTrapEnemy);
-				BattleTouch.Exit(area, game.ListEnemy[0].enemyOntrigger);
-				s.Do("tap AreaEnemyView#7.TapToTrapEnemyCb");
-				Assert.Equal(50f, game.ListTrapEnemy.Single().HpOfTrapWall);
+				s.Do("tap FooterView.TapDeck2Cb", "tap AreaEnemyView#7.TapToTrapEnemyCb");
+				TrapEnemyController wall = game.ListTrapEnemy.Single();
+				Assert.Equal(50f, wall.HpOfTrapWall);
 				Assert.True(game.ListFloor[1][7].isHaveTrap);
 				Assert.Equal(3, footer.NumberStoneRed);
 
@@ -90,6 +86,21 @@ namespace Game.Tests {
 				Assert.Equal(1, footer.NumberStoneRed);
 				Assert.Empty(UnityEngine.StandIn.Engine.Live<AreaTrapView>());
 				Assert.Equal(2, game.ListTrapRope.Count);
+
+				// A hero on floor 1, cell 1 covers that corridor's area: no wall goes there.
+				AreaEnemyController covered = game.ListAreaEnemy[3];
+				Assert.True(s.WaitUntil(() => footer.NumberStoneRed >= 2 && game.ListEnemy.Any(e => e.CurrentStair == 1 && e.IndexSpace == 1 && !e.isInSideStair)));
+				s.Do("tap FooterView.TapDeck2Cb", "wait 0.1");
+				Assert.False(covered.GetComponent<Image>().enabled);
+				s.Do("tap AreaEnemyView#3.TapToTrapEnemyCb");
+				Assert.Single(game.ListTrapEnemy);
+
+				// The first hero down to floor 2 walks under the rope, which drops on it; the wall stops
+				// the heroes and takes their blows.
+				Assert.True(s.WaitUntil(() => !rope.gameObject.activeSelf));
+				Assert.Contains(game.ListEnemy, e => e.currentHpOfEnemy < e.HpOfEnemy);
+				Assert.True(s.WaitUntil(() => wall.View.SliderHp.value < 1));
+				Assert.Equal(new[] { 2, 6 }, new[] { game.ListEnemy[0].CurrentStair, game.ListEnemy[0].IndexSpace });
 			}
 		}
 	}

@@ -9,7 +9,7 @@ namespace Game.Tests {
 
 		/// <summary>
 		/// Each step: the part the tutorial must show next, then the player's tap there. The
-		/// popups' animation events and the fight's contacts come from EngineEvents.
+		/// popups' clip events and the fight's contacts come from the engine and the host.
 		/// </summary>
 		static readonly string[] NewGameToFight = {
 			"0 TutorialController.TapToNext", "1 TutorialController.TapToNext", "2 StartGameView.TapToRecruit",
@@ -36,14 +36,14 @@ namespace Game.Tests {
 			"58 NotificationPopupView.TapToYesCb", "59 -"
 		};
 
-		static void Walk(Session s, EngineEvents engine, string[] steps) {
+		static void Walk(Session s, string[] steps) {
 			foreach (string step in steps) {
 				string[] words = step.Split(' ');
 				int part = int.Parse(words[0]);
-				Assert.True(engine.Run(60, () => Tutorial.nextPart == part + 1), "part " + part + " not shown (next " + Tutorial.nextPart + ")");
+				Assert.True(s.WaitUntil(() => Tutorial.nextPart == part + 1), "part " + part + " not shown (next " + Tutorial.nextPart + ")");
 				if (part == 25) {
 					// The mole's death shows part 27 only if no attacker is still to step onto cell 3.
-					engine.Run(5, () => StartGameController.Instance.ListEnemy.Any(e => e.CurrentStair == 1 && e.IndexSpace == 3 && e.isStopMove));
+					s.WaitUntil(() => StartGameController.Instance.ListEnemy.Any(e => e.CurrentStair == 1 && e.IndexSpace == 3 && e.isStopMove), 5);
 				}
 				if (words[1] != "-") {
 					s.Do("tap " + words[1]);
@@ -58,13 +58,13 @@ namespace Game.Tests {
 				UnityEngine.Random.InitState(2);
 				s.NewGame();
 				Assert.True(TutorialController.IsTutorial);
-				Walk(s, new EngineEvents(), NewGameToFight);
+				Walk(s, NewGameToFight);
 				Assert.Equal(46, LocalStorage.CurrentPartTutorial);
 				Assert.Contains(LocalStorage.ListGraveData, g => g.UnitNewName.StartsWith("オオモグラ"));
 
 				s = new Session(s);
 				s.Do("wait 8");
-				Walk(s, new EngineEvents(), CheckpointToEnd);
+				Walk(s, CheckpointToEnd);
 				Assert.False(TutorialController.IsTutorial);
 				Assert.Equal(-1, LocalStorage.CurrentPartTutorial);
 				Assert.Contains(LocalStorage.ListRoomData, r => r.UnitNewName.StartsWith("オオモグラ"));

@@ -1,7 +1,9 @@
 // Stand-in for UnityEngine's assets and built-in components: Sprite, Material, AudioClip,
-// AudioSource, Animator, the 2D colliders and the Android bridge. Rendering, audio, animation
-// clips and physics contacts are not simulated: these keep the values set on them.
+// AudioSource, Animator, the 2D colliders and the Android bridge. Rendering and audio are not
+// simulated: these keep the values set on them. An Animator plays the clips the scene registered
+// (Engine.RegisterClip); colliders touch as the scene's stand-in for physics reports.
 using System;
+using UnityEngine.StandIn;
 
 namespace UnityEngine {
 
@@ -45,15 +47,18 @@ namespace UnityEngine {
 		}
 	}
 
-	/// <summary>Clips are not played.</summary>
+	/// <summary>Plays the clip the scene registered under the state's name; Rebind stops it.</summary>
 	public class Animator : Behaviour {
 		public void Rebind() {
+			Engine.StopClip(this);
 		}
 
 		public void Play(string stateName) {
+			Engine.PlayClip(this, stateName, 0f);
 		}
 
 		public void Play(string stateName, int layer, float normalizedTime) {
+			Engine.PlayClip(this, stateName, normalizedTime);
 		}
 	}
 

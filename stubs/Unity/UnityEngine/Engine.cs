@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's player loop: object registry, the message lifecycle (Awake,
-// Start, Update, OnGUI), coroutines, scene loading with the serialized-field fill that Unity's
-// deserializer leaves, and Instantiate. A host registers scene builders and steps frames.
+// Start, Update, OnGUI), coroutines, 2D trigger messages from the contacts a scene's stand-in for
+// physics reports, animation clips with their events, scene loading with the serialized-field fill
+// that Unity's deserializer leaves, and Instantiate. A host registers scene builders and steps frames.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,6 +20,10 @@ namespace UnityEngine.StandIn {
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly HashSet<GameObject> filledObjects = new HashSet<GameObject>();
 		static readonly HashSet<(Type, string)> unset = new HashSet<(Type, string)>();
+		static readonly Dictionary<string, Clip> clips = new Dictionary<string, Clip>();
+		static readonly List<Playback> playing = new List<Playback>();
+		static Func<IEnumerable<(Collider2D, Collider2D)>> contacts;
+		static List<(Collider2D, Collider2D)> touching = new List<(Collider2D, Collider2D)>();
 		static List<Component> loading;
 		static string pendingScene;
 		static string pressedLabel;
@@ -45,6 +50,22 @@ namespace UnityEngine.StandIn {
 			foreach (string field in fields) {
 				unset.Add((type, field));
 			}
+		}
+
+		/// <summary>
+		/// The scene's stand-in for 2D physics: each frame it lists the pairs of colliders that
+		/// overlap, and the engine sends OnTriggerEnter2D/Stay2D/Exit2D to both sides.
+		/// </summary>
+		public static void RegisterContacts(Func<IEnumerable<(Collider2D, Collider2D)>> source) {
+			contacts = source;
+		}
+
+		/// <summary>
+		/// An animation clip, played by Animator.Play under its state name: at each event's time the
+		/// event's method is called, with its argument, on the behaviours of the Animator's object.
+		/// </summary>
+		public static void RegisterClip(string state, float length, params (float time, string method, object argument)[] events) {
+			clips[state] = new Clip { Length = length, Events = events.OrderBy(e => e.time).ToList() };
 		}
 
 		/// <summary>Loads a scene at once (the start); SceneManager.LoadScene waits for the next frame.</summary>
@@ -96,6 +117,7 @@ namespace UnityEngine.StandIn {
 					Send(mb, "Start");
 				}
 			}
+			Physics();
 			foreach (MonoBehaviour mb in current) {
 				if (mb.started && Runs(mb)) {
 					Send(mb, "Update");
@@ -107,6 +129,7 @@ namespace UnityEngine.StandIn {
 				}
 			}
 			coroutines.RemoveAll(c => c.done);
+			Animate();
 			LeanTween.Update();
 			foreach (MonoBehaviour mb in current) {
 				if (mb.started && Runs(mb)) {
@@ -169,6 +192,10 @@ namespace UnityEngine.StandIn {
 			scenes.Clear();
 			filledObjects.Clear();
 			unset.Clear();
+			clips.Clear();
+			playing.Clear();
+			contacts = null;
+			touching = new List<(Collider2D, Collider2D)>();
 			loading = null;
 			pendingScene = null;
 			pressedLabel = null;
@@ -316,6 +343,128 @@ namespace UnityEngine.StandIn {
 				method.Invoke(mb, null);
 			} catch (Exception e) {
 				LogException(e);
+			}
+		}
+
+		// ---- 2D trigger contacts ----
+
+		/// <summary>
+		/// Unity's physics step: a pair that starts to overlap gets OnTriggerEnter2D, one that goes
+		/// on overlapping OnTriggerStay2D, one that stops (also by a collider going inactive)
+		/// OnTriggerExit2D, each side with the other's collider. An object put away by an earlier
+		/// message of the same step gets no more Enter or Stay.
+		/// </summary>
+		static void Physics() {
+			if (contacts == null) {
+				return;
+			}
+			List<(Collider2D, Collider2D)> now = contacts().ToList();
+			HashSet<(Collider2D, Collider2D)> overlapping = new HashSet<(Collider2D, Collider2D)>(now);
+			HashSet<(Collider2D, Collider2D)> before = new HashSet<(Collider2D, Collider2D)>(touching);
+			touching = new List<(Collider2D, Collider2D)>();
+			foreach ((Collider2D a, Collider2D b) in before) {
+				if (!overlapping.Contains((a, b))) {
+					Trigger(a, b, "OnTriggerExit2D");
+					Trigger(b, a, "OnTriggerExit2D");
+				}
+			}
+			foreach ((Collider2D a, Collider2D b) in now) {
+				if (!Touches(a) || !Touches(b)) {
+					continue;
+				}
+				string message = before.Contains((a, b)) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
+				touching.Add((a, b));
+				Trigger(a, b, message);
+				if (Touches(a) && Touches(b)) {
+					Trigger(b, a, message);
+				}
+			}
+		}
+
+		static bool Touches(Collider2D c) {
+			return !c.destroyed && c.enabled && c.owner.activeInHierarchy;
+		}
+
+		/// <summary>Trigger messages reach every behaviour of the collider's object, enabled or not.</summary>
+		static void Trigger(Collider2D self, Collider2D other, string message) {
+			if (self.destroyed || !self.owner.activeInHierarchy) {
+				return;
+			}
+			foreach (Component c in self.owner.components.ToList()) {
+				Call(c as MonoBehaviour, message, other);
+			}
+		}
+
+		static readonly Dictionary<(Type, string, Type), MethodInfo> handlers = new Dictionary<(Type, string, Type), MethodInfo>();
+
+		/// <summary>Calls the behaviour's method of that name taking the argument (or nothing), if it has one.</summary>
+		static void Call(MonoBehaviour mb, string name, object argument) {
+			if (mb == null || mb.destroyed) {
+				return;
+			}
+			Type type = mb.GetType();
+			Type[] parameters = argument == null ? Type.EmptyTypes : new[] { argument.GetType() };
+			MethodInfo method;
+			if (!handlers.TryGetValue((type, name, parameters.FirstOrDefault()), out method)) {
+				for (Type t = type; t != null && method == null && t != typeof(MonoBehaviour); t = t.BaseType) {
+					method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, parameters, null);
+				}
+				handlers[(type, name, parameters.FirstOrDefault())] = method;
+			}
+			if (method == null) {
+				return;
+			}
+			try {
+				method.Invoke(mb, argument == null ? null : new[] { argument });
+			} catch (Exception e) {
+				LogException(e);
+			}
+		}
+
+		// ---- animation clips ----
+
+		sealed class Clip {
+			public float Length;
+			public List<(float time, string method, object argument)> Events;
+		}
+
+		sealed class Playback {
+			public Animator Animator;
+			public Clip Clip;
+			public float Time;
+			public int Next;
+		}
+
+		internal static void PlayClip(Animator animator, string state, float normalizedTime) {
+			StopClip(animator);
+			Clip clip;
+			// A state the scene registered no clip for only changes the picture: nothing to play.
+			if (clips.TryGetValue(state, out clip)) {
+				float time = normalizedTime * clip.Length;
+				playing.Add(new Playback { Animator = animator, Clip = clip, Time = time, Next = clip.Events.Count(e => e.time < time) });
+			}
+		}
+
+		internal static void StopClip(Animator animator) {
+			playing.RemoveAll(p => p.Animator == animator);
+		}
+
+		/// <summary>Advances the clips of active Animators by the frame's scaled time and fires their due events.</summary>
+		static void Animate() {
+			foreach (Playback p in playing.ToList()) {
+				if (!playing.Contains(p) || p.Animator.destroyed || !p.Animator.isActiveAndEnabled) {
+					continue;
+				}
+				p.Time += Time.deltaTime;
+				while (p.Next < p.Clip.Events.Count && p.Clip.Events[p.Next].time <= p.Time + 1e-5f && playing.Contains(p)) {
+					(float time, string method, object argument) e = p.Clip.Events[p.Next++];
+					foreach (Component c in p.Animator.owner.components.ToList()) {
+						Call(c as MonoBehaviour, e.method, e.argument);
+					}
+				}
+				if (p.Time >= p.Clip.Length) {
+					playing.Remove(p);
+				}
 			}
 		}
 

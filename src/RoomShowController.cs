@@ -371,6 +371,9 @@ public class RoomShowController : MonoBehaviour
             }
             else
             {
+                // A drawn unit is kept: the coin bonus on its card is paid.
+                Singleton<PopupController>.Instance.SelectUnitPopup.AddCoinBonus();
+                Singleton<PopupController>.Instance.HeaderGame.ShowNumberOfGame();
                 Singleton<PopupController>.Instance.SelectUnitPopup.ShowContinue.GoToCancel();
             }
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -202,25 +201,14 @@ namespace Game.Tests {
 		}
 
 		/// <summary>
-		/// Starts the stage and wins it: once every hero is in, each is struck by a grave's ghost, the
-		/// contact the engine would report, until the last one falls and the result opens.
+		/// Starts the stage and wins it with the units of rooms 1 to 3 (a room with no unit, or with
+		/// one out exploring, stays shut).
 		/// </summary>
 		public static void WinAFight(Session s) {
-			s.Do("tap HeaderView.TapControl", "tap StartGamePopupView.TapToYes", "wait 1");
-			StartGameController game = Session.One<StartGameController>();
-			for (int i = 0; i < 30 && (game.ProcessCreateEnemy || game.ListEnemy.Count == 0); i++) {
-				s.Do("wait 1");
-			}
-			Assert.Equal(PlayMode.Fight, AppMannager.Mode);
-			MethodInfo contact = typeof(EnemyOntrigger).GetMethod("OnTriggerEnter2D", BindingFlags.Instance | BindingFlags.NonPublic);
-			foreach (EnemyController enemy in game.ListEnemy.ToList()) {
-				GameObject ghost = new GameObject("Ghost");
-				ghost.tag = "UnitGrave";
-				ghost.AddComponent<UnitTombController>().UnitDamage = 100000;
-				contact.Invoke(enemy.enemyOntrigger, new object[] { ghost.AddComponent<BoxCollider2D>() });
-			}
+			s.Do("tap HeaderView.TapControl", "tap StartGamePopupView.TapToYes", "wait 1", "tap RoomView#0.TapToRoom", "tap RoomView#1.TapToRoom", "tap RoomView#2.TapToRoom");
+			Assert.True(s.WaitUntil(() => AppMannager.Mode == PlayMode.Result, 180));
 			s.Do("wait 2");
-			Assert.Equal(PlayMode.Result, AppMannager.Mode);
+			Assert.True(PopupController.Instance.ResultGamePopup.IsYouWin);
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using TwitterKit.Unity;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests {
@@ -8,14 +9,12 @@ namespace Game.Tests {
 	/// <summary>Spending and earning: recruiting, the stone shop, the salesman, pets, the Twitter reward.</summary>
 	public class ShopTests {
 		const string Notice = "PopupController/NotificationPopup/ShowText: ";
+		const string Card = "PopupController/SelectUnitPopup/ShowContinue/";
 
-		/// <summary>
-		/// A fight at the frontier, won: the player starts it, and its last hero falls (2D contacts are
-		/// not simulated), which opens the won result as EnemyController does; the player closes it.
-		/// </summary>
+		/// <summary>A fight at the frontier, won by the units of rooms 1 and 2; the player closes the result.</summary>
 		static void WinAtTheFrontier(Session s, int seed) {
-			s.Do("wait 8", "tap HeaderView.TapControl", "wait 1", "tap StartGamePopupView.TapToYes", "wait 1");
-			PopupController.Instance.OpenOnePopupNoButton(8, 0, true);
+			s.Do("wait 8", "tap HeaderView.TapControl", "wait 1", "tap StartGamePopupView.TapToYes", "wait 1", "tap RoomView#0.TapToRoom", "tap RoomView#1.TapToRoom");
+			Assert.True(s.WaitUntil(() => AppMannager.Mode == PlayMode.Result, 120));
 			s.Do("wait 2", "tap HeaderView.TapClose", "wait 0.5");
 			UnityEngine.Random.InitState(seed);
 			s.Do("wait 1");
@@ -25,16 +24,24 @@ namespace Game.Tests {
 		public void RecruitReliefDrawsUntilThreeUnitsThenNormalForStonesAndAdvancedRefusedWithTheBuyOffer() {
 			using (Session s = Session.Saved()) {
 				s.Do("wait 8", "tap StartGameView.TapToRecruit", "wait 1");
+				// A cancelled draw pays nothing; a kept one pays the coin bonus on its card.
+				int coins = LocalStorage.CoinMoney;
+				s.Do("tap SelectUnitView.TapToUseStone", "wait 2", "tap ShowContinueUnitController.GoToCancel", "wait 1");
+				Assert.Equal(coins, LocalStorage.CoinMoney);
 				for (int room = 1; room <= 3; room++) {
 					// The relief draw cannot be switched; from three units on, the normal draw comes first.
 					s.Do(room < 3 ? "tap SelectUnitController.GoToChangeGaCha" : "screen");
 					Assert.Contains(room < 3 ? "PopupController/SelectUnitPopup/NameGacha: 救済求人" : "PopupController/SelectUnitPopup/NumberStoneText: 5$", s.Screen());
-					s.Do("tap SelectUnitView.TapToUseStone", "wait 2", "tap ShowContinueUnitController.GoToChoose", "wait 1",
-						"tap RoomShowController#" + room + ".GoToRoom", "wait 1");
+					s.Do("tap SelectUnitView.TapToUseStone", "wait 2");
+					coins += int.Parse(s.Screen().Single(t => t.StartsWith(Card + "BonusCoinTxt: ")).Substring(Card.Length + 14));
+					s.Do("tap ShowContinueUnitController.GoToChoose", "wait 1", "tap RoomShowController#" + room + ".GoToRoom", "wait 1");
 					RoomData placed = LocalStorage.ListRoomData[room];
 					Assert.NotEqual(0, placed.UnitID);
 					Assert.Contains(s.Server.Units, u => u.Id == placed.UnitIDOnServer && u.AccountId == LocalStorage.AccountId);
+					Assert.Equal(coins, PlayerPrefs.GetInt("COIN_MONEY_KEY"));
+					Assert.Contains("PopupController/HeaderGame/ListNumberGame/NumberCoin: " + coins + "#", s.Screen());
 				}
+				Assert.True(coins > 100);
 				Assert.Equal(5, LocalStorage.StoneMoney);
 
 				s.Do("tap SelectUnitController.GoToChangeGaCha", "tap SelectUnitView.TapToUseStone", "wait 1");
@@ -103,7 +110,11 @@ namespace Game.Tests {
 
 		[Fact]
 		public void SalesmanCoinShortfallIsPaidInStonesAndTooFewStonesLeadToTheShopAndBack() {
-			using (Session s = Session.Saved(change: () => { LocalStorage.StageMax = 3; LocalStorage.StageCurrent = 3; })) {
+			using (Session s = Session.Saved(change: () => {
+				LocalStorage.StageMax = 3;
+				LocalStorage.StageCurrent = 3;
+				LocalStorage.ChangeUnitInRoom(2, 18, 1, 0, 0, 0, "ドラゴン+35+260");
+			})) {
 				WinAtTheFrontier(s, 1);
 				Assert.Contains(Notice + "ＭＡＯ9011を取得しますか？", s.Screen());
 				int coins = LocalStorage.CoinMoney;

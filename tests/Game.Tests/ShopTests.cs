@@ -23,6 +23,7 @@ namespace Game.Tests {
 		[Fact]
 		public void RecruitReliefDrawsUntilThreeUnitsThenNormalForStonesAndAdvancedRefusedWithTheBuyOffer() {
 			using (Session s = Session.Saved()) {
+				UnityEngine.Random.InitState(3);
 				s.Do("wait 8", "tap StartGameView.TapToRecruit", "wait 1");
 				// A cancelled draw pays nothing; a kept one pays the coin bonus on its card.
 				int coins = LocalStorage.CoinMoney;

@@ -321,28 +321,44 @@ namespace UnityEngine.StandIn {
 
 		// ---- messages ----
 
-		static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+		static readonly Dictionary<(Type, string, Type), MethodInfo> messages = new Dictionary<(Type, string, Type), MethodInfo>();
 
 		/// <summary>Calls the most-derived method of that name with no parameters, private or inherited.</summary>
 		public static void Send(MonoBehaviour mb, string message) {
-			MethodInfo method;
+			Call(mb, message, null);
+		}
+
+		/// <summary>
+		/// Calls the most-derived method of that name taking the argument (or nothing when it is
+		/// null), private or inherited, if the behaviour has one; an exception is logged.
+		/// </summary>
+		static void Call(MonoBehaviour mb, string name, object argument) {
 			Type type = mb.GetType();
-			if (!messages.TryGetValue((type, message), out method)) {
-				for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType) {
-					method = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-					if (method != null) {
-						break;
-					}
+			Type parameter = argument == null ? null : argument.GetType();
+			MethodInfo method;
+			if (!messages.TryGetValue((type, name, parameter), out method)) {
+				for (Type t = type; t != null && method == null && t != typeof(MonoBehaviour); t = t.BaseType) {
+					method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, parameter == null ? Type.EmptyTypes : new[] { parameter }, null);
 				}
-				messages[(type, message)] = method;
+				messages[(type, name, parameter)] = method;
 			}
 			if (method == null) {
 				return;
 			}
 			try {
-				method.Invoke(mb, null);
+				method.Invoke(mb, argument == null ? null : new[] { argument });
 			} catch (Exception e) {
 				LogException(e);
+			}
+		}
+
+		/// <summary>Calls the method on every live behaviour of the object, enabled or not.</summary>
+		static void CallAll(GameObject go, string name, object argument) {
+			foreach (Component c in go.components.ToList()) {
+				MonoBehaviour mb = c as MonoBehaviour;
+				if (mb != null && !mb.destroyed) {
+					Call(mb, name, argument);
+				}
 			}
 		}
 
@@ -390,35 +406,7 @@ namespace UnityEngine.StandIn {
 			if (self.destroyed || !self.owner.activeInHierarchy) {
 				return;
 			}
-			foreach (Component c in self.owner.components.ToList()) {
-				Call(c as MonoBehaviour, message, other);
-			}
-		}
-
-		static readonly Dictionary<(Type, string, Type), MethodInfo> handlers = new Dictionary<(Type, string, Type), MethodInfo>();
-
-		/// <summary>Calls the behaviour's method of that name taking the argument (or nothing), if it has one.</summary>
-		static void Call(MonoBehaviour mb, string name, object argument) {
-			if (mb == null || mb.destroyed) {
-				return;
-			}
-			Type type = mb.GetType();
-			Type[] parameters = argument == null ? Type.EmptyTypes : new[] { argument.GetType() };
-			MethodInfo method;
-			if (!handlers.TryGetValue((type, name, parameters.FirstOrDefault()), out method)) {
-				for (Type t = type; t != null && method == null && t != typeof(MonoBehaviour); t = t.BaseType) {
-					method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, parameters, null);
-				}
-				handlers[(type, name, parameters.FirstOrDefault())] = method;
-			}
-			if (method == null) {
-				return;
-			}
-			try {
-				method.Invoke(mb, argument == null ? null : new[] { argument });
-			} catch (Exception e) {
-				LogException(e);
-			}
+			CallAll(self.owner, message, other);
 		}
 
 		// ---- animation clips ----
@@ -458,9 +446,7 @@ namespace UnityEngine.StandIn {
 				p.Time += Time.deltaTime;
 				while (p.Next < p.Clip.Events.Count && p.Clip.Events[p.Next].time <= p.Time + 1e-5f && playing.Contains(p)) {
 					(float time, string method, object argument) e = p.Clip.Events[p.Next++];
-					foreach (Component c in p.Animator.owner.components.ToList()) {
-						Call(c as MonoBehaviour, e.method, e.argument);
-					}
+					CallAll(p.Animator.owner, e.method, e.argument);
 				}
 				if (p.Time >= p.Clip.Length) {
 					playing.Remove(p);

@@ -69,8 +69,9 @@ public class RoomPopupController : MonoBehaviour
 				BossIcon.InitMaoAnimation (Singleton<ResourcesManager>.Instance.MaoList [0]);
 				BossIcon.ShowMaoObject (false);
 				GetDataAndSetViewRoomPopup ();
-				Singleton<PopupController>.Instance.OpenOnePopupNoButton (PopupType.ROOM_SHOW, 0, false, RoomID, UnitID, UnitLevel, UnitExp, null, UnitNewName, UnitSearch, 0, string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0.0f, true, false, 0, 0, false, false);
+				Singleton<PopupController>.Instance.OpenOnePopupNoButton (PopupType.ROOM_SHOW, 0, false, RoomID, UnitID, UnitLevel, UnitExp, null, UnitNewName, UnitSearch, UnitLevelSkill, string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0.0f, true, false, 0, 0, false, false);
 				SetEvenButton ();
+				View.NameUnitInput.onEndEdit.RemoveAllListeners ();
 				View.NameUnitInput.onEndEdit.AddListener ((a) => {
 						ShowPopupSaveNameUnit ();
 				});
@@ -413,8 +414,8 @@ public class RoomPopupController : MonoBehaviour
 						View.SetTrainIcon (Singleton<ResourcesManager>.Instance.ButtonColorList.ButtonGray);
 				}
 				// Promotion opens at level 10, 20 and 30 for skill tiers 0, 1 and 2. IsLevelSkill
-				// is the only gate GoToLevelSkillUnit checks, so this method must run before the
-				// promote button is used.
+				// is only set here, so GoToLevelSkillUnit also checks that the unit is home and
+				// free.
 				if ((UnitLevelSkill == 0 && UnitLevel >= 10) || (UnitLevelSkill == 1 && UnitLevel >= 20) || (UnitLevelSkill == 2 && UnitLevel >= 30)) {
 						View.SetLevelUpIcon (Singleton<ResourcesManager>.Instance.ButtonColorList.ButtonRed);
 						IsLevelSkill = true;
@@ -735,7 +736,7 @@ public class RoomPopupController : MonoBehaviour
 
 		public void GoToLevelSkillUnit ()
 		{
-				if (IsLevelSkill && (currentButton == RoomButtonType.None || currentButton == RoomButtonType.Move)) {
+				if (CheckUnitToPlayButton () && IsLevelSkill && (currentButton == RoomButtonType.None || currentButton == RoomButtonType.Move)) {
 						StopReplaceUnit ();
 						ShowOneCurrentRoom (false);
 						currentButton = RoomButtonType.Skill;
@@ -947,6 +948,8 @@ public class RoomPopupController : MonoBehaviour
 				// bought, the button does nothing.
 				if (WindownLevel < 2) {
 						Singleton<PopupController>.Instance.OpenOnePopupNoButton (PopupType.NORMAL_2_BUTTON, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, "空き巣防止の鍵を取り付けますか？", string.Empty + numberCoin + "#", ResetButtonNone, HandleLevelWindown, false, false, false, 20, 1.3f, false, 0.0f, true, false, 0, 0, false, true);
+				} else {
+						ResetButtonNone ();
 				}
 		}
 

@@ -156,6 +156,21 @@ namespace Game.Tests {
 		}
 
 		[Fact]
+		public void NoPromotionForAUnitOutExploringNorForAnEmptyRoom() {
+			using (Session s = Rooms.Start(() => {
+				LocalStorage.ChangeUnitInRoom(1, 1, 10, 0, 0, 0, Slime);
+				LocalStorage.ChangeUnitInRoom(2, 1, 1, 0, 0, 0, Slime);
+				LocalStorage.ChangeUnitInRoom(3, 1, 1, 0, 0, 0, Slime);
+			})) {
+				s.Do("tap RoomView#0.TapToRoom", "wait 1", "tap RoomPopupView.TapToSearchCb", "tap NotificationPopupController.GoToYes", "tap RoomPopupView.TapToLevelCb");
+				Assert.False(Session.One<NotificationPopupController>().gameObject.activeSelf);
+				s.Do("tap RoomPopupView.TapToCloseCb", "tap RoomView#3.TapToRoom", "wait 1", "tap RoomPopupView.TapToLevelCb");
+				Assert.False(Session.One<NotificationPopupController>().gameObject.activeSelf);
+				Assert.Equal((0, 10), (LocalStorage.ListRoomData[0].UnitLevelSkill, LocalStorage.StoneMoney));
+			}
+		}
+
+		[Fact]
 		public void SwapsUnitsBetweenRoomsAndDismissesOneForStones() {
 			using (Session s = Rooms.Start(() => {
 				LocalStorage.ChangeUnitInRoom(1, 1, 9, 0, 0, 0, Slime);

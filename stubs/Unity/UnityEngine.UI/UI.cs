@@ -55,6 +55,11 @@ namespace UnityEngine.Events {
 			listeners.Add(call);
 		}
 
+		/// <summary>Removes the listeners added with AddListener.</summary>
+		public void RemoveAllListeners() {
+			listeners.Clear();
+		}
+
 		public void Invoke(T0 arg0) {
 			foreach (UnityAction<T0> call in listeners.ToArray()) {
 				call(arg0);

@@ -117,7 +117,7 @@ public class RoomSelectPopupController : MonoBehaviour
         else
         {
             // A specific room was given: tiles get no revival callback and only the matching tile
-            // is meant to stay shown on first spawn.
+            // stays shown, or with IsReplace only the other tiles, on first spawn as on later ones.
             if (Singleton<StartGameController>.Instance.ListRoomShow.Count == 0)
             {
                 for (int i = 0; i < 12; i++)
@@ -129,11 +129,18 @@ public class RoomSelectPopupController : MonoBehaviour
                     if (i == index)
                     {
                         RoomShow.InitRoomShow(i, pos, RoomID, UnitID, UnitLevel, UnitExp, null, UnitName, UnitSearch, UnitLevelSkill);
+                        if (Singleton<AppMannager>.Instance.IsReplace)
+                        {
+                            RoomShow.ShowRoomObject(false);
+                        }
                     }
                     else
                     {
                         RoomShow.InitRoomShow(i, pos, RoomID, UnitID, UnitLevel, UnitExp, null, UnitName, UnitSearch, UnitLevelSkill);
-                        RoomShow.ShowRoomObject(false);
+                        if (!Singleton<AppMannager>.Instance.IsReplace)
+                        {
+                            RoomShow.ShowRoomObject(false);
+                        }
                     }
                     Singleton<StartGameController>.Instance.ListRoomShow.Add(RoomShow);
                 }

@@ -81,9 +81,10 @@ public class TrapPopupController : MonoBehaviour {
 				// ("#").
 				string PriceTrapBuy = TrapPrice + (LevelTrapCurrent == (MAX_TRAP_LEVEL - 1) ? "$" : "#");
 				PopupController.Instance.OpenOnePopupNoButton (10, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, nameTrapBuy, PriceTrapBuy, null, GoToYes, false, false, false, 20, 1.3f, false, 0, false, false, 0, 0, false, false);
-				// When reopened after a purchase, coin upgrades proceed straight to buying; the
-				// gem upgrade always waits for confirmation.
+				// When reopened after a purchase, the coin upgrade that was confirmed proceeds
+				// straight to buying, once; the gem upgrade always waits for confirmation.
 				if (IsShowAgain && LevelTrapCurrent < (MAX_TRAP_LEVEL - 1)) {
+					IsShowAgain = false;
 					GoToYes ();
 				}
 			}

@@ -48,6 +48,23 @@ namespace Game.Tests {
 		}
 
 		[Fact]
+		public void AfterBuyingStonesTheConfirmedUpgradeGoesOnOnceAndTheNextWaitsForAYes() {
+			using (Session s = Session.Saved()) {
+				LocalStorage.StageCurrent = LocalStorage.StageMax = 5;
+				LocalStorage.CoinMoney = 35;
+				LocalStorage.StoneMoney = 0;
+				s.Do("wait 8", "tap FooterView.TapDeck0Cb", "tap NotificationPopupView.TapToYesCb", "tap NotificationPopupView.TapToYesCb");
+				Assert.Contains(Offer + "ShowText: 魔石が足りません！購入しますか？", s.Screen());
+				IAP.StandInPays = true;
+				s.Do("tap NotificationPopupView.TapToYesCb", "wait 1", "tap BuyStonePopup.BuyProduct 0", "wait 0.5", "tap NotificationPopupView.TapToYesCb", "wait 1");
+				Assert.Contains(Offer + "ShowText: 不足分を魔石で購入しますか？", s.Screen());
+				s.Do("tap NotificationPopupView.TapToYesCb");
+				Assert.Equal((2, 5, 198), (LocalStorage.LevelTrapRope, LocalStorage.CoinMoney, LocalStorage.StoneMoney));
+				Assert.Contains(Offer + "ShowText: タライを強化しますか？", s.Screen());
+			}
+		}
+
+		[Fact]
 		public void EachDeckOpensItsOwnTrapAtItsOwnLevel() {
 			using (Session s = Session.Saved()) {
 				LocalStorage.StageCurrent = LocalStorage.StageMax = 5;

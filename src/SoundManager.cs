@@ -204,6 +204,10 @@ public class SoundManager : Singleton<SoundManager>
 	}
 
 	public void PlaySEForAndroid(int index) {
+		// The plugin does not go through the muted SEsources, so the mute flag is checked here.
+		if (!volume.IsSESound) {
+			return;
+		}
 		// Clamped to 0.5–2, the range the plugin's rate accepts, and the clamped value is written
 		// back to the clip.
 		if (SE[index].m_rate < 0.5f) {

@@ -40,6 +40,7 @@ public class PetPopupController : MonoBehaviour {
             SoundManager.Instance.PlaySE ("window");
             SetPosMessage (1);
             IdPetSelect = IdPet;
+            indexTap = 0;
             message.text = InputPetData.messagesBuy[IdPet - 1];
             price.text = "$" + InputPetData.prices[IdPet - 1];
             progress.gameObject.SetActive (false);

@@ -339,7 +339,7 @@ public class HeaderController : MonoBehaviour {
 
         // An enemy spawn coroutine may still be running when the fight is left early.
         if (Singleton<StartGameController>.Instance.createEnemy != null) {
-            StopCoroutine(Singleton<StartGameController>.Instance.createEnemy);
+            Singleton<StartGameController>.Instance.StopCoroutine(Singleton<StartGameController>.Instance.createEnemy);
         }
         Singleton<StartGameController>.Instance.RecycleAllTrapForPlay();
 
@@ -503,7 +503,7 @@ public class HeaderController : MonoBehaviour {
             AppMannager.Mode = PlayMode.Pause;
             changeSpeed.InitButtonSpeed(2);
 
-            if (AppMannager.Mode == PlayMode.Prepair) {
+            if (AppMannager.Mode == PlayMode.Pause) {
                 Singleton<SoundManager>.Instance.PauseBGM();
             }
             Singleton<PopupController>.Instance.OpenOnePopupNoButton(18,
@@ -654,7 +654,7 @@ public class HeaderController : MonoBehaviour {
 
         Singleton<StartGameController>.Instance.ShowHeaderBG(false);
         if (Singleton<StartGameController>.Instance.createEnemy != null) {
-            StopCoroutine(Singleton<StartGameController>.Instance.createEnemy);
+            Singleton<StartGameController>.Instance.StopCoroutine(Singleton<StartGameController>.Instance.createEnemy);
         }
         Singleton<StartGameController>.Instance.RecycleAllTrapForPlay();
         Singleton<PopupController>.Instance.CloseCurrentPopup();

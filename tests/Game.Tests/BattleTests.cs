@@ -203,5 +203,16 @@ namespace Game.Tests {
 				Assert.Equal(1, LocalStorage.NumberInvalid);
 			}
 		}
+
+		[Fact]
+		public void AFightLeftBeforeAllItsHeroesCameSendsNoneOfThemIntoTheNext() {
+			using (Session s = Session.Saved()) {
+				s.Do("wait 8", "tap HeaderView.TapControl", "tap StartGamePopupView.TapToYes", "wait 0.3");
+				Assert.True(Game.ListEnemy.Count < Game.CountTotalEnemy);
+				s.Do("tap HeaderView.TapControl", "tap PausePopupView.TapToStop", "tap PausePopupView.TapToYes", "wait 1");
+				s.Do("tap HeaderView.TapControl", "tap StartGamePopupView.TapToYes", "wait 5");
+				Assert.Equal(Game.CountTotalEnemy, Game.ListEnemy.Count);
+			}
+		}
 	}
 }

@@ -80,13 +80,13 @@ public class LoadGameController : MonoBehaviour {
             Singleton<APINetwork>.Instance.SignUp(LocalStorage.UserName);
         }
         else if (!string.Equals(LocalStorage.UserName, InputName.text)) { // Change name not in new game
-            // The rename flag is cleared, so the next start logs in without asking for a name. An
-            // unchanged name just enters the game.
-            ConstantData.IsChangeUserName = false;
+            // An unchanged name just enters the game.
             Singleton<APINetwork>.Instance.RenameUnit(InputName.text);
             SaveUserName();
         }
 
+        // The rename flag is cleared, so the next start logs in without asking for a name.
+        ConstantData.IsChangeUserName = false;
         MoveMainGame();
     }
 

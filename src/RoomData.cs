@@ -299,8 +299,10 @@ public class RoomData{
             roomDataReturn.UnitTrain = int.Parse(splitString[18]);
             roomDataReturn.UnitLevelSkill = int.Parse(splitString[19]);
             roomDataReturn.UnitLevelUp = int.Parse(splitString[20]);
-            roomDataReturn.UnitNewName = splitString[21];
-            roomDataReturn.UnitIDOnServer = int.Parse(splitString[22]);
+            // The name is the one free-text field and may hold '_', so it takes every field
+            // between the level-up flag and the server ID, which is always last.
+            roomDataReturn.UnitNewName = string.Join("_", splitString, 21, splitString.Length - 22);
+            roomDataReturn.UnitIDOnServer = int.Parse(splitString[splitString.Length - 1]);
             return roomDataReturn;
         }
         catch(Exception)
@@ -532,8 +534,9 @@ public class UnitDieData{
 			data.UnitDieExp = int.Parse(splitString[3]);
             data.UnitRank = int.Parse(splitString[4]);
             data.UnitSize = int.Parse(splitString[5]);
-			data.UnitLevelSkill = int.Parse(splitString[7]);
-			data.UnitNewName = splitString[6];
+			// The name may hold '_': it takes every field before the skill level, which is last.
+			data.UnitLevelSkill = int.Parse(splitString[splitString.Length - 1]);
+			data.UnitNewName = string.Join("_", splitString, 6, splitString.Length - 7);
 			return data;
 		}catch(Exception){
 			return null;

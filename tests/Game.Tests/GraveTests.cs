@@ -38,6 +38,14 @@ namespace Game.Tests {
 		}
 
 		[Fact]
+		public void AFallenUnitWhoseNameHasAnUnderscoreIsStillShownToBuryAfterARestart() {
+			using (Session s = Session.Saved(change: () => PlayerPrefsX.SetStringArray("UNIT_DIE_KEY", new[] { "5_2_3_0_0_1_Go_bu+8+60_0" }))) {
+				s.Do("wait 8", "tap UnitDieController.GoToInter", "wait 1");
+				Assert.Contains(Notice + "Go_buLv.03の墓を建てますか？", s.Screen());
+			}
+		}
+
+		[Fact]
 		public void WithEveryGraveFullOneIsReplacedAndARevivalWithTooFewStonesOffersTheShop() {
 			using (Session s = Session.Saved(change: () => {
 				string[] graves = new string[6];

@@ -176,12 +176,18 @@ namespace Game.Tests {
 		}
 
 		[Fact]
-		public void RenamesAUnit() {
-			using (Session s = Rooms.Start()) {
-				s.Do("tap RoomView#0.TapToRoom", "wait 1", "type RoomPopupView.NameUnitInput Pochi");
-				Assert.Contains("PopupController/NotificationPopup/ShowText: 名前を変更しますか？", s.Screen());
-				s.Do("tap NotificationPopupController.GoToYes");
-				Assert.Equal("Pochi+4+40", LocalStorage.ListRoomData[0].UnitNewName);
+		public void RenamesAUnitAndTheRoomComesBackWithTheNameAfterARestart() {
+			Session first = Rooms.Start();
+			first.Do("tap RoomView#0.TapToRoom", "wait 1", "type RoomPopupView.NameUnitInput Po_chi");
+			Assert.Contains("PopupController/NotificationPopup/ShowText: 名前を変更しますか？", first.Screen());
+			first.Do("tap NotificationPopupController.GoToYes");
+			Assert.Equal("Po_chi+4+40", LocalStorage.ListRoomData[0].UnitNewName);
+			using (Session s = new Session(first)) {
+				s.Do("wait 8");
+				Assert.Equal(12, LocalStorage.ListRoomData.Count);
+				RoomData room = LocalStorage.ListRoomData[0];
+				Assert.Equal((1, "Po_chi+4+40"), (room.UnitID, room.UnitNewName));
+				Assert.Equal("Po_chi", s.Server.Units.Single(u => u.Id == room.UnitIDOnServer).Name);
 			}
 		}
 	}

@@ -94,13 +94,12 @@ public class GraveData
 
 	/// <summary>
 	/// Throws on a non-numeric field or when there are fewer than 10 parts; there is no null return
-	/// here. A name that contains '_' comes back cut short at its first underscore, because only
-	/// items[9] is kept.
+	/// here. The split stops at 10 parts, so a name that contains '_' comes back whole in items[9].
 	/// </summary>
 	public static GraveData ConvertStringToGraveData(string input)
 	{
 		GraveData outPut = new GraveData();
-		string[] items = input.Split('_');
+		string[] items = input.Split(new char[] { '_' }, 10);
 		outPut.GraveID = int.Parse(items [0]);
 		outPut.RoomID = int.Parse(items [1]);
 		outPut.UnitDieID = int.Parse(items [2]);

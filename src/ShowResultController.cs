@@ -278,8 +278,9 @@ public class ShowResultController : MonoBehaviour
 				}
 
 				// Stones are paid only at the furthest position, and only after a win or a first
-				// loss there.
-				if(LocalStorage.StageCurrent != LocalStorage.StageMax || LocalStorage.SceneCurrent != LocalStorage.SceneMax || (IsYouWin == false&& !isLoseFirst))
+				// loss there. A win has already moved the position on, so it counts only as a
+				// first clear.
+				if((IsYouWin && Singleton<AppMannager>.Instance.IsFirstClearScene == false) || (IsYouWin == false&& !isLoseFirst))
 					StoneSearch = 0;
 
 				TotalStone += StoneSearch;

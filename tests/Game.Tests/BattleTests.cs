@@ -147,7 +147,10 @@ namespace Game.Tests {
 				Assert.Equal(PlayMode.Prepair, AppMannager.Mode);
 				Assert.True(PopupController.Instance.SalesPopup.gameObject.activeSelf);
 
+				// The replay of the scene before the frontier, with a goblin out exploring.
 				LocalStorage.SceneCurrent = 1;
+				LocalStorage.ModeRentUnit = 0;
+				LocalStorage.ChangeUnitInRoom(2, 5, 1, 0, 1, 0, "ゴブリン+8+60");
 				using (Session again = new Session(s)) {
 					StartFight(again);
 					WinWithTheSlime(again);
@@ -155,6 +158,9 @@ namespace Game.Tests {
 					Assert.Equal(new[] { 159, 11, 7 }, new[] { LocalStorage.CoinMoney, LocalStorage.StoneMoney, LocalStorage.TicketMoney });
 					Assert.Equal(new[] { 1, 2 }, new[] { LocalStorage.StageMax, LocalStorage.SceneMax });
 					Assert.Equal(2, LocalStorage.NumberWinAll);
+					again.Do("tap PopupController.GoToUnitDie", "wait 1");
+					Assert.Equal(2, LocalStorage.ListRoomData[1].UnitSearch);
+					Assert.Equal(11, LocalStorage.StoneMoney);
 				}
 			}
 		}

@@ -66,7 +66,7 @@ public class ShowResultController : MonoBehaviour
 		Singleton<PopupController> .Instance.HeaderGame.ShowCloseBtn (false);
 		Singleton<StartGameController>.Instance.HideAllAreaTrapRope ();
 		Singleton<StartGameController>.Instance.HideAllAreaTrapEnemy ();
-		// Must run before ListRoomBorrow is cleared below, because RentUnit walks that list.
+		// RentUnit walks ListRoomBorrow, which ShowUnitDie clears once the result is through with it.
 		RentUnit (IsYouWin);
 		LocalStorage.StatusRentUnit = 0;
 
@@ -74,7 +74,6 @@ public class ShowResultController : MonoBehaviour
 			Singleton<StartGameController>.Instance.ListRoom [id].GetDetailRoom (true);
 			Singleton<StartGameController>.Instance.ListRoom [id].SetViewRoom ();
 		}
-		AppMannager.ListRoomBorrow.Clear();
 		Singleton<PopupController> .Instance.FooterGame.View.ResetImage ();
 		TotalCoin = 0;
 		TotalStone = 0;
@@ -211,7 +210,7 @@ public class ShowResultController : MonoBehaviour
 		// Rooms are 0-based here and 1-based for ChangeUnitExpInRoom. Borrowed rooms, empty rooms
 		// (UnitID 0) and units still out searching (UnitSearch 1) are skipped.
 		for (int i = 0; i < 12; i++) {
-			if (Singleton<AppMannager>.Instance.IsExistInListRoomBorrow (LocalStorage.ListRoomData [i].RoomID) == false) {
+			if (Singleton<AppMannager>.Instance.IsExistInListRoomBorrow (i) == false) {
 				if (LocalStorage.ListRoomData [i].UnitID != 0 && LocalStorage.ListRoomData [i].UnitSearch != 1) {
 					LocalStorage.ChangeUnitExpInRoom (i + 1, TotalExp);
 					Singleton<APINetwork>.Instance.SaveUnit (LocalStorage.ListRoomData [i], 1, LocalStorage.ListRoomData [i].UnitIDOnServer);
@@ -362,7 +361,7 @@ public class ShowResultController : MonoBehaviour
 
 			for (int i = 0; i < kk; i ++) {
 				
-				if (Singleton<AppMannager> .Instance.IsExistInListRoomBorrow (Singleton<AppMannager> .Instance.ListUnitDieData [i].RoomID) == false) {
+				if (Singleton<AppMannager> .Instance.IsExistInListRoomBorrow (Singleton<AppMannager> .Instance.ListUnitDieData [i].RoomID - 1) == false) {
 					// RoomID is 1-based; the slot layout matches the scouts'.
 					int index =	Singleton<AppMannager> .Instance.ListUnitDieData [i].RoomID - 1;
 					Vector3 startPosUnitSearch = START_POS + new Vector2 ((index % 3) * X_DISTANCE, (index / 3) * Y_DISTANCE);
@@ -377,6 +376,8 @@ public class ShowResultController : MonoBehaviour
 			}
 
 		}else Singleton<AppMannager>.Instance.adsManager.AdsBanner.Show ();
+		// The borrowed rooms (0-based indexes) are kept until here for the checks above.
+		AppMannager.ListRoomBorrow.Clear();
 	}
 
 	public UnitDieController CreateNewUnitDieController(Transform parent)

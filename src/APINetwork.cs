@@ -159,25 +159,26 @@ public partial class APINetwork : Singleton<APINetwork> {
 
 		StartCoroutine(WaitResponseFromServer(urlServer+API_Get_Unit_Rented,null,token,delegate(string stringData) {
 			data = stringData;
-		},"GET"));
 
-		StartCoroutine(WaitResponseFromServer(urlServer+API_Get_Coin_Rent,null,token,delegate(string stringData) {
-			int temp = int.Parse((string)JSON.Parse(stringData)["data"]);
-			if (temp > 0) {
-				temp = 0;
-				JSONNode units = JSON.Parse(data)["data"];
+			// The coins are asked for once the rent info they are counted from has arrived.
+			StartCoroutine(WaitResponseFromServer(urlServer+API_Get_Coin_Rent,null,token,delegate(string coinData) {
+				int temp = int.Parse((string)JSON.Parse(coinData)["data"]);
+				if (temp > 0) {
+					temp = 0;
+					JSONNode units = JSON.Parse(data)["data"];
 
-				for (int i = 0; i < (units.Count > 3?3 : units.Count); i++) {
-					temp += int.Parse(units[i]["battle_status"]) == 1? 5 : 3;
+					for (int i = 0; i < (units.Count > 3?3 : units.Count); i++) {
+						temp += int.Parse(units[i]["battle_status"]) == 1? 5 : 3;
+					}
+
+					LocalStorage.StoneMoney += temp;
+					Singleton<PopupController>.Instance.HeaderGame.ShowNumberOfGame();
+
+					if (callInforRent != null) {
+						callInforRent(data);
+					}
 				}
-
-				LocalStorage.StoneMoney += temp;
-				Singleton<PopupController>.Instance.HeaderGame.ShowNumberOfGame();
-
-				if (callInforRent != null) {
-					callInforRent(data);
-				}
-			}
+			},"GET"));
 		},"GET"));
 	}
 

@@ -90,10 +90,10 @@ public partial class APINetwork : Singleton<APINetwork> {
 					if(room.UnitID != 0){
 						SaveUnit(room,1,0,delegate(int id) {
 							LocalStorage.ListRoomData[room.RoomID-1].UnitIDOnServer = id;
+							LocalStorage.SaveRoomDataToLocalStorage();
 						});
 					}
 				}
-				LocalStorage.SaveRoomDataToLocalStorage();
 			},"GET"));
 		},"POST",delegate {
 			SignUp(LocalStorage.UserName);

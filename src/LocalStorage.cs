@@ -929,6 +929,7 @@ public class LocalStorage
                 break;
             }
         }
+        SaveRoomDataToLocalStorage();
     }
     public static void ChangeShieldID(int roomID, bool use)
     {
@@ -940,6 +941,7 @@ public class LocalStorage
                 break;
             }
         }
+        SaveRoomDataToLocalStorage();
     }
     /// <summary>
     /// Only the first 12 rooms of the controller's ListRoom are checked, so it must hold at least

@@ -212,6 +212,7 @@ public class PetController : MonoBehaviour
 
     /// <summary>
     /// Only pets 3 and 4 lunge; reloadTurnAttack enforces a 1.25 s cooldown after each lunge.
+    /// The other pets hand the turn back, so Update can retry.
     /// </summary>
     public void PetAttackShort(){
         if(PetID == 3 || PetID == 4){
@@ -233,6 +234,8 @@ public class PetController : MonoBehaviour
                 // During cooldown the turn is handed back at once so Update can retry.
                 isturnAttack = true;
             }
+        }else{
+            isturnAttack = true;
         }
     }
 

@@ -131,6 +131,28 @@ namespace Game.Tests {
 		}
 
 		[Fact]
+		public void ThePetShootsTheThiefOnceItsTheftBesideThePetIsOver() {
+			using (Session s = Session.Saved(change: () => {
+				LocalStorage.StageMax = LocalStorage.StageCurrent = 2;
+				LocalStorage.SceneMax = LocalStorage.SceneCurrent = 3;
+				LocalStorage.IDPet = 1;
+				LocalStorage.ModeRentUnit = 0;
+				LocalStorage.ChangeUnitInRoom(12, 5, 1, 0, 0, 0, "ゴブリン+8+60");
+				LocalStorage.ChangeUnitSearch(12, 1);
+			})) {
+				StartFight(s);
+				s.Do("tap ButtonSpeed.ChangeSpeed", "tap RoomView.TapToRoom");
+				// The slime thins out the first heroes; the thief robs room 12, whose goblin is out
+				// exploring, from the cell beside the pet, where the pet cannot shoot it.
+				RunUntil(s, () => Game.ListEnemy.Any(e => e.EnemyID == 9 && e.CurrentStair == 4 && e.IndexSpace == 6 && e.isStolening), 90);
+				EnemyController thief = Game.ListEnemy.Single(e => e.EnemyID == 9);
+				RunUntil(s, () => !thief.isStolening, 10);
+				float hp = thief.currentHpOfEnemy;
+				RunUntil(s, () => thief.currentHpOfEnemy < hp, 5);
+			}
+		}
+
+		[Fact]
 		public void AFirstClearPaysAtTheFrontierShowsLevelUpsAndAReplayPaysLess() {
 			using (Session s = Session.Saved()) {
 				StartFight(s);

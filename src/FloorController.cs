@@ -94,6 +94,7 @@ public class FloorController : MonoBehaviour
                 // The boss takes the tile and drops any unit or enemy link.
                 isHaveBoss = true;
                 bossController = other.GetComponentInParent<BossController>();
+                isHaveUnit = false;
                 unitController = null;
                 enemyController = null;
             }

@@ -143,12 +143,12 @@ public class FloorZeroController : MonoBehaviour
     public void ReceiveTurnAttack(int indexFloor)
     {
         // The merchant answers any hit, while the enemy answers only when it aims at the
-        // attacker's tile. Both can fire for the same call.
+        // attacker's tile. One response serves both, so a hit schedules it once.
         if (isHaveSale)
         {
             ControllAttacker(1, indexFloor);
         }
-        if (isHaveEnemy && indexFloor == enemyController.indexAttack)
+        else if (isHaveEnemy && indexFloor == enemyController.indexAttack)
         {
             ControllAttacker(1, indexFloor);
         }

@@ -44,9 +44,10 @@ public class UnitAttackController : MonoBehaviour
                 // The hit is applied before the poison or blind roll, so those effects land on an
                 // enemy that has already taken this damage.
                 other.GetComponent<EnemyOntrigger>().HandleWhenGetDamge(DamageUnitUndead(other.GetComponentInParent<EnemyController>()), unitController.IsUnitSmall());
-                // When the attack lane is one away from the unit's own lane, neither the poison
-                // nor the blind roll runs for this hit.
-                if (Mathf.Abs(unitController.IndexSpaceAttack - unitController.IndexSpace) == 1)
+                // When the attack lane is one away from the unit's own lane, or the hit killed the
+                // enemy (put away at once, so the lookup finds nothing), neither the poison nor the
+                // blind roll runs for this hit.
+                if (!other.GetComponentInParent<EnemyController>() || Mathf.Abs(unitController.IndexSpaceAttack - unitController.IndexSpace) == 1)
                 {
 
                 }
@@ -69,7 +70,10 @@ public class UnitAttackController : MonoBehaviour
                         other.GetComponentInParent<EnemyController>().BlindByUnit(unitController.DetailValueSkill / 100f);
                     }
                 }
-                other.GetComponentInParent<EnemyController>().EffectGetDamge();
+                if (other.GetComponentInParent<EnemyController>())
+                {
+                    other.GetComponentInParent<EnemyController>().EffectGetDamge();
+                }
                 unitController.isAttackShort = false;
                 RemoveAttack();
             }

@@ -75,6 +75,17 @@ namespace Game.Tests {
 		}
 
 		[Fact]
+		public void AShotThatKillsAHeroEndsItsHitWithoutAnError() {
+			using (Session s = Session.Saved()) {
+				StartFight(s);
+				s.Do("tap RoomView.TapToRoom");
+				RunUntil(s, () => Game.CountEnemyDie > 0, 60);
+				s.Do("wait 1");
+				Assert.DoesNotContain(s.Log, l => l.Contains("UnitAttackController"));
+			}
+		}
+
+		[Fact]
 		public void RedStonesPayForUnitsBySizeAndTooFewAreRefused() {
 			using (Session s = Session.Saved()) {
 				LocalStorage.ChangeUnitInRoom(2, 14, 1, 0, 0, 0, "ミノタウロス+24+180");

@@ -133,6 +133,9 @@ public class UnitAttackController : MonoBehaviour
     }
     public void RecycleAttack()
     {
+        // Cancels the flight, or the removal delay of a hit, so neither acts on the attack once
+        // it is back in the pool.
+        LeanTween.cancel(gameObject);
         if (enemy != null)
         {
             enemy.ChangeStatusStopToDoSomething(false);

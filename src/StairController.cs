@@ -33,7 +33,7 @@ public class StairController : MonoBehaviour
 
     public void HideGameObject(bool isHide)
     {
-        this.gameObject.SetActive(isHide);
+        this.gameObject.SetActive(!isHide);
     }
 
     #endregion

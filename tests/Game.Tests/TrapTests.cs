@@ -65,6 +65,25 @@ namespace Game.Tests {
 		}
 
 		[Fact]
+		public void ADeckReloadsForASecondWhenTheRedStonesComeBackToItsPrice() {
+			using (Session s = Session.Saved()) {
+				FooterController footer = PopupController.Instance.FooterGame;
+				s.Do("wait 8", "tap HeaderView.TapControl", "tap StartGamePopupView.TapToYes", "wait 1");
+				s.Do("tap FooterView.TapDeck0Cb", "tap AreaTrapView#5.TapToRopeCb", "tap FooterView.TapDeck1Cb", "tap AreaTrapView#8.TapToRopeCb");
+				s.Do("tap FooterView.TapDeck0Cb", "tap AreaTrapView#2.TapToRopeCb");
+				Assert.Equal(1, footer.NumberStoneRed);
+				Assert.Equal(0f, footer.View.slider0.value);
+
+				Assert.True(s.WaitUntil(() => footer.NumberStoneRed == 2));
+				s.Do("wait 0.1", "tap FooterView.TapDeck0Cb");
+				Assert.Empty(UnityEngine.StandIn.Engine.Live<AreaTrapView>());
+				s.Do("wait 1", "tap FooterView.TapDeck0Cb");
+				Assert.Equal(1f, footer.View.slider0.value);
+				Assert.NotEmpty(UnityEngine.StandIn.Engine.Live<AreaTrapView>());
+			}
+		}
+
+		[Fact]
 		public void TrapsArePlacedInAFightForRedStonesNotOnAnAreaAHeroCoversAndHitTheHeroes() {
 			using (Session s = Session.Saved()) {
 				StartGameController game = StartGameController.Instance;

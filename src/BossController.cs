@@ -64,7 +64,7 @@ public class BossController : MonoBehaviour
 
         if (AppMannager.Mode != PlayMode.Prepair)
         {
-            text.SetActive(false);
+            HideName();
         }
         else if
             (Singleton<PopupController>.Instance.BgBlack.gameObject.activeInHierarchy

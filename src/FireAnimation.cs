@@ -24,6 +24,7 @@ public class FireAnimation : MonoBehaviour
         else
         {
             isRun = true;
+            ImgFire.gameObject.SetActive(true);
             ChangeImgFire(0);
             FireAnimator.Rebind();
             FireAnimator.Play("FireIdle", 0, 0);

@@ -591,8 +591,8 @@ public class StartGameController : Singleton<StartGameController> {
     }
 
     /// <summary>
-    /// RemoveAt inside a forward loop shifts the next item into slot i, which is then skipped. With
-    /// two matches in a row, only the first is removed on each call.
+    /// RemoveAt inside the forward loop shifts the next item into slot i, so i steps back to
+    /// look at that slot again.
     /// </summary>
     public void DeleteMissSkillAtRoom(int indexRoom) {
         for (int i = 0; i < ListMissSkill.Count; i++) {
@@ -600,6 +600,7 @@ public class StartGameController : Singleton<StartGameController> {
                 if (ListMissSkill[i].IndexRoom == indexRoom) {
                     ListMissSkill[i].Recycle();
                     ListMissSkill.RemoveAt(i);
+                    i--;
                 }
         }
     }
@@ -665,7 +666,7 @@ public class StartGameController : Singleton<StartGameController> {
             for (int x = 2; x < 8; x += 2) {
                 if (ListFloor[y][x].isHaveUnit)
                     if (ListFloor[y][x].unitController != null)
-                        if (ListFloor[y][x].unitController.GetProportionHp() <= 1 && ListFloor[y][x].unitController.GetProportionHp() > 0)
+                        if (ListFloor[y][x].unitController.GetProportionHp() < 1 && ListFloor[y][x].unitController.GetProportionHp() > 0)
                             return true;
             }
         }

@@ -1087,8 +1087,8 @@ public class EnemyController : MonoBehaviour
     }
 
     /// <summary>
-    /// timeDelay is forwarded without being used as a wait. The cadence comes from reloadAttack
-    /// instead.
+    /// timeDelay is the wait between repeats while a stun trigger is active. Otherwise the cadence
+    /// comes from reloadAttack.
     /// </summary>
     public void SkillAttackShortOfEnemy(float timeDelay)
     {
@@ -1098,7 +1098,7 @@ public class EnemyController : MonoBehaviour
     private void DelaySeconds(float timeDelay)
     {
         // While a stun trigger is active, the unit in contact is hit for zero damage and the call
-        // repeats.
+        // repeats after timeDelay seconds.
         if (isTriggerStun)
         {
             if (enemyOntrigger.unitTransform != null && enemyOntrigger.unitTransform.gameObject.activeInHierarchy)
@@ -1106,7 +1106,10 @@ public class EnemyController : MonoBehaviour
                 enemyOntrigger.unitTransform.GetComponentInParent<UnitController>().HanldeUnitWhileAttack(0);
             }
 
-            SkillAttackShortOfEnemy(timeDelay);
+            LeanTween.value(gameObject, 0f, 1f, timeDelay).setOnComplete(() =>
+            {
+                SkillAttackShortOfEnemy(timeDelay);
+            });
         }
         else
         {

@@ -2188,7 +2188,35 @@ public class EnemyController : MonoBehaviour
         }
         else
         {
-            if (OldCor.y > 0 && !isInSideStair)
+            if (OldCor.y > 0 && !isInSideStair && CurrentStair == 0)
+            {
+                Singleton<AppMannager>.Instance.NumberDrawbacking++;
+
+                DrawBackNext(0, (int)OldCor.y, false);
+
+                if (Singleton<StartGameController>.Instance.ListFloorZero[(int)OldCor.y].enemyController == null)
+                {
+                    Singleton<StartGameController>.Instance.ListFloorZero[(int)OldCor.y].enemyController = this;
+                }
+
+                idTweenBack = LeanTween.moveX(View.RectTrans, Singleton<StartGameController>.Instance.ListFloorZero[(int)OldCor.y].GetComponent<RectTransform>().anchoredPosition.x, 0.15f).setOnComplete(()=>
+                {
+                    if (!isDie)
+                    {
+                        Singleton<StartGameController>.Instance.ListFloorZero[(int)OldCor.y].isHaveEnemy = true;
+                        Singleton<StartGameController>.Instance.ListFloorZero[(int)OldCor.y].enemyController = this;
+                        CheckAfterMove();
+                    }
+                    else
+                    {
+                        Singleton<StartGameController>.Instance.ListFloorZero[(int)OldCor.y].isHaveEnemy = false;
+                        Singleton<StartGameController>.Instance.ListFloorZero[(int)OldCor.y].enemyController = null;
+                    }
+
+                    Singleton<AppMannager>.Instance.NumberDrawbacking--;
+                }).id;
+            }
+            else if (OldCor.y > 0 && !isInSideStair)
             {
                 Singleton<AppMannager>.Instance.NumberDrawbacking++;
 

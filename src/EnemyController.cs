@@ -1556,8 +1556,11 @@ public class EnemyController : MonoBehaviour
             LeanTween.cancel(gameObject, false);
             if (CurrentStair == 0)
             {
-                Singleton<StartGameController>.Instance.ListFloorZero[IndexSpace].isHaveEnemy = false;
-                Singleton<StartGameController>.Instance.ListFloorZero[IndexSpace].enemyController = null;
+                // As on the floors below, a walking enemy has already claimed the next cell in its
+                // walking direction, so that cell is released instead.
+                int cell = isStopMove ? IndexSpace : !isTouchBoss && IndexSpace < 8 ? IndexSpace + 1 : isTouchBoss && IndexSpace > 0 ? IndexSpace - 1 : IndexSpace;
+                Singleton<StartGameController>.Instance.ListFloorZero[cell].isHaveEnemy = false;
+                Singleton<StartGameController>.Instance.ListFloorZero[cell].enemyController = null;
             }
             else
             {

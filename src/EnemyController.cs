@@ -378,6 +378,7 @@ public class EnemyController : MonoBehaviour
         if (!isPoison)
         {
             isPoison = true;
+            countLoopPoison = 0;
             PoisonByUnit(damge, timeLoop, timeOut);
         }
     }

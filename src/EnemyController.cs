@@ -520,6 +520,7 @@ public class EnemyController : MonoBehaviour
         // Kept hidden until the next tween update. The zero-length tween delays activation and the
         // first move by one update, and they happen only if the game is still in Fight mode.
         gameObject.SetActive(false);
+        CurrentStair = 0;
         IndexSpace = indexSpace;
         LeanTween.value(gameObject, 0f, 1f, 0f).setOnComplete(() =>
         {
@@ -552,6 +553,8 @@ public class EnemyController : MonoBehaviour
         isTransfigure = false;
         CountStatement = 0;
         countLoopPoison = 0;
+        isPoison = false;
+        isCycleLongAttack = false;
         // Value 2 means "walking on a floor" in the IndexStair state used by MoveByLeanTween. -1
         // means at cell 8 ready to descend, and 0 and 1 are the two stair steps.
         IndexStair = 2;

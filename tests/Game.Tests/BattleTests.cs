@@ -160,6 +160,27 @@ namespace Game.Tests {
 		}
 
 		[Fact]
+		public void ASecondFightInTheSameRunSendsItsWholeWaveFreshFromTheTop() {
+			using (Session s = Session.Saved(change: () => LocalStorage.ChangeUnitInRoom(2, 3, 1, 0, 0, 0, "ドクグモ+6+40"))) {
+				// The spider's poison is on the hero that dies first on floor 1; the spider dies too
+				// and is left without a grave.
+				UnityEngine.Random.InitState(3);
+				StartFight(s);
+				s.Do("tap RoomView#1.TapToRoom");
+				WinWithTheSlime(s);
+				s.Do("tap HeaderView.TapClose", "tap NotificationPopupView.TapToYesCb", "wait 3", "tap HeaderView.TapClose");
+
+				// The pool hands the dead heroes back for the next stage.
+				StartFight(s);
+				RunUntil(s, () => Game.ListEnemy.Count == 3, 10);
+				Assert.All(Game.ListEnemy, e => Assert.False(e.isPoison));
+				WinWithTheSlime(s);
+				Assert.True(PopupController.Instance.ResultGamePopup.IsYouWin);
+				Assert.Equal(3, LocalStorage.SceneCurrent);
+			}
+		}
+
+		[Fact]
 		public void TheEndingWalksTheDemonLordOutAndUnlocksTheBonusStages() {
 			using (Session s = Session.Saved()) {
 				StartFight(s);

@@ -40,9 +40,10 @@ public class DeadAnimation : MonoBehaviour
             Col.a = 1 - value / 64;
             dead.color = Col;
         }).setOnComplete(() => {
-            // Resetting the position lets the next use rise again from 0.
+            // Resetting the position lets the next use rise again from 0. The flip loop runs on
+            // the image's object and ends here.
             dead.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
-            LeanTween.cancel(this.gameObject);
+            LeanTween.cancel(dead.gameObject);
             this.gameObject.Recycle();
         });
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -168,6 +169,13 @@ namespace Game.Tests {
 				StartFight(s);
 				s.Do("tap RoomView#1.TapToRoom");
 				WinWithTheSlime(s);
+				// Back in their pool, the death markers stop flipping.
+				List<DeadAnimation> markers = UnityEngine.StandIn.Engine.Live<DeadAnimation>(true);
+				float[] turned = markers.Select(d => d.dead.transform.localRotation.eulerAngles.y).ToArray();
+				for (int i = 0; i < 6; i++) {
+					s.Do("wait 0.05");
+					Assert.Equal(turned, markers.Select(d => d.dead.transform.localRotation.eulerAngles.y));
+				}
 				s.Do("tap HeaderView.TapClose", "tap NotificationPopupView.TapToYesCb", "wait 3", "tap HeaderView.TapClose");
 
 				// The pool hands the dead heroes back for the next stage.

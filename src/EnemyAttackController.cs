@@ -184,6 +184,7 @@ public class EnemyAttackController : MonoBehaviour
     #region Recycle
     public void RecycleAttack()
     {
+        LeanTween.cancel(gameObject);
         gameObject.Recycle();
     }
 

@@ -189,6 +189,24 @@ namespace Game.Tests {
 		}
 
 		[Fact]
+		public void AShotInFlightWhenTheFightPausesGoesBackToThePoolAndStaysThere() {
+			using (Session s = Session.Saved(change: () => LocalStorage.ChangeUnitInRoom(1, 14, 10, 0, 0, 0, "ミノタウロス+24+180"))) {
+				LocalStorage.StageCurrent = LocalStorage.StageMax = 3;
+				LocalStorage.SceneCurrent = LocalStorage.SceneMax = 4;
+				StartFight(s);
+				s.Do("tap RoomView.TapToRoom");
+				// The mage shoots at the minotaur from three cells away.
+				RunUntil(s, () => UnityEngine.StandIn.Engine.Live<EnemyAttackController>().Any(), 60);
+				EnemyAttackController shot = UnityEngine.StandIn.Engine.Live<EnemyAttackController>().Single();
+				s.Do("tap HeaderView.TapControl", "wait 0.1", "tap PausePopupView.TapToRestart");
+				Assert.False(shot.gameObject.activeSelf);
+				Vector3 at = shot.transform.localPosition;
+				s.Do("wait 0.5");
+				Assert.Equal(at, shot.transform.localPosition);
+			}
+		}
+
+		[Fact]
 		public void TheEndingWalksTheDemonLordOutAndUnlocksTheBonusStages() {
 			using (Session s = Session.Saved()) {
 				StartFight(s);

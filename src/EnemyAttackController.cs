@@ -18,6 +18,7 @@ public class EnemyAttackController : MonoBehaviour
     public float DamgeOfEnemy;
 
     private float PosX;
+    private bool blockDamge = false;
 
 
     #endregion
@@ -40,6 +41,7 @@ public class EnemyAttackController : MonoBehaviour
     {
         enemyController = enemyParent;
         EnemyID = enemyController.EnemyID;
+        blockDamge = false;
         // Unit type 0 is used for the base damage; unit hits ask again by type through
         // DamgeWhenAttackUnit.
         DamgeOfEnemy = enemyController.SkillIncreateDamageSameFloor(0);
@@ -84,6 +86,7 @@ public class EnemyAttackController : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
+        if (blockDamge) return;
         if (other.tag == "Unit")
         {
             other.GetComponent<UnitOntrigger>().HandleWhenGetDamge(GetComponent<EnemyAttackController>());
@@ -143,10 +146,11 @@ public class EnemyAttackController : MonoBehaviour
 
     /// <summary>
     /// Waits 0.05 s before recycling, then cancels all tweens on the object so its flight tween
-    /// cannot complete on a pooled instance.
+    /// cannot complete on a pooled instance. blockDamge stops further hits meanwhile.
     /// </summary>
     public void RemoveAttack()
     {
+        blockDamge = true;
         LeanTween.value(gameObject, 0, 1, 0.05f).setOnComplete(() =>
         {
             LeanTween.cancel(gameObject);

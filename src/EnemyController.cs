@@ -289,11 +289,12 @@ public class EnemyController : MonoBehaviour
     /// One poison cycle is four quarter-length colour tweens: purple in, white out, purple in,
     /// white out. Damage lands once per cycle, at the peak of the second pulse. The red channel
     /// fades to 1 - 102/255 = 0.6 and green to 1 - 204/255 = 0.2, which matches Color32(153, 51,
-    /// 255) set at each peak.
+    /// 255) set at each peak. An enemy back in the pool, dead or recycled at the fight's end, is
+    /// inactive and is poisoned no further.
     /// </summary>
     void PoisonByUnit(float damge = 0, float timeLoop = 0, float timeOut = -1f)
     {
-        if (isPoison)
+        if (isPoison && gameObject.activeSelf)
         {
             LeanTween.value(gameObject, 0f, 1f, timeLoop / 4).setOnUpdate((float value) =>
             {
@@ -315,9 +316,9 @@ public class EnemyController : MonoBehaviour
                 {
                     View.EnemyIcon.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
 
-                    // Rechecked mid-cycle, so clearing isPoison elsewhere stops the cycle before
-                    // the damage tick.
-                    if (isPoison)
+                    // Rechecked mid-cycle, so clearing isPoison elsewhere or recycling the enemy
+                    // stops the cycle before the damage tick.
+                    if (isPoison && gameObject.activeSelf)
                     {
                         LeanTween.value(gameObject, 0f, 1f, timeLoop / 4).setOnUpdate((float value) =>
                         {

@@ -207,6 +207,21 @@ namespace Game.Tests {
 		}
 
 		[Fact]
+		public void AHeroPoisonedWhenTheFightIsStoppedTakesNoMorePoisonInThePool() {
+			using (Session s = Session.Saved(change: () => LocalStorage.ChangeUnitInRoom(1, 3, 1, 0, 0, 0, "ドクグモ+6+40"))) {
+				UnityEngine.Random.InitState(3);
+				StartFight(s);
+				s.Do("tap RoomView.TapToRoom");
+				RunUntil(s, () => Game.ListEnemy.Any(e => e.isPoison), 60);
+				EnemyController hero = Game.ListEnemy.First(e => e.isPoison);
+				float hp = hero.currentHpOfEnemy;
+				s.Do("tap HeaderView.TapControl", "tap PausePopupView.TapToStop", "tap PausePopupView.TapToYes", "wait 60");
+				Assert.Equal(PlayMode.Prepair, AppMannager.Mode);
+				Assert.Equal(hp, hero.currentHpOfEnemy);
+			}
+		}
+
+		[Fact]
 		public void TheEndingWalksTheDemonLordOutAndUnlocksTheBonusStages() {
 			using (Session s = Session.Saved()) {
 				StartFight(s);

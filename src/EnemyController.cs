@@ -289,11 +289,12 @@ public class EnemyController : MonoBehaviour
     /// One poison cycle is four quarter-length colour tweens: purple in, white out, purple in,
     /// white out. Damage lands once per cycle, at the peak of the second pulse. The red channel
     /// fades to 1 - 102/255 = 0.6 and green to 1 - 204/255 = 0.2, which matches Color32(153, 51,
-    /// 255) set at each peak.
+    /// 255) set at each peak. An enemy back in the pool, dead or recycled at the fight's end, is
+    /// inactive and is poisoned no further.
     /// </summary>
     void PoisonByUnit(float damge = 0, float timeLoop = 0, float timeOut = -1f)
     {
-        if (isPoison)
+        if (isPoison && gameObject.activeSelf)
         {
             LeanTween.value(gameObject, 0f, 1f, timeLoop / 4).setOnUpdate((float value) =>
             {
@@ -315,9 +316,9 @@ public class EnemyController : MonoBehaviour
                 {
                     View.EnemyIcon.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
 
-                    // Rechecked mid-cycle, so clearing isPoison elsewhere stops the cycle before
-                    // the damage tick.
-                    if (isPoison)
+                    // Rechecked mid-cycle, so clearing isPoison elsewhere or recycling the enemy
+                    // stops the cycle before the damage tick.
+                    if (isPoison && gameObject.activeSelf)
                     {
                         LeanTween.value(gameObject, 0f, 1f, timeLoop / 4).setOnUpdate((float value) =>
                         {
@@ -378,6 +379,7 @@ public class EnemyController : MonoBehaviour
         if (!isPoison)
         {
             isPoison = true;
+            countLoopPoison = 0;
             PoisonByUnit(damge, timeLoop, timeOut);
         }
     }
@@ -519,6 +521,7 @@ public class EnemyController : MonoBehaviour
         // Kept hidden until the next tween update. The zero-length tween delays activation and the
         // first move by one update, and they happen only if the game is still in Fight mode.
         gameObject.SetActive(false);
+        CurrentStair = 0;
         IndexSpace = indexSpace;
         LeanTween.value(gameObject, 0f, 1f, 0f).setOnComplete(() =>
         {
@@ -551,6 +554,8 @@ public class EnemyController : MonoBehaviour
         isTransfigure = false;
         CountStatement = 0;
         countLoopPoison = 0;
+        isPoison = false;
+        isCycleLongAttack = false;
         // Value 2 means "walking on a floor" in the IndexStair state used by MoveByLeanTween. -1
         // means at cell 8 ready to descend, and 0 and 1 are the two stair steps.
         IndexStair = 2;
@@ -1087,8 +1092,8 @@ public class EnemyController : MonoBehaviour
     }
 
     /// <summary>
-    /// timeDelay is forwarded without being used as a wait. The cadence comes from reloadAttack
-    /// instead.
+    /// timeDelay is the wait between repeats while a stun trigger is active. Otherwise the cadence
+    /// comes from reloadAttack.
     /// </summary>
     public void SkillAttackShortOfEnemy(float timeDelay)
     {
@@ -1098,7 +1103,7 @@ public class EnemyController : MonoBehaviour
     private void DelaySeconds(float timeDelay)
     {
         // While a stun trigger is active, the unit in contact is hit for zero damage and the call
-        // repeats.
+        // repeats after timeDelay seconds.
         if (isTriggerStun)
         {
             if (enemyOntrigger.unitTransform != null && enemyOntrigger.unitTransform.gameObject.activeInHierarchy)
@@ -1106,7 +1111,10 @@ public class EnemyController : MonoBehaviour
                 enemyOntrigger.unitTransform.GetComponentInParent<UnitController>().HanldeUnitWhileAttack(0);
             }
 
-            SkillAttackShortOfEnemy(timeDelay);
+            LeanTween.value(gameObject, 0f, 1f, timeDelay).setOnComplete(() =>
+            {
+                SkillAttackShortOfEnemy(timeDelay);
+            });
         }
         else
         {
@@ -1553,8 +1561,11 @@ public class EnemyController : MonoBehaviour
             LeanTween.cancel(gameObject, false);
             if (CurrentStair == 0)
             {
-                Singleton<StartGameController>.Instance.ListFloorZero[IndexSpace].isHaveEnemy = false;
-                Singleton<StartGameController>.Instance.ListFloorZero[IndexSpace].enemyController = null;
+                // As on the floors below, a walking enemy has already claimed the next cell in its
+                // walking direction, so that cell is released instead.
+                int cell = isStopMove ? IndexSpace : !isTouchBoss && IndexSpace < 8 ? IndexSpace + 1 : isTouchBoss && IndexSpace > 0 ? IndexSpace - 1 : IndexSpace;
+                Singleton<StartGameController>.Instance.ListFloorZero[cell].isHaveEnemy = false;
+                Singleton<StartGameController>.Instance.ListFloorZero[cell].enemyController = null;
             }
             else
             {
@@ -2185,7 +2196,35 @@ public class EnemyController : MonoBehaviour
         }
         else
         {
-            if (OldCor.y > 0 && !isInSideStair)
+            if (OldCor.y > 0 && !isInSideStair && CurrentStair == 0)
+            {
+                Singleton<AppMannager>.Instance.NumberDrawbacking++;
+
+                DrawBackNext(0, (int)OldCor.y, false);
+
+                if (Singleton<StartGameController>.Instance.ListFloorZero[(int)OldCor.y].enemyController == null)
+                {
+                    Singleton<StartGameController>.Instance.ListFloorZero[(int)OldCor.y].enemyController = this;
+                }
+
+                idTweenBack = LeanTween.moveX(View.RectTrans, Singleton<StartGameController>.Instance.ListFloorZero[(int)OldCor.y].GetComponent<RectTransform>().anchoredPosition.x, 0.15f).setOnComplete(()=>
+                {
+                    if (!isDie)
+                    {
+                        Singleton<StartGameController>.Instance.ListFloorZero[(int)OldCor.y].isHaveEnemy = true;
+                        Singleton<StartGameController>.Instance.ListFloorZero[(int)OldCor.y].enemyController = this;
+                        CheckAfterMove();
+                    }
+                    else
+                    {
+                        Singleton<StartGameController>.Instance.ListFloorZero[(int)OldCor.y].isHaveEnemy = false;
+                        Singleton<StartGameController>.Instance.ListFloorZero[(int)OldCor.y].enemyController = null;
+                    }
+
+                    Singleton<AppMannager>.Instance.NumberDrawbacking--;
+                }).id;
+            }
+            else if (OldCor.y > 0 && !isInSideStair)
             {
                 Singleton<AppMannager>.Instance.NumberDrawbacking++;
 

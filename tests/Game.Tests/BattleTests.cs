@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -195,6 +196,67 @@ namespace Game.Tests {
 					Assert.Equal(2, LocalStorage.ListRoomData[1].UnitSearch);
 					Assert.Equal(11, LocalStorage.StoneMoney);
 				}
+			}
+		}
+
+		[Fact]
+		public void ASecondFightInTheSameRunSendsItsWholeWaveFreshFromTheTop() {
+			using (Session s = Session.Saved(change: () => LocalStorage.ChangeUnitInRoom(2, 3, 1, 0, 0, 0, "ドクグモ+6+40"))) {
+				// The spider's poison is on the hero that dies first on floor 1; the spider dies too
+				// and is left without a grave.
+				UnityEngine.Random.InitState(3);
+				StartFight(s);
+				s.Do("tap RoomView#1.TapToRoom");
+				WinWithTheSlime(s);
+				// Back in their pool, the death markers stop flipping.
+				List<DeadAnimation> markers = UnityEngine.StandIn.Engine.Live<DeadAnimation>(true);
+				float[] turned = markers.Select(d => d.dead.transform.localRotation.eulerAngles.y).ToArray();
+				for (int i = 0; i < 6; i++) {
+					s.Do("wait 0.05");
+					Assert.Equal(turned, markers.Select(d => d.dead.transform.localRotation.eulerAngles.y));
+				}
+				s.Do("tap HeaderView.TapClose", "tap NotificationPopupView.TapToYesCb", "wait 3", "tap HeaderView.TapClose");
+
+				// The pool hands the dead heroes back for the next stage.
+				StartFight(s);
+				RunUntil(s, () => Game.ListEnemy.Count == 3, 10);
+				Assert.All(Game.ListEnemy, e => Assert.False(e.isPoison));
+				WinWithTheSlime(s);
+				Assert.True(PopupController.Instance.ResultGamePopup.IsYouWin);
+				Assert.Equal(3, LocalStorage.SceneCurrent);
+			}
+		}
+
+		[Fact]
+		public void AShotInFlightWhenTheFightPausesGoesBackToThePoolAndStaysThere() {
+			using (Session s = Session.Saved(change: () => LocalStorage.ChangeUnitInRoom(1, 14, 10, 0, 0, 0, "ミノタウロス+24+180"))) {
+				LocalStorage.StageCurrent = LocalStorage.StageMax = 3;
+				LocalStorage.SceneCurrent = LocalStorage.SceneMax = 4;
+				StartFight(s);
+				s.Do("tap RoomView.TapToRoom");
+				// The mage shoots at the minotaur from three cells away.
+				RunUntil(s, () => UnityEngine.StandIn.Engine.Live<EnemyAttackController>().Any(), 60);
+				EnemyAttackController shot = UnityEngine.StandIn.Engine.Live<EnemyAttackController>().Single();
+				s.Do("tap HeaderView.TapControl", "wait 0.1", "tap PausePopupView.TapToRestart");
+				Assert.False(shot.gameObject.activeSelf);
+				Vector3 at = shot.transform.localPosition;
+				s.Do("wait 0.5");
+				Assert.Equal(at, shot.transform.localPosition);
+			}
+		}
+
+		[Fact]
+		public void AHeroPoisonedWhenTheFightIsStoppedTakesNoMorePoisonInThePool() {
+			using (Session s = Session.Saved(change: () => LocalStorage.ChangeUnitInRoom(1, 3, 1, 0, 0, 0, "ドクグモ+6+40"))) {
+				UnityEngine.Random.InitState(3);
+				StartFight(s);
+				s.Do("tap RoomView.TapToRoom");
+				RunUntil(s, () => Game.ListEnemy.Any(e => e.isPoison), 60);
+				EnemyController hero = Game.ListEnemy.First(e => e.isPoison);
+				float hp = hero.currentHpOfEnemy;
+				s.Do("tap HeaderView.TapControl", "tap PausePopupView.TapToStop", "tap PausePopupView.TapToYes", "wait 60");
+				Assert.Equal(PlayMode.Prepair, AppMannager.Mode);
+				Assert.Equal(hp, hero.currentHpOfEnemy);
 			}
 		}
 

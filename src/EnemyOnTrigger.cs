@@ -20,7 +20,7 @@ public class EnemyOntrigger : MonoBehaviour
     {
         // Cached once in Start, so the parent EnemyController must exist before this object
         // starts; EnemyID and DamgeOfEnemy are copies taken at that moment.
-        this.enemyController = base.GetComponentInParent<EnemyController>();
+        this.enemyController = GetComponentInParent<EnemyController>();
         this.EnemyID = this.enemyController.EnemyID;
         this.DamgeOfEnemy = this.enemyController.DamgeOfEnemy;
     }

@@ -11,7 +11,7 @@ public class EnemySpace : MonoBehaviour
 
     private void Start()
     {
-        this.enemyController = base.GetComponentInParent<EnemyController>();
+        this.enemyController = GetComponentInParent<EnemyController>();
     }
 
     /// <summary>

@@ -49,14 +49,14 @@ public class EnemyOntrigger : MonoBehaviour
         {
             this.unitTransform = other.transform;
             this.enemyController.isAttackShort = false;
-            UnitController component = other.GetComponentInParent<UnitController>();
+            UnitController unit = other.GetComponentInParent<UnitController>();
             // Damage only lands when the defender stands in the space this attacker is aiming at;
             // touching a neighbour still clears isAttackShort without a hit.
-            if (this.enemyController.indexAttack == component.IndexSpace)
+            if (this.enemyController.indexAttack == unit.IndexSpace)
             {
                 // A result of exactly zero is treated as a miss and only changes the sound; the
                 // same value is recomputed below for the actual damage.
-                if (this.enemyController.SkillIncreateDamageSameFloor(component.TempUnitData.Type) == 0f)
+                if (this.enemyController.SkillIncreateDamageSameFloor(unit.TempUnitData.Type) == 0f)
                 {
                     Singleton<SoundManager>.Instance.PlaySE("attack_miss");
                 }
@@ -69,7 +69,7 @@ public class EnemyOntrigger : MonoBehaviour
                     Singleton<SoundManager>.Instance.PlaySE("attack_1");
                 }
 
-                component.HanldeUnitWhileAttack(this.enemyController.SkillIncreateDamageSameFloor(component.TempUnitData.Type));
+                unit.HanldeUnitWhileAttack(this.enemyController.SkillIncreateDamageSameFloor(unit.TempUnitData.Type));
             }
         }
         if (other.tag == "Trap")
@@ -135,8 +135,8 @@ public class EnemyOntrigger : MonoBehaviour
                     this.enemyController.isAttackShort = false;
                     // Uses the damage cached in Start, unlike the trap branch which reads the
                     // controller's current value.
-                    float num = other.GetComponent<SaleController>().HandleWhenEnemyAttack(this.DamgeOfEnemy);
-                    if (num <= 0f)
+                    float saleHpLeft = other.GetComponent<SaleController>().HandleWhenEnemyAttack(this.DamgeOfEnemy);
+                    if (saleHpLeft <= 0f)
                     {
                         this.enemyController.transform.parent = Singleton<StartGameController>.Instance.BodyGame.ListEnemyComponent.transform;
                     }
@@ -179,22 +179,22 @@ public class EnemyOntrigger : MonoBehaviour
         }
         if (other.tag == "SkillOfGhost")
         {
-            UnitController component = other.GetComponentInParent<UnitController>();
+            UnitController ghostUnit = other.GetComponentInParent<UnitController>();
             // Haunting starts only from unit 4 with its icon visible and only if no ghost already
             // haunts this attacker, so haunts never stack.
-            if (component.UnitID == 4 && component.View.RectTransIcon.gameObject.activeInHierarchy && this.Ghost == null)
+            if (ghostUnit.UnitID == 4 && ghostUnit.View.RectTransIcon.gameObject.activeInHierarchy && this.Ghost == null)
             {
                 this.countTimesHaunt = 0;
-                component.SkillGhost(true);
+                ghostUnit.SkillGhost(true);
                 // The ghost unit keeps a delegate back to this attacker so it can end the haunt
                 // from its side.
-                component.StopHaunt = delegate
+                ghostUnit.StopHaunt = delegate
                 {
                     this.StopHaunted();
                 };
                 // Damage per tick is a percentage of the unit's damage, e.g. 50 damage with
                 // DetailValueSkill 20 gives 10 HP every tick.
-                this.StartHaunted(component.DamageOfUnit * component.DetailValueSkill / 100f, component.transform);
+                this.StartHaunted(ghostUnit.DamageOfUnit * ghostUnit.DetailValueSkill / 100f, ghostUnit.transform);
             }
         }
         if (other.tag == "Skill" && other.GetComponent<RetrySkillController>() != null && other.GetComponent<RetrySkillController>().UnitID == 8)

@@ -118,8 +118,8 @@ public class EnemyAttackController : MonoBehaviour
             // counter-attack or release the enemy back to the enemy container.
             if (other.transform == enemyController.trapFront)
             {
-                float BombDamage = other.GetComponent<SaleController>().HandleWhenEnemyAttack(DamgeOfEnemy);
-                if (BombDamage > 0)
+                float saleHpLeft = other.GetComponent<SaleController>().HandleWhenEnemyAttack(DamgeOfEnemy);
+                if (saleHpLeft > 0)
                 {
                     other.GetComponent<SaleController>().SkillAttackShort();
                 }

@@ -99,7 +99,7 @@ public class AreaEnemyController : MonoBehaviour {
 			trapOutRoomID = tempTrapOutRoomData.TrapOutRoomID;
 			// Only one of the three flags can be true for a given tap. useTrapDevil is never set
 			// here, so it keeps its default value of false.
-			if ((TrapType)tempTrapType == TrapType.TrapRope) {
+			if (tempTrapType == TrapType.TrapRope) {
 				useTrapRope = true;
 				Singleton<SoundManager>.Instance.PlaySE("trap_put");
 				Singleton<PopupController>.Instance.FooterGame.ReShowUseBall(2);
@@ -108,7 +108,7 @@ public class AreaEnemyController : MonoBehaviour {
 				useTrapRope = false;
 			}
 
-			if ((TrapType)tempTrapType == TrapType.TrapBat) {
+			if (tempTrapType == TrapType.TrapBat) {
 				useTrapBat = true;
 				Singleton<SoundManager>.Instance.PlaySE("trap_put");
 				Singleton<PopupController>.Instance.FooterGame.ReShowUseBall(2);
@@ -116,7 +116,7 @@ public class AreaEnemyController : MonoBehaviour {
 			else {
 				useTrapBat = false;
 			}
-			if ((TrapType)tempTrapType == TrapType.TrapWall) {
+			if (tempTrapType == TrapType.TrapWall) {
 				useTrapWall = true;
 				Singleton<SoundManager>.Instance.PlaySE("trap_put");
 				Singleton<PopupController>.Instance.FooterGame.ReShowUseBall(2);

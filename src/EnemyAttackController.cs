@@ -64,12 +64,12 @@ public class EnemyAttackController : MonoBehaviour
         if (enemyController.View.RectTrans.rotation.eulerAngles.y > 90)
         {
             View.SetPositionEnemyAttack(enemyController.View.RectTrans.anchoredPosition + new Vector2(-40, -15), false);
-            MoveEnemyAttackLongRange(-(int)enemyController.DistanceOfEnemy);
+            MoveEnemyAttackLongRange(-enemyController.DistanceOfEnemy);
         }
         else
         {
             View.SetPositionEnemyAttack(enemyController.View.RectTrans.anchoredPosition + new Vector2(40, -15), true);
-            MoveEnemyAttackLongRange((int)enemyController.DistanceOfEnemy);
+            MoveEnemyAttackLongRange(enemyController.DistanceOfEnemy);
         }
     }
 

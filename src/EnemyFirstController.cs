@@ -41,8 +41,8 @@ public class EnemyFirstController : MonoBehaviour {
 			// EnemyList is zero-based, hence EnemyID - 1.
 			enemyStairResources = Singleton<ResourcesManager>.Instance.EnemyList[enemyData.EnemyID - 1].EnemyStair[0];
 		}else{
-			name.text = InputEnemyData.GetNameBoss(LocalStorage.StageCurrent <= 8 ? LocalStorage.StageCurrent : (int) (LocalStorage.StageCurrent / 2));
-			enemyStairResources = Singleton<ResourcesManager>.Instance.EnemyList[enemyData.EnemyID - 1].EnemyStair[LocalStorage.StageCurrent <= 8 ? LocalStorage.StageCurrent - 1: (int) (LocalStorage.StageCurrent / 2) - 1];
+			name.text = InputEnemyData.GetNameBoss(LocalStorage.StageCurrent <= 8 ? LocalStorage.StageCurrent : LocalStorage.StageCurrent / 2);
+			enemyStairResources = Singleton<ResourcesManager>.Instance.EnemyList[enemyData.EnemyID - 1].EnemyStair[LocalStorage.StageCurrent <= 8 ? LocalStorage.StageCurrent - 1: LocalStorage.StageCurrent / 2 - 1];
 		}
 
 		this.gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(-285,351);

@@ -2355,28 +2355,28 @@ public class EnemyController : MonoBehaviour
         {
             if (indexFloor == 0)
             {
-                var unit =  Singleton<StartGameController>.Instance.ListFloorZero[indexSpace].enemyController;
-                if(unit == this)
+                var enemy =  Singleton<StartGameController>.Instance.ListFloorZero[indexSpace].enemyController;
+                if(enemy == this)
                 {
                     AppMannager.LogFunction("floor zero " + indexSpace);
                 }
                 // isDrawback false keeps each enemy to one push-back at a time. This ends chains
                 // that would otherwise bounce between neighbours.
-                if (unit != null && unit != this && unit.isDrawback == false)
+                if (enemy != null && enemy != this && enemy.isDrawback == false)
                 {
-                    unit.DrawBack();
+                    enemy.DrawBack();
                 }
             }
             else
             {
-                var unit = Singleton<StartGameController>.Instance.ListFloor[indexFloor-1][indexSpace].enemyController;
-                if (unit == this)
+                var enemy = Singleton<StartGameController>.Instance.ListFloor[indexFloor-1][indexSpace].enemyController;
+                if (enemy == this)
                 {
                     AppMannager.LogFunction("floor " + indexFloor + " " + indexSpace);
                 }    
-                if (unit != null && unit != this && unit.isDrawback == false)
+                if (enemy != null && enemy != this && enemy.isDrawback == false)
                 {
-                    unit.DrawBack();
+                    enemy.DrawBack();
                 }
 
                 if (Singleton<StartGameController>.Instance.ListFloor[indexFloor-1][indexSpace].bossController != null)
@@ -2387,14 +2387,14 @@ public class EnemyController : MonoBehaviour
         }
         else
         {
-            var unit = Singleton<StartGameController>.Instance.ListAreaStair[indexFloor - 1][indexSpace].enemyController;
-            if (unit == this)
+            var enemy = Singleton<StartGameController>.Instance.ListAreaStair[indexFloor - 1][indexSpace].enemyController;
+            if (enemy == this)
             {
                 AppMannager.LogFunction("stair " + indexSpace);
             }
-            if (unit != null && unit != this && unit.isDrawback == false)
+            if (enemy != null && enemy != this && enemy.isDrawback == false)
             {
-                unit.DrawBack();
+                enemy.DrawBack();
             }
             if (Singleton<StartGameController>.Instance.ListAreaStair[indexFloor - 1][indexSpace].bossController != null)
             {

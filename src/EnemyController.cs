@@ -1684,9 +1684,9 @@ public class EnemyController : MonoBehaviour
         View.SetPositionEnemyObject(pos);
     }
 
-    public void HideGameObject(bool isHide)
+    public void HideGameObject(bool isShow)
     {
-        gameObject.SetActive(isHide);
+        gameObject.SetActive(isShow);
     }
 
     /// <summary>

@@ -20,7 +20,7 @@ public class UnitOntrigger : MonoBehaviour
     /// </summary>
     public void InitUnitOntrigger()
     {
-        this.unitController = base.GetComponentInParent<UnitController>();
+        this.unitController = GetComponentInParent<UnitController>();
         this.IndexRoom = this.unitController.IndexRoom;
         this.UnitID = this.unitController.UnitID;
         this.DamageOfUnit = this.unitController.DamageOfUnit;
@@ -64,11 +64,11 @@ public class UnitOntrigger : MonoBehaviour
         // The defender turns to face the attacker; equal X leaves the rotation unchanged.
         if (enemyAttack.transform.position.x > this.transform.position.x)
         {
-            base.gameObject.transform.localRotation = Quaternion.Euler(new Vector3(0f, 180f, 0f));
+            gameObject.transform.localRotation = Quaternion.Euler(new Vector3(0f, 180f, 0f));
         }
         else if (enemyAttack.transform.position.x < this.transform.position.x)
         {
-            base.gameObject.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
+            gameObject.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
         }
         this.unitController.HanldeUnitWhileAttack(num);
     }

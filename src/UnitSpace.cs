@@ -10,7 +10,7 @@ public class UnitSpace : MonoBehaviour
 
     private void Start()
     {
-        this.unitController = base.GetComponentInParent<UnitController>();
+        this.unitController = GetComponentInParent<UnitController>();
     }
 
     private void OnTriggerStay2D(Collider2D other)

@@ -28,7 +28,7 @@ public class UnitOntrigger : MonoBehaviour
 
     public void HandleWhenGetDamge(EnemyAttackController enemyAttack)
     {
-        float num = enemyAttack.DamgeWhenAttackUnit(this.unitController.TempUnitData.Type);
+        float damage = enemyAttack.DamgeWhenAttackUnit(this.unitController.TempUnitData.Type);
         if (enemyAttack.EnemyID == 10)
         {
             if (this.unitController.TempUnitData.Type == 0)
@@ -37,15 +37,15 @@ public class UnitOntrigger : MonoBehaviour
                 // time in five.
                 if (Random.Range(0f, 1f) < 0.5f)
                 {
-                    num = 0f;
+                    damage = 0f;
                 }
             }
             else if (this.unitController.TempUnitData.Type < 3 && Random.Range(0f, 1f) < 0.2f)
             {
-                num = 0f;
+                damage = 0f;
             }
         }
-        if (num == 0f)
+        if (damage == 0f)
         {
             Singleton<SoundManager>.Instance.PlaySE("attack_miss");
         }
@@ -70,7 +70,7 @@ public class UnitOntrigger : MonoBehaviour
         {
             gameObject.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
         }
-        this.unitController.HanldeUnitWhileAttack(num);
+        this.unitController.HanldeUnitWhileAttack(damage);
     }
 
     private void OnTriggerEnter2D(Collider2D other)
@@ -93,18 +93,18 @@ public class UnitOntrigger : MonoBehaviour
         if (other.tag == "Enemy" && other.GetComponentInParent<EnemyController>().IndexSpace == this.unitController.IndexSpaceAttack && this.unitController.isAttackShort)
         {
             this.unitController.isAttackShort = false;
-            float num = this.DamageOfUnit;
+            float damage = this.DamageOfUnit;
             if (this.UnitID == 18)
             {
                 if (this.unitController.isSkillUnit())
                 {
                     // Unit 18 doubles its damage while its skill is active.
-                    num = this.DamageOfUnit * 2f;
+                    damage = this.DamageOfUnit * 2f;
                 }
             }
             else if (this.UnitID == 7)
             {
-                num *= this.unitController.SkillOfUnit7();
+                damage *= this.unitController.SkillOfUnit7();
             }
             else if (this.UnitID == 11 && this.unitController.isSkillUnit())
             {
@@ -149,7 +149,7 @@ public class UnitOntrigger : MonoBehaviour
                         Singleton<SoundManager>.Instance.PlaySE("attack_1");
                     }
 
-                    other.GetComponent<EnemyOntrigger>().HandleWhenGetDamge(num + this.unitController.IncreaseDamgeUnit(), this.unitController.IsUnitSmall());
+                    other.GetComponent<EnemyOntrigger>().HandleWhenGetDamge(damage + this.unitController.IncreaseDamgeUnit(), this.unitController.IsUnitSmall());
                     if (this.unitController.IndexSpace == other.GetComponent<EnemyOntrigger>().enemyController.indexAttack)
                     {
                         // Floors are stored from stair 1, hence the minus one; the strike gives
@@ -169,7 +169,7 @@ public class UnitOntrigger : MonoBehaviour
                     Singleton<SoundManager>.Instance.PlaySE("attack_1");
                 }
 
-                other.GetComponent<EnemyOntrigger>().HandleWhenGetDamge(num + this.unitController.IncreaseDamgeUnit(), this.unitController.IsUnitSmall());
+                other.GetComponent<EnemyOntrigger>().HandleWhenGetDamge(damage + this.unitController.IncreaseDamgeUnit(), this.unitController.IsUnitSmall());
                 if (this.unitController.IndexSpace == other.GetComponent<EnemyOntrigger>().enemyController.indexAttack)
                 {
                     Singleton<StartGameController>.Instance.ListFloor[this.unitController.CurrentStair - 1][other.GetComponent<EnemyOntrigger>().enemyController.IndexSpace].turnOfAttacker = false;
@@ -186,10 +186,10 @@ public class UnitOntrigger : MonoBehaviour
                 // Space index and position are read before the attacker is recycled.
                 int indexSpace = enemyController.IndexSpace;
                 other.transform.parent.gameObject.Recycle();
-                UnitController unitController = Singleton<StartGameController>.Instance.BodyGame.CreateNewUnitController(Singleton<StartGameController>.Instance.BodyGame.ListUnitComponent.GetComponent<RectTransform>());
-                unitController.InitUnitZombieFake(this.IndexRoom, anchoredPosition);
-                unitController.victimOfZombie = this.unitController;
-                Singleton<StartGameController>.Instance.ListFloor[this.unitController.CurrentStair - 1][indexSpace].SetUnit(unitController);
+                UnitController zombieUnit = Singleton<StartGameController>.Instance.BodyGame.CreateNewUnitController(Singleton<StartGameController>.Instance.BodyGame.ListUnitComponent.GetComponent<RectTransform>());
+                zombieUnit.InitUnitZombieFake(this.IndexRoom, anchoredPosition);
+                zombieUnit.victimOfZombie = this.unitController;
+                Singleton<StartGameController>.Instance.ListFloor[this.unitController.CurrentStair - 1][indexSpace].SetUnit(zombieUnit);
                 Singleton<StartGameController>.Instance.CountEnemyDie++;
                 Singleton<StartGameController>.Instance.ListEnemy.Remove(enemyController);
                 // When no more attackers are being spawned and this was the last, the end-of-wave
@@ -198,7 +198,7 @@ public class UnitOntrigger : MonoBehaviour
                 {
                     Singleton<PopupController>.Instance.OpenOnePopupNoButton(8, 0, true, 0, 0, 0, 0, null, string.Empty, 0, 0, string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0f, true, true, 0, 0, false, false, "window", 0f, 0f);
                 }
-                Singleton<StartGameController>.Instance.ListUnit.Add(unitController);
+                Singleton<StartGameController>.Instance.ListUnit.Add(zombieUnit);
             }
         }
     }

@@ -1022,12 +1022,12 @@ public class UnitController : MonoBehaviour {
 		return 0;
 	}
 
-	public void HideGameObject(bool isHide){
-		gameObject.SetActive (isHide);
+	public void HideGameObject(bool isShow){
+		gameObject.SetActive (isShow);
 	}
 
-	public void SetTrendOfUnit(bool isLeft = false){
-		if (!isLeft) {
+	public void SetTrendOfUnit(bool isRight = false){
+		if (!isRight) {
 			View.SetTrendLeft();
 		} else {
 			View.SetTrendRight();

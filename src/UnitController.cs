@@ -314,14 +314,14 @@ public class UnitController : MonoBehaviour {
 
 
 
-	private void InitIndexSpace(int IndexRoom){
+	private void InitIndexSpace(int indexRoom){
 		// Three rooms per stair, so rooms 0-2 are stair 1, 3-5 stair 2, and so on; stair is
 		// 1-based while ListFloor is indexed by stair minus one.
-		CurrentStair = IndexRoom / 3 + 1;
+		CurrentStair = indexRoom / 3 + 1;
 		// Maps room index to a slot on the nine-slot floor row; odd stairs run right to left, even
 		// stairs left to right. Example: room 4 gives stair 2, so slot (4-3)*2+2 = 4; room 1 gives
 		// stair 1, so slot (3-1)*2 = 4.
-		IndexSpace = (CurrentStair % 2 == 1) ? (3 - (IndexRoom - (CurrentStair - 1) * 3)) * 2 : (IndexRoom - (CurrentStair - 1) * 3) * 2 + 2;
+		IndexSpace = (CurrentStair % 2 == 1) ? (3 - (indexRoom - (CurrentStair - 1) * 3)) * 2 : (indexRoom - (CurrentStair - 1) * 3) * 2 + 2;
 	}
 
 	public void GoToShowRoom(){
@@ -432,17 +432,17 @@ public class UnitController : MonoBehaviour {
 	/// Skill value by skill level 0..3; any level above 2 uses SkillA.
 	/// </summary>
 	public float ValueSkillUnit(){
-		float retryValue;
+		float skillValue;
 		if (UnitLevelSkill == 0) {
-			retryValue = TempUnitData.SkillD;
+			skillValue = TempUnitData.SkillD;
 		} else if (UnitLevelSkill == 1) {
-			retryValue = TempUnitData.SkillC;
+			skillValue = TempUnitData.SkillC;
 		} else if (UnitLevelSkill == 2) {
-			retryValue = TempUnitData.SkillB;
+			skillValue = TempUnitData.SkillB;
 		} else {
-			retryValue = TempUnitData.SkillA;
+			skillValue = TempUnitData.SkillA;
 		}
-		return retryValue;
+		return skillValue;
 	}
 
 	public void RetryHpByUnitOther(float valueRetry){

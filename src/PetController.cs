@@ -168,7 +168,7 @@ public class PetController : MonoBehaviour
         }else{
             if(isUnlock == true){
                 if(selectpet != null){
-                    selectpet((int)PetID);
+                    selectpet(PetID);
                 }
             }else{
                 if(selectlock != null){

@@ -13,7 +13,7 @@ public class RootSkillController : MonoBehaviour {
 
 	private Sprite[] ListImgSkill;
 
-	private bool IsChange;
+	private bool IsReady;
 
 	public int IndexRoom;
 
@@ -27,7 +27,7 @@ public class RootSkillController : MonoBehaviour {
 
 	private void Update()
 	{
-		if (IsChange == true)
+		if (IsReady == true)
 		{
 			// Fires only while an enemy is in range, the unit's background is shown, and that
 			// enemy is not stealing.
@@ -35,7 +35,7 @@ public class RootSkillController : MonoBehaviour {
 			{
 				// Cleared before attacking, so that Update does not start a second attack chain
 				// before the cooldown sets it back.
-				IsChange = false;
+				IsReady = false;
 
 				RootAttackEnemy();
 			}
@@ -52,7 +52,7 @@ public class RootSkillController : MonoBehaviour {
 
 		gameObject.GetComponent<RectTransform>().anchoredPosition = pos;
 
-		IsChange = true;
+		IsReady = true;
 
 		haveEnemyBelow = false;
 
@@ -98,7 +98,7 @@ public class RootSkillController : MonoBehaviour {
 
 					LeanTween.value(gameObject, 0, 1, 1.4f).setOnComplete(delegate
 					{
-						IsChange = true;
+						IsReady = true;
 					});
 				});
 

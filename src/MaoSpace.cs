@@ -9,7 +9,7 @@ public class MaoSpace : MonoBehaviour
 
     private void Start()
     {
-        this.bossController = base.GetComponentInParent<BossController>();
+        this.bossController = GetComponentInParent<BossController>();
     }
 
     private void OnTriggerStay2D(Collider2D other)

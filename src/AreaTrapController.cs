@@ -34,7 +34,7 @@ public class AreaTrapController : MonoBehaviour {
 			Singleton<PopupController>.Instance.FooterGame.indexDeckSelected = -1;
 			Singleton<PopupController>.Instance.FooterGame.View.ResetImage();
 			trapOutRoomID = tempTrapOutRoomData.TrapOutRoomID;
-			if ((TrapType)tempTrapType == TrapType.TrapRope) {
+			if (tempTrapType == TrapType.TrapRope) {
 				useTrapRope = true;
 				Singleton<SoundManager>.Instance.PlaySE("trap_put");
 				Singleton<PopupController>.Instance.FooterGame.ReShowUseBall(2);
@@ -46,7 +46,7 @@ public class AreaTrapController : MonoBehaviour {
 				useTrapRope = false;
 			}
 
-			if ((TrapType)tempTrapType == TrapType.TrapBat) {
+			if (tempTrapType == TrapType.TrapBat) {
 				useTrapBat = true;
 				Singleton<SoundManager>.Instance.PlaySE("trap_put");
 				Singleton<PopupController>.Instance.FooterGame.ReShowUseBall(2);
@@ -56,7 +56,7 @@ public class AreaTrapController : MonoBehaviour {
 			}	else {
 				useTrapBat = false;
 			}
-			if ((TrapType)tempTrapType == TrapType.TrapWall) {
+			if (tempTrapType == TrapType.TrapWall) {
 				useTrapWall = true;
 				Singleton<SoundManager>.Instance.PlaySE("trap_put");
 				Singleton<PopupController>.Instance.FooterGame.ReShowUseBall(2);

@@ -218,9 +218,9 @@ public class BossController : MonoBehaviour
         View.MoveMaoAnimation();
     }
 
-    public void ShowBossObject(bool isHide)
+    public void ShowBossObject(bool isShow)
     {
-        gameObject.SetActive(isHide);
+        gameObject.SetActive(isShow);
     }
 
     /// <summary>

@@ -15,11 +15,11 @@ public class TrapRopeView : MonoBehaviour {
 
     #region Function show Rope Icon
 	/// <summary>
-	/// true shows the rope icon. The parameter name reads the other way round.
+	/// true shows the rope icon.
 	/// </summary>
-	public void ShowRopeIcon(bool isHide)
+	public void ShowRopeIcon(bool isShow)
 	{
-		RopeIcon.gameObject.SetActive (isHide);
+		RopeIcon.gameObject.SetActive (isShow);
 	}
 
 	#endregion

@@ -14,9 +14,9 @@ public class BossView : MonoBehaviour {
     #region Initialization
 
     #region Function Set Image
-    public void SetBossIcon(MaoResources array)
+    public void SetBossIcon(MaoResources maoRs)
     {
-        BossIcon.InitMaoAnimation(array);
+        BossIcon.InitMaoAnimation(maoRs);
     }
     #endregion
 

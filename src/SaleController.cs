@@ -63,9 +63,9 @@ public class SaleController : MonoBehaviour
         this.isAttack = false;
     }
 
-    public void SetSliderHp(float index)
+    public void SetSliderHp(float value)
     {
-        this.SlideHpSale.value = index;
+        this.SlideHpSale.value = value;
     }
 
 

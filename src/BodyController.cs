@@ -114,26 +114,26 @@ public class BodyController : MonoBehaviour
 		}
 		if (AppMannager.Instance.ListTrapOutRoomData[indexTrap].TrapRopeID != 0)
 		{
-			TrapRopeController _tempAreaTrap = CreateNewTrapRopeController(ListTrapRopeComponent.GetComponent<RectTransform>());
-			StartGameController.Instance.ListTrapRope.Add(_tempAreaTrap);
-			_tempAreaTrap.InitTrapRope(AppMannager.Instance.ListTrapOutRoomData[indexTrap].TrapRopeID, trapOutRoomID, tempVector);
+			TrapRopeController _tempTrapRope = CreateNewTrapRopeController(ListTrapRopeComponent.GetComponent<RectTransform>());
+			StartGameController.Instance.ListTrapRope.Add(_tempTrapRope);
+			_tempTrapRope.InitTrapRope(AppMannager.Instance.ListTrapOutRoomData[indexTrap].TrapRopeID, trapOutRoomID, tempVector);
 		}
 		// The rope and bat traps of one slot are both spawned at the same position, so a slot can
 		// own two controllers.
 		if (AppMannager.Instance.ListTrapOutRoomData[indexTrap].TrapBatID != 0)
 		{
-			TrapRopeController _tempAreaTrap = CreateNewTrapRopeController(ListTrapRopeComponent.GetComponent<RectTransform>());
-			StartGameController.Instance.ListTrapRope.Add(_tempAreaTrap);
-			_tempAreaTrap.InitTrapRope(AppMannager.Instance.ListTrapOutRoomData[indexTrap].TrapBatID, trapOutRoomID, tempVector);
+			TrapRopeController _tempTrapRope = CreateNewTrapRopeController(ListTrapRopeComponent.GetComponent<RectTransform>());
+			StartGameController.Instance.ListTrapRope.Add(_tempTrapRope);
+			_tempTrapRope.InitTrapRope(AppMannager.Instance.ListTrapOutRoomData[indexTrap].TrapBatID, trapOutRoomID, tempVector);
 		}
 	}
 	public TrapRopeController CreateNewTrapRopeController(Transform parent)
 	{
-		GameObject _ListAreaTrap = TrapRopePrefab.Spawn(parent);
+		GameObject _ListTrapRope = TrapRopePrefab.Spawn(parent);
 		// Each object from Spawn has its scale reset to one after parenting, so it keeps the
 		// prefab's size under the UI parent. The other Create methods follow the same rule.
-		_ListAreaTrap.transform.localScale = Vector3.one;
-		return _ListAreaTrap.GetComponent<TrapRopeController>();
+		_ListTrapRope.transform.localScale = Vector3.one;
+		return _ListTrapRope.GetComponent<TrapRopeController>();
 	}
 
 	public void ShowTrapEnemyByID(int trapOutRoomID)
@@ -152,22 +152,22 @@ public class BodyController : MonoBehaviour
 		}
 		if (AppMannager.Instance.ListTrapOutRoomData[indexTrap].TrapWallID != 0)
 		{
-			TrapEnemyController _tempAreaTrap = CreateNewTrapEnemyController(ListTrapEnemyComponent.GetComponent<RectTransform>());
-			StartGameController.Instance.ListTrapEnemy.Add(_tempAreaTrap);
-			_tempAreaTrap.InitTrapEnemy(AppMannager.Instance.ListTrapOutRoomData[indexTrap].TrapWallID, trapOutRoomID, tempVector);
+			TrapEnemyController _tempTrapEnemy = CreateNewTrapEnemyController(ListTrapEnemyComponent.GetComponent<RectTransform>());
+			StartGameController.Instance.ListTrapEnemy.Add(_tempTrapEnemy);
+			_tempTrapEnemy.InitTrapEnemy(AppMannager.Instance.ListTrapOutRoomData[indexTrap].TrapWallID, trapOutRoomID, tempVector);
 		}
 		if (AppMannager.Instance.ListTrapOutRoomData[indexTrap].TrapBeatenID != 0)
 		{
-			TrapEnemyController _tempAreaTrap = CreateNewTrapEnemyController(ListTrapEnemyComponent.GetComponent<RectTransform>());
-			StartGameController.Instance.ListTrapEnemy.Add(_tempAreaTrap);
-			_tempAreaTrap.InitTrapEnemy(AppMannager.Instance.ListTrapOutRoomData[indexTrap].TrapBeatenID, trapOutRoomID, tempVector);
+			TrapEnemyController _tempTrapEnemy = CreateNewTrapEnemyController(ListTrapEnemyComponent.GetComponent<RectTransform>());
+			StartGameController.Instance.ListTrapEnemy.Add(_tempTrapEnemy);
+			_tempTrapEnemy.InitTrapEnemy(AppMannager.Instance.ListTrapOutRoomData[indexTrap].TrapBeatenID, trapOutRoomID, tempVector);
 		}
 	}
 	public TrapEnemyController CreateNewTrapEnemyController(Transform parent)
 	{
-		GameObject _ListAreaTrap = TrapEnemyPrefab.Spawn(parent);
-		_ListAreaTrap.transform.localScale = Vector3.one;
-		return _ListAreaTrap.GetComponent<TrapEnemyController>();
+		GameObject _ListTrapEnemy = TrapEnemyPrefab.Spawn(parent);
+		_ListTrapEnemy.transform.localScale = Vector3.one;
+		return _ListTrapEnemy.GetComponent<TrapEnemyController>();
 	}
 	public void ShowAllAreaTrapRope(TrapType tempType)
 	{
@@ -384,9 +384,9 @@ public class BodyController : MonoBehaviour
 	}
 	public AreaEnemyController CreateNewAreaEnemyController(Transform parent)
 	{
-		GameObject _ListAreaTrap = AreaEnemyPrefab.Spawn(parent);
-		_ListAreaTrap.transform.localScale = Vector3.one;
-		return _ListAreaTrap.GetComponent<AreaEnemyController>();
+		GameObject _ListAreaEnemy = AreaEnemyPrefab.Spawn(parent);
+		_ListAreaEnemy.transform.localScale = Vector3.one;
+		return _ListAreaEnemy.GetComponent<AreaEnemyController>();
 	}
 
 	public void ShowGraveObject()
@@ -531,9 +531,9 @@ public class BodyController : MonoBehaviour
 	}
 	public UnitController CreateNewUnitController(Transform parent)
 	{
-		GameObject _ListStair = UnitPrefab.Spawn(parent);
-		_ListStair.transform.localScale = Vector3.one;
-		return _ListStair.GetComponent<UnitController>();
+		GameObject _ListUnit = UnitPrefab.Spawn(parent);
+		_ListUnit.transform.localScale = Vector3.one;
+		return _ListUnit.GetComponent<UnitController>();
 	}
 
 	public void ShowOneFrontGraveWhenRevival(int index)
@@ -605,9 +605,9 @@ public class BodyController : MonoBehaviour
 	}
 	public UnitTombController CreateNewUnitTombController(Transform parent)
 	{
-		GameObject _ListStair = UnitTombPrefab.Spawn(parent);
-		_ListStair.transform.localScale = Vector3.one;
-		return _ListStair.GetComponent<UnitTombController>();
+		GameObject _ListUnitTomb = UnitTombPrefab.Spawn(parent);
+		_ListUnitTomb.transform.localScale = Vector3.one;
+		return _ListUnitTomb.GetComponent<UnitTombController>();
 	}
 
 	public void ShowOneMissSkillObject(int indexRoom, int unitID, float valueHP)

@@ -398,9 +398,8 @@ public class BodyController : MonoBehaviour
 			// Graves run right to left, 67 units apart, in groups of 6. Because the row step is 0,
 			// grave 6 lands on the same spot as grave 0.
 			Vector2 tempVector = START_POS_TOMB + new Vector2((indexI % 6) * X_DISTANCE_TOMB, (indexI / 6) * Y_DISTANCE_TOMB);
-			GraveData _tempGraveData = tempGrave;
 			TombController _temp = CreateNewTombController(ListGraveComponent.GetComponent<RectTransform>());
-			_temp.InitTombObject(_tempGraveData, tempVector);
+			_temp.InitTombObject(tempGrave, tempVector);
 			StartGameController.Instance.ListGrave.Add(_temp);
 			indexI += 1;
 		}

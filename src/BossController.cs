@@ -243,7 +243,7 @@ public class BossController : MonoBehaviour
             IsInStair = false;
             Singleton<StartGameController>.Instance.ListFloor[CurrentStair - 1][IndexSpace - 1].bossController = this;
             targetToMove = Singleton<StartGameController>.Instance.ListFloor[CurrentStair - 1][IndexSpace - 1].GetComponent<RectTransform>().anchoredPosition.x;
-            int Target = IndexSpace - 1;
+            int target = IndexSpace - 1;
 
             // Facing alternates with floor parity because even and odd floors run in opposite
             // directions.
@@ -262,7 +262,7 @@ public class BossController : MonoBehaviour
             {
                 // Checked on every tween frame so an enemy entering the target cell mid-move
                 // pushes the boss back at once.
-                if (Singleton<StartGameController>.Instance.ListFloor[CurrentStair - 1][Target].enemyController != null)
+                if (Singleton<StartGameController>.Instance.ListFloor[CurrentStair - 1][target].enemyController != null)
                 {
                     DrawBack();
                 }
@@ -367,29 +367,29 @@ public class BossController : MonoBehaviour
                 else 
                     if (AppMannager.Mode == PlayMode.Ending)
                 {
-                    string Notification =  string.Empty;
+                    string notification =  string.Empty;
                     
                     // Each floor shows its own line of the ending story; floor 0 also starts the
                     // final animation and does not re-enable movement.
                     if (CurrentStair == 3)
                     {
-                        Notification = "我々には守るべき命がある。将来の希望\nの光・・・いや、闇というべきか。";
+                        notification = "我々には守るべき命がある。将来の希望\nの光・・・いや、闇というべきか。";
                     }
                     else if (CurrentStair == 2)
                     {
-                        Notification = "我々は人間との争いを避けるよう地下で\n暮らし、光と闇の共存を目指してきたが";
+                        notification = "我々は人間との争いを避けるよう地下で\n暮らし、光と闇の共存を目指してきたが";
                     }
                     else if (CurrentStair == 1)
                     {
-                        Notification = "人間は地位と名誉の為、不法侵入、強盗、\n放火、殺りくを繰り返しおこなってきた。";
+                        notification = "人間は地位と名誉の為、不法侵入、強盗、\n放火、殺りくを繰り返しおこなってきた。";
                     }
                     else if (CurrentStair == 0)
                     {
-                        Notification = "平和の為に封印していた力を解き放ち、\nこの戦いを受け入れようではないか！";
+                        notification = "平和の為に封印していた力を解き放ち、\nこの戦いを受け入れようではないか！";
                         AnimationEnding();
                     }
 
-                    Singleton<PopupController>.Instance.NotificationPopup.InitNotificationPopupNoButton(Notification, 20, 255, 1.3f);
+                    Singleton<PopupController>.Instance.NotificationPopup.InitNotificationPopupNoButton(notification, 20, 255, 1.3f);
                     Singleton<AppMannager>.Instance.NotificationShow = true;
                     if (CurrentStair != 0) CheckToMove = true;
                 }

@@ -18,7 +18,7 @@ public class TrapRopeController : MonoBehaviour {
 
     private int TrapID;
 
-    private bool IDDropTrap;
+    private bool isDropTrap;
 
     private bool canAttack;
 
@@ -50,7 +50,7 @@ public class TrapRopeController : MonoBehaviour {
 
                             TrapDropAttack(enemy);
 
-                            this.IDDropTrap = false;
+                            this.isDropTrap = false;
 
                             Singleton<AppMannager>.Instance.ChangeTrapRope(OutRoomID, false);
                         }
@@ -118,7 +118,7 @@ public class TrapRopeController : MonoBehaviour {
 
         if(TrapID == 1)
         {
-            IDDropTrap = true;
+            isDropTrap = true;
 
             box.enabled = true;
 
@@ -135,7 +135,7 @@ public class TrapRopeController : MonoBehaviour {
         }
         else
         {
-            IDDropTrap = false;
+            isDropTrap = false;
 
             box.enabled = false;
 

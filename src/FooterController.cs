@@ -333,7 +333,7 @@ public class FooterController : MonoBehaviour {
 			Singleton<PopupController>.Instance.CloseCurrentPopup();
 			// If this popup is already the current one, the tap only closes it and plays tap_2,
 			// acting as a toggle.
-			if(CurrentButton != 7){
+			if(CurrentButton != PopupName.BUY){
 				Singleton<PopupController>.Instance.OpenOnePopupButton(PopupName.BUY,TrapType.None, null,false,"window");
 			}else{
 				Singleton<SoundManager>.Instance.PlaySE("tap_2");
@@ -347,7 +347,7 @@ public class FooterController : MonoBehaviour {
 			CurrentButton = Singleton<AppMannager>.Instance.CurrentMainPopup;
 			Singleton<PopupController>.Instance.CloseCurrentPopup();
 			// Popup id 12 is the one this button opens; a repeat tap closes it.
-			if(CurrentButton != 12){
+			if(CurrentButton != PopupName.OTHER){
 				Singleton<PopupController>.Instance.OpenOnePopupButton(PopupName.OTHER,TrapType.None, null,false,"tap_1");
 			}else{
 				Singleton<SoundManager>.Instance.PlaySE("tap_2");
@@ -360,7 +360,7 @@ public class FooterController : MonoBehaviour {
 			if (AppMannager.Mode == PlayMode.Prepair) {
 				CurrentButton = Singleton<AppMannager>.Instance.CurrentMainPopup;
 				Singleton<PopupController>.Instance.CloseCurrentPopup();
-				if(CurrentButton != 1){
+				if(CurrentButton != PopupName.BUSH){
 					Singleton<PopupController>.Instance.OpenOnePopupButton(PopupName.BUSH,TrapType.TrapRope, new CallBack(GoToFakeDeck0),false,"window");
 				}else{
 					Singleton<SoundManager>.Instance.PlaySE("tap_2");
@@ -392,7 +392,7 @@ public class FooterController : MonoBehaviour {
 			if (AppMannager.Mode == PlayMode.Prepair) {
 				CurrentButton = Singleton<AppMannager>.Instance.CurrentMainPopup;
 				Singleton<PopupController>.Instance.CloseCurrentPopup();
-				if(CurrentButton != 1){
+				if(CurrentButton != PopupName.BUSH){
 					Singleton<PopupController>.Instance.OpenOnePopupButton(PopupName.BUSH,TrapType.TrapRope, null,true,"window");
 				}else{
 					Singleton<SoundManager>.Instance.PlaySE("tap_2");
@@ -406,7 +406,7 @@ public class FooterController : MonoBehaviour {
 			if (AppMannager.Mode == PlayMode.Prepair) {
 				CurrentButton = Singleton<AppMannager>.Instance.CurrentMainPopup;
 				Singleton<PopupController>.Instance.CloseCurrentPopup();
-				if(CurrentButton != 2){
+				if(CurrentButton != PopupName.STOME){
 					Singleton<PopupController>.Instance.OpenOnePopupButton(PopupName.STOME,TrapType.TrapBat, new CallBack(GoToFakeDeck1),false,"window");
 				}else{
 					Singleton<SoundManager>.Instance.PlaySE("tap_2");
@@ -433,7 +433,7 @@ public class FooterController : MonoBehaviour {
 			if (AppMannager.Mode == PlayMode.Prepair) {
 				CurrentButton = Singleton<AppMannager>.Instance.CurrentMainPopup;
 				Singleton<PopupController>.Instance.CloseCurrentPopup();
-				if(CurrentButton != 2){
+				if(CurrentButton != PopupName.STOME){
 					Singleton<PopupController>.Instance.OpenOnePopupButton(PopupName.STOME,TrapType.TrapBat, null,true,"window");
 				}else{
 					Singleton<SoundManager>.Instance.PlaySE("tap_2");
@@ -447,7 +447,7 @@ public class FooterController : MonoBehaviour {
 			if (AppMannager.Mode == PlayMode.Prepair) {
 				CurrentButton = Singleton<AppMannager>.Instance.CurrentMainPopup;
 				Singleton<PopupController>.Instance.CloseCurrentPopup();
-				if(CurrentButton != 3){
+				if(CurrentButton != PopupName.WAX){
 					Singleton<PopupController>.Instance.OpenOnePopupButton(PopupName.WAX,TrapType.TrapWall, new CallBack(GoToFakeDeck2),false,"window");
 				}else{
 					Singleton<SoundManager>.Instance.PlaySE("tap_2");
@@ -469,7 +469,7 @@ public class FooterController : MonoBehaviour {
 			if (AppMannager.Mode == PlayMode.Prepair) {
 				CurrentButton = Singleton<AppMannager>.Instance.CurrentMainPopup;
 				Singleton<PopupController>.Instance.CloseCurrentPopup();
-				if(CurrentButton != 3){
+				if(CurrentButton != PopupName.WAX){
 					Singleton<PopupController>.Instance.OpenOnePopupButton(PopupName.WAX,TrapType.TrapWall, null,true,"window");
 				}else{
 					Singleton<SoundManager>.Instance.PlaySE("tap_2");
@@ -483,7 +483,7 @@ public class FooterController : MonoBehaviour {
 			if (AppMannager.Mode == PlayMode.Prepair) {
 				CurrentButton = Singleton<AppMannager>.Instance.CurrentMainPopup;
 				Singleton<PopupController>.Instance.CloseCurrentPopup();
-				if(CurrentButton != 4){
+				if(CurrentButton != PopupName.PIPE){
 					Singleton<PopupController>.Instance.OpenOnePopupButton(PopupName.PIPE,TrapType.TrapSaw, new CallBack(GoToFakeDeck3),false,"window");
 				}else{
 					Singleton<SoundManager>.Instance.PlaySE("tap_2");
@@ -515,7 +515,7 @@ public class FooterController : MonoBehaviour {
 			if (AppMannager.Mode == PlayMode.Prepair) {
 				CurrentButton = Singleton<AppMannager>.Instance.CurrentMainPopup;
 				Singleton<PopupController>.Instance.CloseCurrentPopup();
-				if(CurrentButton != 4){
+				if(CurrentButton != PopupName.PIPE){
 					Singleton<PopupController>.Instance.OpenOnePopupButton(PopupName.PIPE,TrapType.TrapSaw, null,true,"window");
 				}else{
 					Singleton<SoundManager>.Instance.PlaySE("tap_2");
@@ -529,7 +529,7 @@ public class FooterController : MonoBehaviour {
 			if (AppMannager.Mode == PlayMode.Prepair) {
 				CurrentButton = Singleton<AppMannager>.Instance.CurrentMainPopup;
 				Singleton<PopupController>.Instance.CloseCurrentPopup();
-				if(CurrentButton != 5){
+				if(CurrentButton != PopupName.CHAIR){
 					Singleton<PopupController>.Instance.OpenOnePopupButton(PopupName.CHAIR,TrapType.TrapShield, new CallBack(GoToFakeDeck4),false,"window");
 				}else{
 					Singleton<SoundManager>.Instance.PlaySE("tap_2");
@@ -552,7 +552,7 @@ public class FooterController : MonoBehaviour {
 			if (AppMannager.Mode == PlayMode.Prepair) {
 				CurrentButton = Singleton<AppMannager>.Instance.CurrentMainPopup;
 				Singleton<PopupController>.Instance.CloseCurrentPopup();
-				if(CurrentButton != 5){
+				if(CurrentButton != PopupName.CHAIR){
 					Singleton<PopupController>.Instance.OpenOnePopupButton(PopupName.CHAIR,TrapType.TrapShield, null,true,"window");
 				}else{
 					Singleton<SoundManager>.Instance.PlaySE("tap_2");
@@ -566,7 +566,7 @@ public class FooterController : MonoBehaviour {
 			if (AppMannager.Mode == PlayMode.Prepair) {
 				CurrentButton = Singleton<AppMannager>.Instance.CurrentMainPopup;
 				Singleton<PopupController>.Instance.CloseCurrentPopup();
-				if(CurrentButton != 6){
+				if(CurrentButton != PopupName.BARREL){
 					Singleton<PopupController>.Instance.OpenOnePopupButton(PopupName.BARREL,TrapType.TrapDemon, new CallBack(GoToFakeDeck5),false,"window");
 				}else{
 					Singleton<SoundManager>.Instance.PlaySE("tap_2");
@@ -591,7 +591,7 @@ public class FooterController : MonoBehaviour {
 			if (AppMannager.Mode == PlayMode.Prepair) {
 				CurrentButton = Singleton<AppMannager>.Instance.CurrentMainPopup;
 				Singleton<PopupController>.Instance.CloseCurrentPopup();
-				if(CurrentButton != 6){
+				if(CurrentButton != PopupName.BARREL){
 					Singleton<PopupController>.Instance.OpenOnePopupButton(PopupName.BARREL,TrapType.TrapDemon, null, true, "window");
 				}else{
 					Singleton<SoundManager>.Instance.PlaySE("tap_2");

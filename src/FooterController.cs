@@ -225,7 +225,7 @@ public class FooterController : MonoBehaviour {
 			for (int i = 0; i < 30; i++) {
 				// For example, ball 13 is at column 3, row 1, which gives (-72 + 51, 29 - 24) =
 				// (-21, 5).
-				Vector2 tempPos = START_POS_BALL + new Vector2 ((i % 10) * X_DISTANCE_BALL, (int)(i / 10) * Y_DISTANCE_BALL);
+				Vector2 tempPos = START_POS_BALL + new Vector2 ((i % 10) * X_DISTANCE_BALL, (i / 10) * Y_DISTANCE_BALL);
 				BallController tempController = CreateNewBallController (ListBallComponent.transform);
 				tempController.InitBallObject (tempPos, Singleton<ResourcesManager>.Instance.BallList.Black);
 				ListBallController.Add (tempController);
@@ -696,9 +696,9 @@ public class FooterController : MonoBehaviour {
 		}
 	}
 
-	public void ShowOneButtonWhite(int temp){
+	public void ShowOneButtonWhite(int index){
 		for(int i = 0 ; i < ListButton.Count ; i ++){
-			if(temp == i){
+			if(index == i){
 				ListButton [i].color = Color.white;
 			}else{
 				ListButton [i].color = Color.gray;

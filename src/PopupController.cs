@@ -194,10 +194,10 @@ public partial class PopupController : Singleton<PopupController> {
     }
 
     /// <summary>
-    /// Opens a popup chosen by temp. Most parameters apply only to the RoomShow or Notification
+    /// Opens a popup chosen by typePopup. Most parameters apply only to the RoomShow or Notification
     /// cases and are passed straight through.
     /// </summary>
-    public void OpenOnePopupNoButton(int temp = 0, int indexRoom = 0, bool result = false, int roomID = 0, int unitID = 0, int unitLevel = 0, int unitExp = 0, CallBack revival = null,
+    public void OpenOnePopupNoButton(int typePopup = 0, int indexRoom = 0, bool result = false, int roomID = 0, int unitID = 0, int unitLevel = 0, int unitExp = 0, CallBack revival = null,
                                     string unitNewName = "", int unitSearch = 0, int unitLevelSkill = 0, string tempNotification = "", string value = null, CallBack close = null, CallBack come = null,
                                     bool train = false, bool upSkill = false, bool share = false, int fontSize = 20, float lineSpacing = 1.3f, bool changePosCoin = false, float posY = 0.0f, bool ShowClose = true,
                                     bool ShowBlackFull = false, int coin = 0, int stone = 0, bool popupForRent = false, bool SEShowPopup = true, string nameSE = "window", float ReSizeX = 0.0f, float ReSizey = 0.0f)
@@ -214,7 +214,7 @@ public partial class PopupController : Singleton<PopupController> {
         }
 
         Debug.Log ("Open popup");
-        switch (temp) {
+        switch (typePopup) {
 			case (int)PopupController.TYPE_POPUP.SelectUnitPopup:
 				// Closing first keeps one main popup at a time, since CloseCurrentPopup dispatches
 				// on CurrentMainPopup.

@@ -13,9 +13,9 @@ public class PopupAnimation : MonoBehaviour
         PopupAnimator.Play("PopupIdle", 0, 0);
     }
 
-    public void ChangeZoomScale(float index)
+    public void ChangeZoomScale(float scale)
     {
-        RectTrans.localScale = new Vector3(index, index, 1);
+        RectTrans.localScale = new Vector3(scale, scale, 1);
     }
 
     public void FinishScale()

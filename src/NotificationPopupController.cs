@@ -56,7 +56,7 @@ public class NotificationPopupController : MonoBehaviour
 
         this.View.SetSizeXBlackIcon(reSizeX, reSizeY);
 
-        base.gameObject.SetActive(true);
+        gameObject.SetActive(true);
         this.NotificationAnimation.StartPopupAnimation();
         this.CloseCb = close;
         this.ComeCb = come;
@@ -142,7 +142,7 @@ public class NotificationPopupController : MonoBehaviour
         this.View.ShowText.fontSize = textSize;
         this.View.ShowText.lineSpacing = lineSpacing;
 
-        base.gameObject.SetActive(true);
+        gameObject.SetActive(true);
         this.NotificationAnimation.StartPopupAnimation();
         this.View.SetPosText(this.PosCenter);
         this.View.SetShowText(tempNotification);
@@ -173,6 +173,6 @@ public class NotificationPopupController : MonoBehaviour
 
     public void CloseNotificationPopup()
     {
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 }

@@ -132,9 +132,7 @@ public class ImportExcelController : Singleton<ImportExcelController>
 
     private string GetStreamingAssetsPath()
     {
-        string path = Application.streamingAssetsPath;
-
-        return path;
+        return Application.streamingAssetsPath;
     }
 
     /// <summary>

@@ -353,20 +353,20 @@ public class ShowResultController : MonoBehaviour
 			}
 		}
 		// Counted after deduplication and before the borrowed-room check below.
-		int kk = Singleton<AppMannager> .Instance.ListUnitDieData.Count;
-		Singleton<AppMannager> .Instance.numberUnitNotYetGoToGrave = kk;
+		int unitDieCount = Singleton<AppMannager> .Instance.ListUnitDieData.Count;
+		Singleton<AppMannager> .Instance.numberUnitNotYetGoToGrave = unitDieCount;
 		// The ad banner is shown only when there are no dead units to bury.
 		if (Singleton<AppMannager> .Instance.ListUnitDieData.Count > 0) {
 			Singleton<PopupController> .Instance.NotificationPopup.InitNotificationPopupNoButton("死んだ魔物をタップで墓に埋葬できます\n埋葬した魔物はルビー消費で復活が可能", 19, 360f, 1.3f);
 
-			for (int i = 0; i < kk; i ++) {
+			for (int i = 0; i < unitDieCount; i ++) {
 				
 				if (Singleton<AppMannager> .Instance.IsExistInListRoomBorrow (Singleton<AppMannager> .Instance.ListUnitDieData [i].RoomID - 1) == false) {
 					// RoomID is 1-based; the slot layout matches the scouts'.
 					int index =	Singleton<AppMannager> .Instance.ListUnitDieData [i].RoomID - 1;
-					Vector3 startPosUnitSearch = START_POS + new Vector2 ((index % 3) * X_DISTANCE, (index / 3) * Y_DISTANCE);
+					Vector3 startPosUnitDie = START_POS + new Vector2 ((index % 3) * X_DISTANCE, (index / 3) * Y_DISTANCE);
 					UnitDieController controller = CreateNewUnitDieController (UnitDieParent.GetComponent<RectTransform>());
-					controller.InitUnitDie (Singleton<AppMannager> .Instance.ListUnitDieData [i], startPosUnitSearch, i);
+					controller.InitUnitDie (Singleton<AppMannager> .Instance.ListUnitDieData [i], startPosUnitDie, i);
 					Singleton<StartGameController>.Instance.ListUnitDie.Add (controller);
 				}
 			}

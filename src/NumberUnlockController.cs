@@ -8,11 +8,11 @@ public class NumberUnlockController : MonoBehaviour
     /// <summary>
     /// Shows the counter first, then places it and sets the number.
     /// </summary>
-    public void InitNumberUnlock(Vector2 pos, int temp)
+    public void InitNumberUnlock(Vector2 pos, int number)
     {
         ShowNumberController(true);
         View.SetPositionNumberUnlock(pos);
-        View.SetNumber(temp);
+        View.SetNumber(number);
     }
 
     public void ShowNumberController(bool isShow)

@@ -28,10 +28,10 @@ public class NumberUnlockView : MonoBehaviour {
 	#endregion
 
     #region Function Set Text
-    public void SetNumber(int temp)
+    public void SetNumber(int number)
     {
         // The number is shown as plain digits with no suffix.
-        Number.text = temp.ToString();
+        Number.text = number.ToString();
     }
     #endregion
 

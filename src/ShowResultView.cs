@@ -15,15 +15,15 @@ public class ShowResultView : MonoBehaviour {
 		NotificationImg.sprite = sp;
 	}
 
-	public void SetExpNumber(int temp){
-		ExpNumber.text = temp.ToString();
+	public void SetExpNumber(int exp){
+		ExpNumber.text = exp.ToString();
 	}
 
-	public void SetCoinNumber(int temp){
-		CoinNumber.text = temp + "#";
+	public void SetCoinNumber(int coin){
+		CoinNumber.text = coin + "#";
 	}
 
-	public void SetStoneNumber(int temp){
-		StoneNumber.text = temp + "$";
+	public void SetStoneNumber(int stone){
+		StoneNumber.text = stone + "$";
 	}
 }

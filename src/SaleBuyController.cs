@@ -55,7 +55,7 @@ public class SaleBuyController : MonoBehaviour
     /// </summary>
     private string convertNumber(int number)
     {
-        string[] text = new string[]
+        string[] fullWidthNumbers = new string[]
         {
             "４",
             "５",
@@ -67,7 +67,7 @@ public class SaleBuyController : MonoBehaviour
             "１１",
             "１２"
         };
-        return text[number - 4];
+        return fullWidthNumbers[number - 4];
     }
 
     /// <summary>

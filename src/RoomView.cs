@@ -31,9 +31,9 @@ public class RoomView : MonoBehaviour
     /// </summary>
     public void SetAlphaForIconUnit(float alpha)
     {
-        Color s = UnitWindow.color;
-        s.a = alpha;
-        UnitWindow.color = s;
+        Color color = UnitWindow.color;
+        color.a = alpha;
+        UnitWindow.color = color;
     }
 
     public void SetUnitWindow(Sprite unitWindow = null)

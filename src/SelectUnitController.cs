@@ -157,14 +157,14 @@ public class SelectUnitController : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    public void ShowAllTextGacha(bool IsHideObject)
+    public void ShowAllTextGacha(bool isShow)
     {
-        View.ShowAllTextForUseStone(IsHideObject);
+        View.ShowAllTextForUseStone(isShow);
     }
 
-    public void ShowBoxGacha(bool IsHideObject)
+    public void ShowBoxGacha(bool isShow)
     {
-        View.ShowBoxGacha(IsHideObject);
+        View.ShowBoxGacha(isShow);
     }
 
     public UnitData GetUnitDataShowContinue(int tempGaCha)

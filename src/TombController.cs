@@ -101,9 +101,9 @@ public class TombController : MonoBehaviour
 
     #region ActiveObjects
 
-    public void ShowGameObject(bool isHide)
+    public void ShowGameObject(bool isShow)
     {
-        gameObject.SetActive(isHide);
+        gameObject.SetActive(isShow);
     }
 
     #endregion

@@ -167,9 +167,9 @@ public class SelectUnitController : MonoBehaviour
         View.ShowBoxGacha(isShow);
     }
 
-    public UnitData GetUnitDataShowContinue(int tempGaCha)
+    public UnitData GetUnitDataShowContinue(int index)
     {
-        int percentRent = InputGachaData.RandomRentUnitByGaCha(InputGachaData.ListGachas[tempGaCha]);
+        int percentRent = InputGachaData.RandomRentUnitByGaCha(InputGachaData.ListGachas[index]);
         List<UnitData> unitDataList = Singleton<LoadJsonGameData>.Instance.GetUnitDataFromListUnitByRentType(percentRent);
         // Range with int arguments excludes the upper bound, so every unit in the list can be
         // picked; an empty list for the rolled rank would fail here.

@@ -14,9 +14,9 @@ public class UnitDieController : MonoBehaviour
 	private string unitNewName, unitCurrentName, nameLevel;
 	public int indexInListUnitDie;
 
-	public void InitUnitDie (UnitDieData extraData, Vector2 pos, int index) {
+	public void InitUnitDie (UnitDieData unitDieData, Vector2 pos, int index) {
 		ShowUnitDie (true);
-		MainData = extraData;
+		MainData = unitDieData;
 		unitID = MainData.UnitDieID;
 		unitLevel = MainData.UnitDieLevel;
 		unitExp = MainData.UnitDieExp;

@@ -177,9 +177,9 @@ public class RoomPopupView : MonoBehaviour
         DamageTxt.text = damage;
     }
 
-    public void SetLevelExpText(int value1, int value2)
+    public void SetLevelExpText(int exp, int experiencePay)
     {
-        LevelExpText.text = value1 + " / " + value2;
+        LevelExpText.text = exp + " / " + experiencePay;
         LevelExpText.color = Color.white;
 
     }

@@ -137,7 +137,7 @@ public class RoomController : MonoBehaviour
 
     public void SetViewRoom()
     {
-        if (currentRoom.Type == 0)
+        if (currentRoom.Type == WindowType.Close)
         {
             // Room IDs up to 9 use the first door sprite, higher IDs the second.
             if (currentRoom.RoomID <= 9)

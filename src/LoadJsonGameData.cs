@@ -256,12 +256,12 @@ public class LoadJsonGameData : Singleton<LoadJsonGameData>
 	/// Returns a Clone of the matching unit, so callers can change it without touching the table.
 	/// Returns null when no ID matches.
 	/// </summary>
-	public UnitData GetUnitById(int index)
+	public UnitData GetUnitById(int unitId)
 	{
 		UnitData unit = new UnitData();
 		for (int i = 0; i < ListUnitData.Count; i++)
 		{
-			if (ListUnitData[i].UnitID == index)
+			if (ListUnitData[i].UnitID == unitId)
 			{
 				unit = ListUnitData[i].Clone();
 				return unit;

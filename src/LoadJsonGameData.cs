@@ -184,9 +184,7 @@ public class LoadJsonGameData : Singleton<LoadJsonGameData>
 
 	private string GetStreamingAssetsPath()
 	{
-		string filePath;
-		filePath = Application.streamingAssetsPath;
-		return filePath;
+		return Application.streamingAssetsPath;
 	}
 	
 	/// <summary>

@@ -253,13 +253,11 @@ public class SoundManager : Singleton<SoundManager>
 	}
 
 	public int GetSEMusicIndex(string clipName) {
-		int index = 0;
 		foreach (GaltatoAudioClip seInfo in SE)
 		{
 			if (seInfo.AudioFile.name == clipName)
 			{
-				index = SE.IndexOf(seInfo);
-				return index;
+				return SE.IndexOf(seInfo);
 			}
 		}
 		// -1 makes PlaySE and LoopSE return without playing.

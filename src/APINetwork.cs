@@ -56,7 +56,7 @@ public partial class APINetwork : Singleton<APINetwork> {
 	/// <summary>
 	/// POST : Đổi tên player
 	/// </summary>
-	private const string API_Rename_Unit = "/api/v1/update-username";
+	private const string API_Rename_User = "/api/v1/update-username";
 
 	#endregion
 
@@ -182,11 +182,11 @@ public partial class APINetwork : Singleton<APINetwork> {
 		},"GET"));
 	}
 
-	public void RenameUnit(string newName){
+	public void RenameUser(string newName){
 		Debug.Log("call rename " + newName);
 		WWWForm form = new WWWForm();
 		form.AddField("username",newName);
-		StartCoroutine(WaitResponseFromServer(urlServer + API_Rename_Unit,form.data,token,null,"POST"));
+		StartCoroutine(WaitResponseFromServer(urlServer + API_Rename_User,form.data,token,null,"POST"));
 	}
 	#endregion
 

@@ -81,7 +81,7 @@ public class LoadGameController : MonoBehaviour {
         }
         else if (!string.Equals(LocalStorage.UserName, InputName.text)) { // Change name not in new game
             // An unchanged name just enters the game.
-            Singleton<APINetwork>.Instance.RenameUnit(InputName.text);
+            Singleton<APINetwork>.Instance.RenameUser(InputName.text);
             SaveUserName();
         }
 

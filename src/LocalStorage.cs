@@ -1008,11 +1008,11 @@ public class LocalStorage
         string[] arrTemp = PlayerPrefsX.GetStringArray("GRAVE_DATA_KEY");
         for (int i = 0; i < arrTemp.Length; i++)
         {
-            GraveData die = GraveData.ConvertStringToGraveData(arrTemp[i]);
+            GraveData grave = GraveData.ConvertStringToGraveData(arrTemp[i]);
 
-            if (die != null)
+            if (grave != null)
             {
-                ListGraveData.Add(die);
+                ListGraveData.Add(grave);
             }
         }
     }

@@ -55,7 +55,7 @@ public class RoomData{
     }
 
     public RoomData(int roomId,WindowType type,int unitId,int unitLevel,int unitExp,int floorLevel,int bedLevel,int tvLevel,
-                    int windownLevel,int wallRightId,int wallLeftId,int wetId,int dryId,int airId,int sawId,int shieldId,
+                    int windownLevel,int wallRightLevel,int wallLeftLevel,int wetId,int dryId,int airId,int sawId,int shieldId,
 				    int search,int steal,int train,int levelSkill,int levelUp,string newName,int unitIdServer) {
 		this.RoomID = roomId;
 		this.Type = type;
@@ -67,8 +67,8 @@ public class RoomData{
         this.BedLevel = bedLevel;
         this.TVLevel = tvLevel;
         this.WindownLevel = windownLevel;
-        this.WallRightLevel = wallRightId;
-        this.WallLeftLevel = wallLeftId;
+        this.WallRightLevel = wallRightLevel;
+        this.WallLeftLevel = wallLeftLevel;
         this.WetMachineID = wetId;
         this.DryMachineID = dryId;
         this.AirFreshID = airId;
@@ -117,8 +117,8 @@ public class RoomData{
 		this.UnitSearch = indexSearch;
 	}
 
-	public void AddUnitSteal(bool isStone){
-		if (isStone) {
+	public void AddUnitSteal(bool isSteal){
+		if (isSteal) {
 			this.UnitSteal = 1;
 		} else {
             this.UnitSteal = 0;

@@ -175,13 +175,13 @@ public class InputPriceItemNoLvData
 	/// Matches on the NoLvItemType value cast to int, not on ItemID. Returns null when nothing
 	/// matches, so callers must check.
 	/// </summary>
-	public static PriceItemNoLvData GetItemNoLvByType(int index)
+	public static PriceItemNoLvData GetItemNoLvByType(int type)
 	{
 		var item = new PriceItemNoLvData();
 
 		for(int i=0;i<ListPriceItemNoLvData.Count;i++)
 		{
-			if(index==(int)ListPriceItemNoLvData[i].Type)
+			if(type==(int)ListPriceItemNoLvData[i].Type)
 			{
 				// A clone is returned so the caller can change it without altering the shared
 				// table.
@@ -196,13 +196,13 @@ public class InputPriceItemNoLvData
 	/// <summary>
 	/// Same as the lookup by type, but matches ItemID. Returns null when nothing matches.
 	/// </summary>
-	public static PriceItemNoLvData GetItemNoLvById(int index)
+	public static PriceItemNoLvData GetItemNoLvById(int id)
 	{
 		var item = new PriceItemNoLvData();
 
 		for(int i=0;i<ListPriceItemNoLvData.Count;i++)
 		{
-			if(index==ListPriceItemNoLvData[i].ItemID)
+			if(id==ListPriceItemNoLvData[i].ItemID)
 			{
 				item = ListPriceItemNoLvData[i].Clone();
 				return item;

@@ -15,9 +15,9 @@ public class InputUnitHaveColdData
 	 /// Looks up by PhysicalType int, not by entry ID; returns null when no entry matches, so
 	 /// callers must check.
 	 /// </summary>
-	 public static UnitHaveColdData GetSetisfyUnitColdByType(int index){
+	 public static UnitHaveColdData GetSetisfyUnitColdByType(int type){
 		for(int i = 0;i<ListUnitHaveColdData.Count;i++){
-			if(index == (int)ListUnitHaveColdData[i].Type){
+			if(type == (int)ListUnitHaveColdData[i].Type){
 				return ListUnitHaveColdData[i];
 			}
 		}

@@ -13,9 +13,9 @@ public class InputUnitHaveWetData
 	 /// <summary>
 	 /// Only Circle and Choose have entries, so any other type returns null.
 	 /// </summary>
-	 public static UnitHaveWetData GetSetisfyUnitWetdByType(int index){
+	 public static UnitHaveWetData GetSetisfyUnitWetdByType(int type){
 		for(int i = 0;i<ListUnitHaveWetData.Count;i++){
-			if(index == (int)ListUnitHaveWetData[i].Type){
+			if(type == (int)ListUnitHaveWetData[i].Type){
 				return ListUnitHaveWetData[i];
 			}
 		}

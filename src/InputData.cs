@@ -223,7 +223,7 @@ public class InputPriceItemNoLvData
 public class InputPriceRetryData
 {
 
-	public static List<PriceRetryData> ListFloorData = new List<PriceRetryData>() 
+	public static List<PriceRetryData> ListPriceRetryData = new List<PriceRetryData>() 
 	{
 		new PriceRetryData(1, SizeUnitType.Small, 1, 3),            
 		new PriceRetryData(2, SizeUnitType.MediumMale, 2, 3),            

@@ -177,16 +177,13 @@ public class InputPriceItemNoLvData
 	/// </summary>
 	public static PriceItemNoLvData GetItemNoLvByType(int type)
 	{
-		var item = new PriceItemNoLvData();
-
 		for(int i=0;i<ListPriceItemNoLvData.Count;i++)
 		{
 			if(type==(int)ListPriceItemNoLvData[i].Type)
 			{
 				// A clone is returned so the caller can change it without altering the shared
 				// table.
-				item = ListPriceItemNoLvData[i].Clone();
-				return item;
+				return ListPriceItemNoLvData[i].Clone();
 			}
 		}
 
@@ -198,14 +195,11 @@ public class InputPriceItemNoLvData
 	/// </summary>
 	public static PriceItemNoLvData GetItemNoLvById(int id)
 	{
-		var item = new PriceItemNoLvData();
-
 		for(int i=0;i<ListPriceItemNoLvData.Count;i++)
 		{
 			if(id==ListPriceItemNoLvData[i].ItemID)
 			{
-				item = ListPriceItemNoLvData[i].Clone();
-				return item;
+				return ListPriceItemNoLvData[i].Clone();
 			}
 		}
 		

@@ -175,18 +175,15 @@ public class InputPriceItemNoLvData
 	/// Matches on the NoLvItemType value cast to int, not on ItemID. Returns null when nothing
 	/// matches, so callers must check.
 	/// </summary>
-	public static PriceItemNoLvData GetItemNoLvByType(int index)
+	public static PriceItemNoLvData GetItemNoLvByType(int type)
 	{
-		var item = new PriceItemNoLvData();
-
 		for(int i=0;i<ListPriceItemNoLvData.Count;i++)
 		{
-			if(index==(int)ListPriceItemNoLvData[i].Type)
+			if(type==(int)ListPriceItemNoLvData[i].Type)
 			{
 				// A clone is returned so the caller can change it without altering the shared
 				// table.
-				item = ListPriceItemNoLvData[i].Clone();
-				return item;
+				return ListPriceItemNoLvData[i].Clone();
 			}
 		}
 
@@ -196,16 +193,13 @@ public class InputPriceItemNoLvData
 	/// <summary>
 	/// Same as the lookup by type, but matches ItemID. Returns null when nothing matches.
 	/// </summary>
-	public static PriceItemNoLvData GetItemNoLvById(int index)
+	public static PriceItemNoLvData GetItemNoLvById(int id)
 	{
-		var item = new PriceItemNoLvData();
-
 		for(int i=0;i<ListPriceItemNoLvData.Count;i++)
 		{
-			if(index==ListPriceItemNoLvData[i].ItemID)
+			if(id==ListPriceItemNoLvData[i].ItemID)
 			{
-				item = ListPriceItemNoLvData[i].Clone();
-				return item;
+				return ListPriceItemNoLvData[i].Clone();
 			}
 		}
 		
@@ -223,7 +217,7 @@ public class InputPriceItemNoLvData
 public class InputPriceRetryData
 {
 
-	public static List<PriceRetryData> ListFloorData = new List<PriceRetryData>() 
+	public static List<PriceRetryData> ListPriceRetryData = new List<PriceRetryData>() 
 	{
 		new PriceRetryData(1, SizeUnitType.Small, 1, 3),            
 		new PriceRetryData(2, SizeUnitType.MediumMale, 2, 3),            

@@ -362,7 +362,7 @@ public class BossController : MonoBehaviour
                 {
                     AppMannager.Mode = PlayMode.Result;
                     Singleton<PopupController>.Instance.HeaderGame.changeSpeed.InitButtonSpeed(3);
-                    Singleton<PopupController>.Instance.OpenOnePopupNoButton(8, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0f, true, true, 0, 0, false, false, "window", 0f, 0f);
+                    Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.ResultPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0f, true, true, 0, 0, false, false, "window", 0f, 0f);
                 }
                 else 
                     if (AppMannager.Mode == PlayMode.Ending)
@@ -485,7 +485,7 @@ public class BossController : MonoBehaviour
     public void GoToPetPopup()
     {
         if (AppMannager.Mode == PlayMode.Prepair)
-            Singleton<PopupController>.Instance.OpenOnePopupNoButton(17, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0f, true, true, 0, 0, false, true, "window", 0f, 0f);
+            Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.PetPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0f, true, true, 0, 0, false, true, "window", 0f, 0f);
     }
 
     #endregion

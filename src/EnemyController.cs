@@ -1551,7 +1551,7 @@ public class EnemyController : MonoBehaviour
                 && Singleton<StartGameController>.Instance.ListEnemy.Count == 0)
             {
                 Singleton<StartGameController>.Instance.MaoObject.CheckToMove = false;
-                Singleton<PopupController>.Instance.OpenOnePopupNoButton(8, 0, true, 0, 0, 0, 0, null, "", 0, 0, "", null, null, null, false, false, false, 20, 1.3f, false, 0f, true, true, 0, 0, false, false, "window", 0f, 0f);
+                Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.ResultPopup, 0, true, 0, 0, 0, 0, null, "", 0, 0, "", null, null, null, false, false, false, 20, 1.3f, false, 0f, true, true, 0, 0, false, false, "window", 0f, 0f);
             }
             Singleton<PopupController>.Instance.FooterGame.IncreaseBallFollowEnemy(RedStone);
 

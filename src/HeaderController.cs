@@ -148,7 +148,7 @@ public class HeaderController : MonoBehaviour {
         ShowFightTxt(false);
         // With no resident units, only a message popup is shown and a battle cannot start.
         if (Singleton<StartGameController>.Instance.TotalNumberUnit() == 0) {
-            Singleton<PopupController>.Instance.OpenOnePopupNoButton(10, 
+            Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.NotificationPopup, 
                 0, false, 0, 0, // Khong show text defend, attack
                 0, 0, // Ko show so soul
                 null, string.Empty, // Ko show coin
@@ -158,7 +158,7 @@ public class HeaderController : MonoBehaviour {
                 false, false, false, 20, 1.3f, false, 0, true, true, 0, 0, false, true, "window");
         }
         else {
-            Singleton<PopupController>.Instance.OpenOnePopupNoButton(16, 
+            Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.StartPopup, 
                 0, false, 0, 0, // Khong show text defend, attack
                 0, 0, // Ko show so soul
                 null, string.Empty, // Ko show coin
@@ -192,7 +192,7 @@ public class HeaderController : MonoBehaviour {
             // first, because units without a grave can never be revived.
             bool CheckToBuildGrave = CheckBuildGraveForAllUnit();
             if (!CheckToBuildGrave) {
-                Singleton<PopupController>.Instance.OpenOnePopupNoButton(10,
+                Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.NotificationPopup,
                     0, false, 0, 0, // Khong show text defend, attack
                     0, 0, // Ko show so soul
                     null, string.Empty, // Ko show coin
@@ -260,7 +260,7 @@ public class HeaderController : MonoBehaviour {
         else {
             // The banner is hidden so it does not cover the step-back popup.
             Singleton<AppMannager>.Instance.adsManager.AdsBanner.Hide();
-            Singleton<PopupController>.Instance.OpenOnePopupNoButton(10,
+            Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.NotificationPopup,
                 0, false, 0, 0, // Khong show text defend, attack
                 0, 0, // Ko show so soul
                 null, string.Empty, // Ko show coin
@@ -408,7 +408,7 @@ public class HeaderController : MonoBehaviour {
         // StatusRentUnit = 0: Khong show popup rent lien tuc
         if ((LocalStorage.ModeRentUnit == 1) && (LocalStorage.StatusRentUnit == 0)
             && CheckConditionToRentUnit()) {
-            Singleton<PopupController>.Instance.OpenOnePopupNoButton(19,
+            Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.UnitFriendPopup,
                 0, false, 0, 0, // Khong show text defend, attack
                 0, 0, // Ko show so soul
                 null, string.Empty, // Ko show coin
@@ -434,7 +434,7 @@ public class HeaderController : MonoBehaviour {
             Singleton<PopupController>.Instance.BgWhiteFull.gameObject.SetActive(true);
             yield return new WaitForSeconds(1.0f);
             Singleton<PopupController>.Instance.BgWhiteFull.gameObject.SetActive(false);
-            Singleton<PopupController>.Instance.OpenOnePopupNoButton(13,
+            Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.SalePopup,
                 0, false, 0, 0, // Khong show text defend, attack
                 0, 0, // Ko show so soul
                 null, string.Empty, // Ko show coin
@@ -506,7 +506,7 @@ public class HeaderController : MonoBehaviour {
             if (AppMannager.Mode == PlayMode.Pause) {
                 Singleton<SoundManager>.Instance.PauseBGM();
             }
-            Singleton<PopupController>.Instance.OpenOnePopupNoButton(18,
+            Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.PausePopup,
                 0, false, 0, 0, // Khong show text defend, attack
                 0, 0, // Ko show so soul
                 null, string.Empty, // Ko show coin

@@ -117,8 +117,8 @@ public class PetPopupController : MonoBehaviour {
         this.gameObject.SetActive (false);
         PopupController.Instance.CloseCurrentPopup ();
         // After the gem shop closes, popup 17 opens.
-        PopupController.Instance.OpenOnePopupButton (7, TrapType.None, () => {
-            PopupController.Instance.OpenOnePopupNoButton (17, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0, true, true, 0, 0, false, true);
+        PopupController.Instance.OpenOnePopupButton ((int)PopupController.TYPE_POPUP.StonePopup, TrapType.None, () => {
+            PopupController.Instance.OpenOnePopupNoButton ((int)PopupController.TYPE_POPUP.PetPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0, true, true, 0, 0, false, true);
         },false);
     }
 

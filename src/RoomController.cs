@@ -197,7 +197,7 @@ public class RoomController : MonoBehaviour
         {
             if (TempUnitID != 0)
             {
-                Singleton<PopupController>.Instance.OpenOnePopupNoButton(11, IndexRoom);
+                Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.RoomPopup, IndexRoom);
             }
             else
             {

@@ -39,12 +39,12 @@ public class SaleBuyController : MonoBehaviour
         // about that and no price is shown.
         if (numberCoin == 0)
         {
-            Singleton<PopupController>.Instance.OpenOnePopupNoButton(10, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, SaleAsk + "\n動画視聴でゲットする？", null,
+            Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.NotificationPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, SaleAsk + "\n動画視聴でゲットする？", null,
                                    new CallBack(CloseSaleBuyPopup), new CallBack(GoToBuySale), false, false, false, 20, 1.3f, false, -212f, true, true, 0, 0, false, false, "window", 0f, 0f);
         }
         else
         {
-            Singleton<PopupController>.Instance.OpenOnePopupNoButton(10, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, SaleAsk, numberCoin + "#",
+            Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.NotificationPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, SaleAsk, numberCoin + "#",
                                    new CallBack(CloseSaleBuyPopup), new CallBack(GoToBuySale), false, false, false, 20, 1.3f, false, -212f, true, true, 0, 0, false, false, "window", 0f, 0f);
         }
     }
@@ -125,7 +125,7 @@ public class SaleBuyController : MonoBehaviour
         {
             int tmpCoin = LocalStorage.CoinMoney / 10 * 10;
             int tmpStone = numberCoin / 10 - LocalStorage.CoinMoney / 10;
-            Singleton<PopupController>.Instance.OpenOnePopupNoButton(10, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0,
+            Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.NotificationPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0,
                                             "不足分を魔石で購入しますか？", null, new CallBack(CloseSaleBuyPopup), new CallBack(GoBuyCoin),
                                             false, false, false, 20, 1.3f, false, -212f, true, true, tmpCoin, tmpStone, false, true,
                                             "window", 0f, 0f);
@@ -176,7 +176,7 @@ public class SaleBuyController : MonoBehaviour
         // Uses the same tens rule as GoToToBuySale: the gem cost is the missing tens of coins.
         if (((numberCoin / 10 - (LocalStorage.CoinMoney / 10))) > LocalStorage.StoneMoney)
         {
-            Singleton<PopupController>.Instance.OpenOnePopupNoButton(10, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0,
+            Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.NotificationPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0,
                                             "魔石が足りません！", (numberCoin / 10 - LocalStorage.CoinMoney / 10) + "$",
                                             new CallBack(CloseSaleBuyPopup), new CallBack(GoToBuyStone), false, false, false,
                                             20, 1.3f, false, -212f, true, true, 0, 0, false, true, "window", 0f, 0f);
@@ -200,7 +200,7 @@ public class SaleBuyController : MonoBehaviour
     {
         Singleton<AppMannager>.Instance.WaitSaleID = SaleID;
         Singleton<PopupController>.Instance.CloseCurrentPopup();
-        Singleton<PopupController>.Instance.OpenOnePopupButton(7, TrapType.None, new CallBack(() => InitSaleBuy(dataSale)), false, "window");
+        Singleton<PopupController>.Instance.OpenOnePopupButton((int)PopupController.TYPE_POPUP.StonePopup, TrapType.None, new CallBack(() => InitSaleBuy(dataSale)), false, "window");
     }
 
     public void GoToClose()

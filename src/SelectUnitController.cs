@@ -100,7 +100,7 @@ public class SelectUnitController : MonoBehaviour
         }
         else
         {
-            Singleton<PopupController>.Instance.OpenOnePopupNoButton(10, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0,
+            Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.NotificationPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0,
                                     "魔石が足りません！購入しますか？", null, null, new CallBack(GoToBuyStone), false, false, false,
                                      20, 1.3f, false, -200f, true, true, 0, 0, false, true, "window", 0f, 0f);
         }
@@ -109,11 +109,11 @@ public class SelectUnitController : MonoBehaviour
     private void GoToBuyStone()
     {
         Singleton<PopupController>.Instance.CloseCurrentPopup();
-        Singleton<PopupController>.Instance.OpenOnePopupButton(7, TrapType.None, new CallBack(() =>
+        Singleton<PopupController>.Instance.OpenOnePopupButton((int)PopupController.TYPE_POPUP.StonePopup, TrapType.None, new CallBack(() =>
         {
             // After the gem shop closes, this reopens popup 9 rather than returning to the gacha
             // directly.
-            Singleton<PopupController>.Instance.OpenOnePopupNoButton(9, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0,
+            Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.SelectUnitPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0,
                             string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0f, true, true, 0, 0, false, true, "window", 0f, 0f);
         }), false, "window");
     }

@@ -63,7 +63,7 @@ public class ShowContinueUnitController : MonoBehaviour
         Singleton<SoundManager>.Instance.PlaySE("tap_1");
         // The unit name and rolled stats are joined with + into one string for popup 14 to take
         // apart again.
-        Singleton<PopupController>.Instance.OpenOnePopupNoButton(14, 0, false, 0, unitData.UnitID, 0, 0, null, unitData.UnitName + "+" + UnitDamage + "+" + UnitHp, 0, 0,
+        Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.RoomShowPopup, 0, false, 0, unitData.UnitID, 0, 0, null, unitData.UnitName + "+" + UnitDamage + "+" + UnitHp, 0, 0,
                                string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0f, true, true, 0, 0, false, false, "window", 0f, 0f);
 
         Singleton<PopupController>.Instance.HeaderGame.ShowCloseBtn(false);

@@ -128,7 +128,7 @@ public class ShowResultController : MonoBehaviour
 		}
 
 		SetAllNumberResult ();
-		Singleton<PopupController>.Instance.OpenOnePopupNoButton (15, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, 
+		Singleton<PopupController>.Instance.OpenOnePopupNoButton ((int)PopupController.TYPE_POPUP.LevelPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, 
 			string.Empty, null, null, null, false, false, false, 20, 1.3f);
 		// Arms the first tap; GoToUnitDie acts only from 1 or 4.
 		indexTap = 1;

@@ -82,7 +82,7 @@ public class ShowTextEndController : MonoBehaviour {
 			PopupController.Instance.ListUnitEnding.SetActive (false);
 			StartGameController.Instance.View.SmallBGForEnd.SetActive (false);
 			PopupController.Instance.HeaderGame.isEnding = false;
-			PopupController.Instance.OpenOnePopupNoButton (10, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, "クリア特典の裏ステージです！\n存分にお楽しみください！", null, null, null, false, false, false, 20, 1.3f, false, 0, false, true, 0, 0, false, true);
+			PopupController.Instance.OpenOnePopupNoButton ((int)PopupController.TYPE_POPUP.NotificationPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, "クリア特典の裏ステージです！\n存分にお楽しみください！", null, null, null, false, false, false, 20, 1.3f, false, 0, false, true, 0, 0, false, true);
 		}
 	}
 }

@@ -166,12 +166,12 @@ public class StartGameController : Singleton<StartGameController> {
         // The popup id is the first argument, and the long positional tail passes the same
         // defaults as the other OpenOnePopupNoButton calls here. Only a few values differ, such as
         // the sound name.
-        Singleton<PopupController>.Instance.OpenOnePopupNoButton(9, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0f, true, true, 0, 0, false, true, "tap_1", 0f, 0f);
+        Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.SelectUnitPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0f, true, true, 0, 0, false, true, "tap_1", 0f, 0f);
         if (TutorialController.IsTutorial) Singleton<PopupController>.Instance.tutorial.HideMessage();
     }
     
     public void GoToWatcher() {
-        Singleton<PopupController>.Instance.OpenOnePopupNoButton(20, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0f, false, true, 0, 0, false, true, "window", 0f, 0f);
+        Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.WatcherPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0f, false, true, 0, 0, false, true, "window", 0f, 0f);
         if (TutorialController.IsTutorial) Singleton<PopupController>.Instance.tutorial.InitPartTutorial();
     }
     /// <summary>
@@ -238,8 +238,8 @@ public class StartGameController : Singleton<StartGameController> {
         LeanTween.value(gameObject, 0, 1, 4).setOnComplete(() => {
             if (AppMannager.Mode == PlayMode.Prepair)
                 Singleton<SoundManager>.Instance.PlayBGM("bgm1", true);
-            Singleton<PopupController>.Instance.OpenOnePopupNoButton(21, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0f, true, false, 0, 0, false, false, "window", 0f, 0f);
-            Singleton<PopupController>.Instance.OpenOnePopupNoButton(22, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0f, true, false, 0, 0, false, false, "window", 0f, 0f);
+            Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.HeaderPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0f, true, false, 0, 0, false, false, "window", 0f, 0f);
+            Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.FooterPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0f, true, false, 0, 0, false, false, "window", 0f, 0f);
 
             ShowAgainAllRoomObject();
 

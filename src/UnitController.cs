@@ -1172,7 +1172,7 @@ public class UnitController : MonoBehaviour {
 		if (!StartGameController.Instance.ProcessCreateEnemy && StartGameController.Instance.ListEnemy.Count == 1) {
 			StartGameController.Instance.MaoObject.CheckToMove = false;
 			LocalStorage.NumberUnitSmallKill++;
-			PopupController.Instance.OpenOnePopupNoButton(8, 0, true, 0, 0, 0, 0,
+			PopupController.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.ResultPopup, 0, true, 0, 0, 0, 0,
 				null, string.Empty, 0, 0,string.Empty, null, 
 				null, null, false, false, false, 20, 1.3f, false, 0, true, true, 0, 0, false, false ,"window", 0, 0);	
 		} else {
@@ -1204,7 +1204,7 @@ public class UnitController : MonoBehaviour {
 		StartGameController.Instance.ListEnemy.Remove (enemy);
 		if (!StartGameController.Instance.ProcessCreateEnemy && StartGameController.Instance.ListEnemy.Count == 0) {
 			StartGameController.Instance.MaoObject.CheckToMove = false;
-			PopupController.Instance.OpenOnePopupNoButton(8, 0, true, 0, 0, 0, 0,
+			PopupController.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.ResultPopup, 0, true, 0, 0, 0, 0,
 				null, string.Empty, 0, 0,string.Empty, null, 
 				null, null, false, false, false, 20, 1.3f, false, 0, true, true, 0, 0, false, false, "window", 0, 0);	
 		}

@@ -47,7 +47,7 @@ public class UnitDieController : MonoBehaviour
 		// Stores which fallen unit is pending so a tomb tap can offer a replacement for it; the
 		// cancel paths reset it to -1.
 		AppMannager.Instance.IndexUnitDie = indexInListUnitDie;
-		PopupController.Instance.OpenOnePopupNoButton (10, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, unitCurrentName + "Lv." + nameLevel + "の墓を建てますか？", null, HidePopupNotification, InterUnitEnterGrave);
+		PopupController.Instance.OpenOnePopupNoButton ((int)PopupController.TYPE_POPUP.NotificationPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, unitCurrentName + "Lv." + nameLevel + "の墓を建てますか？", null, HidePopupNotification, InterUnitEnterGrave);
 	}
 
 	public void InterUnitEnterGrave() {
@@ -90,7 +90,7 @@ public class UnitDieController : MonoBehaviour
 	}
 
 	public void GoToBuyStone() {
-		PopupController.Instance.OpenOnePopupButton (7, TrapType.None, null);
+		PopupController.Instance.OpenOnePopupButton ((int)PopupController.TYPE_POPUP.StonePopup, TrapType.None, null);
 	}
 
 	public void CloseNotificationPopup() {
@@ -107,7 +107,7 @@ public class UnitDieController : MonoBehaviour
 	/// replace.
 	/// </summary>
 	public void TouchGraveToDelete() {
-		PopupController.Instance.OpenOnePopupNoButton (10, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, "お墓がいっぱいです取り壊す墓\n石をタップで選んでください", null, CloseNotificationPopup);
+		PopupController.Instance.OpenOnePopupNoButton ((int)PopupController.TYPE_POPUP.NotificationPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, "お墓がいっぱいです取り壊す墓\n石をタップで選んでください", null, CloseNotificationPopup);
 		PopupController.Instance.GraveShow.InitGraveObject ();
 	}
 }

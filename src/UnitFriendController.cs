@@ -62,7 +62,7 @@ public class UnitFriendController : MonoBehaviour {
         AppMannager.Instance.IsSelectUnitFriend = idInServer;
         AppMannager.Instance.IdToLockUnit = indexRent;
 
-		PopupController.Instance.OpenOnePopupNoButton (14, 0, false, 0, idUnit, level, 0, closePopupAndFight,
+		PopupController.Instance.OpenOnePopupNoButton ((int)PopupController.TYPE_POPUP.RoomShowPopup, 0, false, 0, idUnit, level, 0, closePopupAndFight,
             name + "+" + normal_damage + "+" + normal_hp, 0, level_skill, string.Empty, null, null, null,
             false, false, false, 20, 1.3f, false, 0f, true, true, 0, 0, true, true, "window", 0f, 0f);
 

@@ -196,7 +196,7 @@ public class UnitOntrigger : MonoBehaviour
                 // popup opens.
                 if (!Singleton<StartGameController>.Instance.ProcessCreateEnemy && Singleton<StartGameController>.Instance.ListEnemy.Count == 0)
                 {
-                    Singleton<PopupController>.Instance.OpenOnePopupNoButton(8, 0, true, 0, 0, 0, 0, null, string.Empty, 0, 0, string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0f, true, true, 0, 0, false, false, "window", 0f, 0f);
+                    Singleton<PopupController>.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.ResultPopup, 0, true, 0, 0, 0, 0, null, string.Empty, 0, 0, string.Empty, null, null, null, false, false, false, 20, 1.3f, false, 0f, true, true, 0, 0, false, false, "window", 0f, 0f);
                 }
                 Singleton<StartGameController>.Instance.ListUnit.Add(zombieUnit);
             }

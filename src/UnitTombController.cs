@@ -58,16 +58,16 @@ public class UnitTombController : MonoBehaviour
         // demolition, or replacement when a fallen unit is pending (IndexUnitDie not -1).
         if (AppMannager.Mode == PlayMode.Prepair) {
             AppMannager.Instance.IsSelectUnit = true;
-            PopupController.Instance.OpenOnePopupNoButton(10, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0,
+            PopupController.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.NotificationPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0,
                 UnitCurrentName + (UnitLevel < 10 ? "Lv.0" + UnitLevel : "Lv." + UnitLevel) + "を復活させますか？", numberStone + "$", HideUnitTomb, RevivalUnitDie);
         }
         if (PopupController.Instance.GraveShow.isActiveAndEnabled) {
             if (AppMannager.Instance.IndexUnitDie == -1) {
-                PopupController.Instance.OpenOnePopupNoButton(10, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0,
+                PopupController.Instance.OpenOnePopupNoButton((int)PopupController.TYPE_POPUP.NotificationPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0,
                 UnitCurrentName + (UnitLevel < 10 ? "Lv.0" + UnitLevel : "Lv." + UnitLevel) + "の墓を取り壊しますか？", null, null, DeleteGrave);
             } else {
                 UnitDieData unit = AppMannager.Instance.ListUnitDieData [AppMannager.Instance.IndexUnitDie];
-                PopupController.Instance.OpenOnePopupNoButton (10, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0,
+                PopupController.Instance.OpenOnePopupNoButton ((int)PopupController.TYPE_POPUP.NotificationPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0,
                     UnitCurrentName + (UnitLevel < 10 ? "Lv.0" + UnitLevel : "Lv." + UnitLevel) + "のお墓を取り壊し\n" + AppMannager.GetUnitCurrentName (unit.UnitNewName) + (unit.UnitDieLevel < 10 ? "Lv.0" + unit.UnitDieLevel : "Lv." + unit.UnitDieLevel) + "のお墓を建てますか？",
                     null, null, ReplaceUnitInGrave);
             }
@@ -95,11 +95,11 @@ public class UnitTombController : MonoBehaviour
 		// Revival only asks for a room here; the stones are spent in SaveUnitRevival once a room
 		// has been chosen.
 		if (LocalStorage.StoneMoney < numberStone) {
-			PopupController.Instance.OpenOnePopupNoButton (10, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, "魔石が足りません！購入しますか？",
+			PopupController.Instance.OpenOnePopupNoButton ((int)PopupController.TYPE_POPUP.NotificationPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, "魔石が足りません！購入しますか？",
 				null, HideUnitTomb, GoToBuyStone);
 		} else {
             PopupController.Instance.InitTip(UnitCurrentName + "が住む部屋を決めてください", 22, new Vector2(0, 270));
-			PopupController.Instance.OpenOnePopupNoButton (14, 0, false, 0, UnitID, UnitLevel, UnitExp, SaveUnitRevival, UnitNewName, 0, UnitLevelSkill);
+			PopupController.Instance.OpenOnePopupNoButton ((int)PopupController.TYPE_POPUP.RoomShowPopup, 0, false, 0, UnitID, UnitLevel, UnitExp, SaveUnitRevival, UnitNewName, 0, UnitLevelSkill);
 			if (TutorialController.IsTutorial) {
 				PopupController.Instance.tutorial.InitPartTutorial ();
 			}
@@ -159,7 +159,7 @@ public class UnitTombController : MonoBehaviour
 		PopupController.Instance.CloseCurrentPopup ();
 	}
 	public void GoToBuyStone() {
-		PopupController.Instance.OpenOnePopupButton (7, TrapType.None, new CallBack(()=> {
+		PopupController.Instance.OpenOnePopupButton ((int)PopupController.TYPE_POPUP.StonePopup, TrapType.None, new CallBack(()=> {
 			PopupController.Instance.CloseCurrentPopup ();
 			// After the purchase, the tomb list is rebuilt from this grave, and the revival prompt
 			// is reopened on its first entry.

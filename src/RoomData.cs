@@ -219,7 +219,7 @@ public class RoomData{
 
 	public void AddSawID(bool use){
 		if(use){
-			this.TrapSawID = 4;
+			this.TrapSawID = (int)TrapType.TrapSaw;
 		}else{
 			this.TrapSawID = 0;
 		}
@@ -227,7 +227,7 @@ public class RoomData{
 
 	public void AddShieldID(bool use){
 		if(use){
-			this.TrapShieldID = 5;
+			this.TrapShieldID = (int)TrapType.TrapShield;
 		}else{
 			this.TrapShieldID = 0;
 		}

@@ -47,7 +47,7 @@ public class TrapEnemyController : MonoBehaviour {
 		}
 
         // Only trap ID 3 (the wall) has an HP bar.
-        if (TrapID == 3)
+        if (TrapID == (int)TrapType.TrapWall)
         {
             View.SetTrapIcon(Singleton<ResourcesManager>.Instance.TrapList[TrapID - 1].ListIconTrap[LocalStorage.LevelTrapWall - 1].IconTrap[0]);
             
@@ -92,7 +92,7 @@ public class TrapEnemyController : MonoBehaviour {
 			View.SetTrendLeftDevil();
 		}
 
-		if(TrapID == 3)
+		if(TrapID == (int)TrapType.TrapWall)
 		{
 			HandleTrapWall(enemyAttack.DamgeOfEnemy);
 		}

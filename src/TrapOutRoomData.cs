@@ -33,7 +33,7 @@ public class TrapOutRoomData
 	public void AddTrapRope(bool use)
 	{
 		if (use) {
-			this.TrapRopeID = 1;
+			this.TrapRopeID = (int)TrapType.TrapRope;
 		} else {
 			this.TrapRopeID = 0;
 		}
@@ -42,7 +42,7 @@ public class TrapOutRoomData
 	public void AddTrapBat (bool use)
 	{
 		if (use) {
-			this.TrapBatID = 2;
+			this.TrapBatID = (int)TrapType.TrapBat;
 		} else {
 			this.TrapBatID = 0;
 		}
@@ -51,7 +51,7 @@ public class TrapOutRoomData
 	public void AddTrapWall (bool use)
 	{
 		if (use) {
-			this.TrapWallID = 3;
+			this.TrapWallID = (int)TrapType.TrapWall;
 		} else {
 			this.TrapWallID = 0;
 		}
@@ -60,7 +60,7 @@ public class TrapOutRoomData
 	public void AddTrapBeaten (bool use)
 	{
 		if (use) {
-			this.TrapBeatenID = 6;
+			this.TrapBeatenID = (int)TrapType.TrapDemon;
 		} else {
 			this.TrapBeatenID = 0;
 		}

@@ -46,19 +46,19 @@ public class TrapPopupController : MonoBehaviour {
 		SetLockTrap ();
 		View.SetImgAreLevel (ResourcesManager.Instance.TrapList [indexTrap - 1].AreLevel);
 		View.SetTxtDecoyTitle (CurrentTrapData.TrapName);
-		if (CurrentTrapData.TrapID == 1) {
+		if (CurrentTrapData.TrapID == (int)TrapType.TrapRope) {
 			View.SetTxtDecoyMessage ("敵の頭上にタライを落として足止め＋ダメージ");
 		}
-		else if (CurrentTrapData.TrapID == 2) {
+		else if (CurrentTrapData.TrapID == (int)TrapType.TrapBat) {
 			View.SetTxtDecoyMessage ("敵に対して小ダメージを与える");
 		}
-		else if (CurrentTrapData.TrapID == 3) {
+		else if (CurrentTrapData.TrapID == (int)TrapType.TrapWall) {
 			View.SetTxtDecoyMessage ("敵の足止めをする");
 		}
-		else if (CurrentTrapData.TrapID == 4) {
+		else if (CurrentTrapData.TrapID == (int)TrapType.TrapSaw) {
 			View.SetTxtDecoyMessage ("魔物に装備して攻撃力を上げる");
 		}
-		else if (CurrentTrapData.TrapID == 5) {
+		else if (CurrentTrapData.TrapID == (int)TrapType.TrapShield) {
 			View.SetTxtDecoyMessage ("魔物に装備して防御力を上げる");
 		}
 		else {
@@ -80,7 +80,7 @@ public class TrapPopupController : MonoBehaviour {
 				// The last upgrade (level 5 to 6) is priced in gems ("$"); earlier ones in coins
 				// ("#").
 				string PriceTrapBuy = TrapPrice + (LevelTrapCurrent == (MAX_TRAP_LEVEL - 1) ? "$" : "#");
-				PopupController.Instance.OpenOnePopupNoButton (10, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, nameTrapBuy, PriceTrapBuy, null, GoToYes, false, false, false, 20, 1.3f, false, 0, false, false, 0, 0, false, false);
+				PopupController.Instance.OpenOnePopupNoButton ((int)PopupController.TYPE_POPUP.NotificationPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, nameTrapBuy, PriceTrapBuy, null, GoToYes, false, false, false, 20, 1.3f, false, 0, false, false, 0, 0, false, false);
 				// When reopened after a purchase, the coin upgrade that was confirmed proceeds
 				// straight to buying, once; the gem upgrade always waits for confirmation.
 				if (IsShowAgain && LevelTrapCurrent < (MAX_TRAP_LEVEL - 1)) {
@@ -150,7 +150,7 @@ public class TrapPopupController : MonoBehaviour {
 		// Levels below 5 cost coins; level 5 costs gems, matching the "$" price label.
 		if (LevelTrapCurrent < 5) {
 			if (LocalStorage.CoinMoney < TrapPrice) {
-				PopupController.Instance.OpenOnePopupNoButton (10, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, "不足分を魔石で購入しますか？", null, GetTextTrapPopup, GoBuyCoin, false, false, false, 20, 1.3f, false, 0, 
+				PopupController.Instance.OpenOnePopupNoButton ((int)PopupController.TYPE_POPUP.NotificationPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, "不足分を魔石で購入しますか？", null, GetTextTrapPopup, GoBuyCoin, false, false, false, 20, 1.3f, false, 0, 
 					true, false, (LocalStorage.CoinMoney / 10) * 10, TrapPrice / 10 - LocalStorage.CoinMoney / 10, false, true);
 			} else {
 				if (LevelTrapCurrent < 5 && LevelTrapCurrent <= LocalStorage.StageCurrent) {
@@ -161,7 +161,7 @@ public class TrapPopupController : MonoBehaviour {
 			}
 		} else {
 			if (LocalStorage.StoneMoney < TrapPrice) {
-				PopupController.Instance.OpenOnePopupNoButton (10, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, "魔石が足りません！購入しますか？", TrapPrice - LocalStorage.StoneMoney + "$", GetTextTrapPopup, GoToBuyStone, false, false, false, 20, 1.3f, false, 0, true, false, 0, 0, false, true);
+				PopupController.Instance.OpenOnePopupNoButton ((int)PopupController.TYPE_POPUP.NotificationPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, "魔石が足りません！購入しますか？", TrapPrice - LocalStorage.StoneMoney + "$", GetTextTrapPopup, GoToBuyStone, false, false, false, 20, 1.3f, false, 0, true, false, 0, 0, false, true);
 			} else {
 				LocalStorage.StoneMoney -= TrapPrice;
 				SoundManager.Instance.PlaySE ("buy");
@@ -181,7 +181,7 @@ public class TrapPopupController : MonoBehaviour {
 	void GoBuyCoin () {
 		// Same gem figure as offered in GoToYes; it must stay in step with that popup.
 		if ((TrapPrice / 10 - LocalStorage.CoinMoney / 10) > (LocalStorage.StoneMoney)) {
-			PopupController.Instance.OpenOnePopupNoButton (10, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, "魔石が足りません！購入しますか？", (TrapPrice / 10 - LocalStorage.CoinMoney / 10).ToString() + "$", GetTextTrapPopup, GoToBuyStone, false, false, false, 20, 1.3f, false, 0, 
+			PopupController.Instance.OpenOnePopupNoButton ((int)PopupController.TYPE_POPUP.NotificationPopup, 0, false, 0, 0, 0, 0, null, string.Empty, 0, 0, "魔石が足りません！購入しますか？", (TrapPrice / 10 - LocalStorage.CoinMoney / 10).ToString() + "$", GetTextTrapPopup, GoToBuyStone, false, false, false, 20, 1.3f, false, 0, 
 				true, false, 0, 0, false, true);
 		} else {
 			// Gems are taken before coins change, because the amount reads the current coin count.
@@ -197,7 +197,7 @@ public class TrapPopupController : MonoBehaviour {
 		// Closes the current popup before opening the gem shop (popup 7); HandleWhenBuySuccess is
 		// passed on to it.
 		PopupController.Instance.CloseCurrentPopup ();
-		PopupController.Instance.OpenOnePopupButton (7, TrapType.None, HandleWhenBuySuccess, false);
+		PopupController.Instance.OpenOnePopupButton ((int)PopupController.TYPE_POPUP.StonePopup, TrapType.None, HandleWhenBuySuccess, false);
 	}
 
 	public void CloseTrapPopup () {

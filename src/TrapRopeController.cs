@@ -30,7 +30,7 @@ public class TrapRopeController : MonoBehaviour {
 	/// </summary>
 	private void Update()
 	{
-        if(TrapID == 1)
+        if(TrapID == (int)TrapType.TrapRope)
         {
             if ((rope == true))
             {
@@ -58,7 +58,7 @@ public class TrapRopeController : MonoBehaviour {
                 }
             }
         }
-        else if(TrapID == 2)
+        else if(TrapID == (int)TrapType.TrapBat)
         {
             if(canAttack == true)
             {
@@ -116,7 +116,7 @@ public class TrapRopeController : MonoBehaviour {
 
         circle = gameObject.GetComponent<CircleCollider2D>();
 
-        if(TrapID == 1)
+        if(TrapID == (int)TrapType.TrapRope)
         {
             isDropTrap = true;
 

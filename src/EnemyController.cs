@@ -2818,5 +2818,4 @@ public class EnemyController : MonoBehaviour
     [SerializeField] DamgeAnimation animationDamge;
     [SerializeField] GameObject SkillEnemy;
     [SerializeField] DeadAnimation deadAnimation;
-    private static Action cachedAction;
 }

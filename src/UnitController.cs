@@ -112,7 +112,6 @@ public class UnitController : MonoBehaviour {
 	public bool CanTap;
 	public bool reloadAttack;
 
-	private static System.Action ux;
 
 	void Update() {
 		if (AppMannager.Mode == PlayMode.Prepair) {
